@@ -1,0 +1,26 @@
+namespace LanbeVex
+{
+    partial class DMButtonVirtual
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Name = "DMButton";
+            this.Size = new System.Drawing.Size(128, 26);
+            this.ResumeLayout(false);
+        }
+    }
+}

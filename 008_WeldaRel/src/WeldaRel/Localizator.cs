@@ -1,0 +1,9 @@
+using DataServices;
+using GingerCore;
+
+namespace WeldaRel
+{
+    public class  Localizator
+    {
+    }
+}
