@@ -170,6 +170,12 @@ namespace DataConnectorExcel
             }
             //SELECT * FROM [Sheet1$]
 
+            if (!Utils.OleDbAvailable(out string oleDbError))
+            {
+                ErrorHandle(oleDbError);
+                return null;
+            }
+
             using (var connection = new OleDbConnection(Utils.GetConnectionString(LoaderType, FileName, NoHeaders)))
             {
                 try
@@ -255,6 +261,12 @@ namespace DataConnectorExcel
         /// </summary>
         public string[] GetTableNames()
         {
+            if (!Utils.OleDbAvailable(out string oleDbError))
+            {
+                ErrorHandle(oleDbError);
+                return new string[0];
+            }
+
             using (var connection = new OleDbConnection(Utils.GetConnectionString(LoaderType,FileName, NoHeaders)))
             {
                 try
@@ -285,6 +297,12 @@ namespace DataConnectorExcel
         {
             //SELECT * FROM [Sheet1$]
             DataSet ds = null;
+
+            if (!Utils.OleDbAvailable(out string oleDbError))
+            {
+                ErrorHandle(oleDbError);
+                return null;
+            }
 
             using (var connection = new OleDbConnection(Utils.GetConnectionString(LoaderType, FileName, NoHeaders)))
             {
@@ -342,6 +360,12 @@ namespace DataConnectorExcel
         public DataSet SelectDataSet(ConfigCommand[] selectCommands, GingerContext selectContext)
         {
             DataSet ds = null;
+
+            if (!Utils.OleDbAvailable(out string oleDbError))
+            {
+                ErrorHandle(oleDbError);
+                return null;
+            }
 
             using (var connection = new OleDbConnection(Utils.GetConnectionString(LoaderType, FileName, NoHeaders)))
             {

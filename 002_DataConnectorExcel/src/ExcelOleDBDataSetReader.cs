@@ -20,7 +20,7 @@ namespace DataConnectorExcel
 
         public string SourceFilter
         {
-            get { return "Excel files via OLE DB|*.xls;*xlsx"; }
+            get { return "Excel files via OLE DB|*.xls;*.xlsx"; }
         }
 
         public string SourceString { get; set; }
@@ -65,6 +65,11 @@ namespace DataConnectorExcel
             if (SourceString.EndsWith("XLS", StringComparison.CurrentCultureIgnoreCase))
             {
                 ExcelType = ExcelLoaderType.ACEOLEDB_8;
+            }
+
+            if (!Utils.OleDbAvailable(out errorMessage))
+            {
+                return null;
             }
 
             using (var connection = new OleDbConnection(Utils.GetConnectionString(ExcelType, SourceString, false)))

@@ -1,3 +1,4 @@
+using System;
 using System.Data.OleDb;
 
 namespace DataConnectorExcel
@@ -62,8 +63,17 @@ namespace DataConnectorExcel
             {
                 return fileName;
             }
-            // HDR receives "YES" when noHeader is true and "NO" when it is false.
-            return string.Format(connectionString, fileName, noHeader ? "YES" : "NO");
+            return string.Format(connectionString, fileName, noHeader ? "NO" : "YES");
+        }
+
+        /// <summary>
+        /// The OLE DB providers for Excel exist on Windows only; elsewhere even constructing an
+        /// OleDbConnection fails and its finalizer ends the process, so callers check first.
+        /// </summary>
+        public static bool OleDbAvailable(out string errorMessage)
+        {
+            errorMessage = Environment.OSVersion.Platform == PlatformID.Win32NT ? string.Empty : "Чтение Excel через OLE DB доступно только в Windows";
+            return errorMessage.Length == 0;
         }
 
         /// <summary>

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace GingerCore
+{
+    public class CellValuesCollection : Dictionary<CellAdress, object>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace GingerCore.Config
+{
+    public class ConfigDataConnector : ConfigItem
+    {
+    }
+}

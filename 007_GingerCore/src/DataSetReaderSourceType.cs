@@ -1,0 +1,7 @@
+namespace GingerCore
+{
+    public enum DataSetReaderSourceType
+    {
+        File
+    }
+}

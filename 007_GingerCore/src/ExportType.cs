@@ -1,0 +1,7 @@
+namespace GingerCore
+{
+    public enum ExportType
+    {
+        File
+    }
+}
