@@ -1,0 +1,10 @@
+namespace GingerCore
+{
+    public interface IGingerElement
+    {
+        /// <summary>
+        /// Lets go of everything the element holds when its window or tab closes.
+        /// </summary>
+        void Release();
+    }
+}

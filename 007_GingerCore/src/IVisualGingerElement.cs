@@ -1,0 +1,9 @@
+namespace GingerCore
+{
+    public interface IVisualGingerElement : IGingerElement
+    {
+        string Caption { get; }
+
+        bool Closeable { get; }
+    }
+}

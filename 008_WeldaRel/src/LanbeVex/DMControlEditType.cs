@@ -1,0 +1,7 @@
+namespace LanbeVex
+{
+    public enum DMControlEditType
+    {
+        unkown
+    }
+}
