@@ -1,3 +1,4 @@
+// BitButtonTabLenta imports this namespace but uses nothing from it.
 namespace DMTools2
 {
 }
