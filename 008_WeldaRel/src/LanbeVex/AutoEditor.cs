@@ -1,4 +1,6 @@
 using WeldaRel.Properties;
+using CompaundItem = GingerCore.CompaundItem;
+using CompaundItemEventArgs = GingerCore.CompaundItemEventArgs;
 using System;
 using System.Collections.Generic;
 using System.Linq;

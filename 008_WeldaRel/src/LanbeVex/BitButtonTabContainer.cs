@@ -444,7 +444,7 @@ namespace LanbeVex
                 if (_shadowForm != null)
                 {
                     newBounds = _shadowForm.Bounds;
-                    if (_shadowForm.DockDirection != DockDirectin.None)
+                    if (_shadowForm.DockDirection != DMDockDirection.none)
                     {
                         var ev = OnControlUndock;
                         if (ev != null)

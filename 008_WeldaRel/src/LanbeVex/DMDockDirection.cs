@@ -3,7 +3,6 @@ namespace LanbeVex
     public enum DMDockDirection
     {
         none,
-        None = none,
         main,
         left,
         right,

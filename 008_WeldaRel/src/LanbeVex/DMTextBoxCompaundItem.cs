@@ -1,6 +1,8 @@
 using System;
 using System.Windows.Forms;
 using System.ComponentModel;
+using CompaundItem = GingerCore.CompaundItem;
+using CompaundItemEventArgs = GingerCore.CompaundItemEventArgs;
 
 namespace LanbeVex
 {
