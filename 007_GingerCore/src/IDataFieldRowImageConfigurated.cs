@@ -1,0 +1,9 @@
+using GingerCore.Config;
+
+namespace GingerCore
+{
+    public interface IDataFieldRowImageConfigurated
+    {
+        ConfigImageResource GetImageResourceConfigItem(object value);
+    }
+}

@@ -1,0 +1,7 @@
+namespace GingerCore
+{
+    public interface IValuesControllerEditor
+    {
+        void RefreshView();
+    }
+}

@@ -1,0 +1,10 @@
+namespace GingerCore
+{
+    public enum StyleFont
+    {
+        None,
+        Bold,
+        Italic,
+        StrikeOut
+    }
+}

@@ -1,0 +1,8 @@
+namespace GingerCore
+{
+    public enum ValueControllerState
+    {
+        Free,
+        ReadOnly
+    }
+}
