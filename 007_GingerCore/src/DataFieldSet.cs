@@ -216,6 +216,14 @@ namespace GingerCore
             AppManager = null;
         }
 
+        /// <summary>
+        /// The fields as a list (a copy).
+        /// </summary>
+        public static explicit operator List<DataField>(DataFieldSet fields)
+        {
+            return fields == null ? null : new List<DataField>(fields._fields);
+        }
+
         public IEnumerator<DataField> GetEnumerator()
         {
             return _fields.GetEnumerator();

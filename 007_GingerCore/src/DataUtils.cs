@@ -448,9 +448,9 @@ namespace GingerCore
         #region Tables and data sets
 
         /// <summary>
-        /// Removes every row; the table keeps its columns.
+        /// Removes every row; the table keeps its columns. Also an extension: table.EmptyDataTable().
         /// </summary>
-        public static void EmptyDataTable(DataTable table)
+        public static void EmptyDataTable(this DataTable table)
         {
             if (table == null)
             {

@@ -28,7 +28,7 @@ namespace GingerCore
         /// True when the type is the base type, derives from it or, for an interface, implements
         /// it.
         /// </summary>
-        public static bool IsTypeOrSubClass(Type type, Type baseType)
+        public static bool IsTypeOrSubClass(this Type type, Type baseType)
         {
             if (type == null || baseType == null)
             {
@@ -40,7 +40,7 @@ namespace GingerCore
         /// <summary>
         /// The same test against the base type or, when given, a second accepted type.
         /// </summary>
-        public static bool IsTypeOrSubClass(Type type, Type baseType, Type alsoAcceptedType)
+        public static bool IsTypeOrSubClass(this Type type, Type baseType, Type alsoAcceptedType)
         {
             return IsTypeOrSubClass(type, baseType) || IsTypeOrSubClass(type, alsoAcceptedType);
         }
@@ -318,7 +318,7 @@ namespace GingerCore
         /// True when the object has a property for every name in the context and each holds the
         /// context's value (compared as text, without case).
         /// </summary>
-        public static bool PropertiesMatch(object source, GingerContext context)
+        public static bool PropertiesMatch(this object source, GingerContext context)
         {
             if (source == null)
             {

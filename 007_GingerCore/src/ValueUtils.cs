@@ -30,6 +30,45 @@ namespace GingerCore
             return (int)result;
         }
 
+        /// <summary>
+        /// Reads the value as an integer; false (and 0) when it is empty or not a whole number
+        /// that fits an int.
+        /// </summary>
+        public static bool TryObjectToInt(this object value, out int result)
+        {
+            result = 0;
+            value = KeyOf(value);
+            if (IsNullOrDBNull(value) || value is bool)
+            {
+                return false;
+            }
+            decimal number;
+            if (value is string)
+            {
+                if (!TryParseDecimal(CleanNumber((string)value), out number))
+                {
+                    return false;
+                }
+            }
+            else
+            {
+                try
+                {
+                    number = Convert.ToDecimal(value, CultureInfo.InvariantCulture);
+                }
+                catch
+                {
+                    return false;
+                }
+            }
+            if (number != decimal.Truncate(number) || number > int.MaxValue || number < int.MinValue)
+            {
+                return false;
+            }
+            result = (int)number;
+            return true;
+        }
+
         public static long ValueAsLong(this object value, long defaultValue = 0)
         {
             value = KeyOf(value);
