@@ -759,7 +759,6 @@ namespace GingerCore
                     return typeof(bool);
                 case GingerValueType.Int:
                 case GingerValueType.Entity:
-                case GingerValueType.Component:
                 case GingerValueType.Enum:
                     return typeof(int);
                 case GingerValueType.Decimal:

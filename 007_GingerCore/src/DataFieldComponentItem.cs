@@ -15,7 +15,8 @@ namespace GingerCore
 
         public DataFieldComponentItem()
         {
-            ValueType = GingerValueType.Component;
+            ValueType = GingerValueType.Int;
+            EditRule = DataFieldEditRule.SelectDirectView;
         }
 
         /// <summary>

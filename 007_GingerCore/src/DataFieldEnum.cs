@@ -60,9 +60,13 @@ namespace GingerCore
             {
                 return base.GetDisplayValue(value);
             }
-            if (ValueUtils.TryConvert(value, _enumType, out object member) && Enum.IsDefined(_enumType, member))
+            if (ValueUtils.TryConvert(value, _enumType, out object member))
             {
-                return Enum.GetName(_enumType, member);
+                string name = ReflectionUtils.GetEnumName(_enumType, member);
+                if (name != null)
+                {
+                    return name;
+                }
             }
             return base.GetDisplayValue(value);
         }

@@ -216,6 +216,11 @@ namespace GingerCore
             AppManager = null;
         }
 
+        public DataField[] ToArray()
+        {
+            return _fields.ToArray();
+        }
+
         /// <summary>
         /// The fields as a list (a copy).
         /// </summary>

@@ -26,7 +26,7 @@ namespace GingerCore
                 int key = Convert.ToInt32(member);
                 if (IndexOf(key) < 0)
                 {
-                    Rows.Add(key, Enum.GetName(enumType, member));
+                    Rows.Add(key, ReflectionUtils.GetEnumName(enumType, member));
                 }
             }
             AcceptChanges();

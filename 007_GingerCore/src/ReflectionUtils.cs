@@ -419,6 +419,30 @@ namespace GingerCore
             }
         }
 
+        /// <summary>
+        /// The first declared name of the enum value (of its aliases, the main spelling), or null.
+        /// </summary>
+        internal static string GetEnumName(Type enumType, object value)
+        {
+            long number;
+            try
+            {
+                number = Convert.ToInt64(value, System.Globalization.CultureInfo.InvariantCulture);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+            foreach (FieldInfo field in enumType.GetFields(BindingFlags.Public | BindingFlags.Static))
+            {
+                if (Convert.ToInt64(field.GetRawConstantValue(), System.Globalization.CultureInfo.InvariantCulture) == number)
+                {
+                    return field.Name;
+                }
+            }
+            return null;
+        }
+
         private static Type[] SelectConfigTypes(Type baseType, bool showHidden, bool directOnly)
         {
             List<Type> result = new List<Type>();
