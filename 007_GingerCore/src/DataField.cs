@@ -126,13 +126,13 @@ namespace GingerCore
         /// <summary>
         /// The document type opened by "go to" with the field's value as the document ID.
         /// </summary>
-        [Configurable]
+        [Configurable(typeof(ConfigDocument))]
         public int JumpDocumentTypeID { get; set; }
 
         /// <summary>
         /// The command that writes a new value of the field from the list.
         /// </summary>
-        [Configurable]
+        [Configurable(typeof(ConfigCommand))]
         public int IneditCommandID { get; set; }
 
         [Configurable]

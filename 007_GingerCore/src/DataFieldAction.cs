@@ -47,7 +47,7 @@ namespace GingerCore
         [Configurable]
         public string DisplayText { get; set; }
 
-        [Configurable]
+        [Configurable(typeof(ConfigImageResource))]
         public int ConfigImageID { get; set; }
 
         public override bool IsAction

@@ -25,10 +25,10 @@ namespace GingerCore
         [Configurable]
         public CompaundSelectType SelectType { get; set; }
 
-        [Configurable]
+        [Configurable(typeof(ConfigReferenceBook))]
         public int ReferenceID { get; set; }
 
-        [Configurable]
+        [Configurable(typeof(ConfigEntityInfo))]
         public int EntityID { get; set; }
 
         public override bool IsCompaund

@@ -18,7 +18,7 @@ namespace GingerCore
             ValueType = GingerValueType.Entity;
         }
 
-        [Configurable]
+        [Configurable(typeof(ConfigEntityInfo))]
         public int EntityID { get; set; }
 
         /// <summary>

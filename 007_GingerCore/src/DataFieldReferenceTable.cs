@@ -18,7 +18,7 @@ namespace GingerCore
             EditRule = DataFieldEditRule.ReferenceTable_v1;
         }
 
-        [Configurable]
+        [Configurable(typeof(ConfigDataTableController))]
         public int TableControllerID { get; set; }
 
         /// <summary>

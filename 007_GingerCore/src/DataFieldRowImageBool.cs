@@ -16,13 +16,13 @@ namespace GingerCore
             IsQuickFiltering = false;
         }
 
-        [Configurable]
+        [Configurable(typeof(ConfigImageResource))]
         public int TrueImage { get; set; }
 
-        [Configurable]
+        [Configurable(typeof(ConfigImageResource))]
         public int FalseImage { get; set; }
 
-        [Configurable]
+        [Configurable(typeof(ConfigImageResource))]
         public int NotSetImage { get; set; }
 
         public int GetConfigImageResourceID(object value)

@@ -20,7 +20,7 @@ namespace GingerCore
             EditRule = DataFieldEditRule.SelectListFromCollection;
         }
 
-        [Configurable]
+        [Configurable(typeof(ConfigEntityInfo))]
         public int EntityID { get; set; }
 
         public IEntityManager EntityManager

@@ -32,7 +32,7 @@ namespace GingerCore
             set { _editorType = value; }
         }
 
-        [Configurable]
+        [Configurable(typeof(ConfigGingerComponent))]
         public int EditorComponentID { get; set; }
     }
 }

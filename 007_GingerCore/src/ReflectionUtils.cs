@@ -72,7 +72,7 @@ namespace GingerCore
             }
             foreach (PropertyInfo property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {
-                if (attributeType == null || property.IsDefined(attributeType, true))
+                if (attributeType == null || Attribute.IsDefined(property, attributeType, true))
                 {
                     result.Add(property);
                 }
@@ -89,7 +89,7 @@ namespace GingerCore
             }
             foreach (MethodInfo method in type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static))
             {
-                if (attributeType == null || method.IsDefined(attributeType, true))
+                if (attributeType == null || Attribute.IsDefined(method, attributeType, true))
                 {
                     result.Add(method);
                 }
@@ -99,7 +99,7 @@ namespace GingerCore
 
         public static bool AttributeExists(PropertyInfo property, Type attributeType)
         {
-            return property != null && attributeType != null && property.IsDefined(attributeType, true);
+            return property != null && attributeType != null && Attribute.IsDefined(property, attributeType, true);
         }
 
         /// <summary>
@@ -404,7 +404,7 @@ namespace GingerCore
                 {
                     continue;
                 }
-                if (attributeType != null && !property.IsDefined(attributeType, true))
+                if (attributeType != null && !Attribute.IsDefined(property, attributeType, true))
                 {
                     continue;
                 }
@@ -471,7 +471,7 @@ namespace GingerCore
                     {
                         continue;
                     }
-                    if (!showHidden && type.IsDefined(typeof(ConfigHiddenAttribute), false))
+                    if (!showHidden && IsConfigHidden(type))
                     {
                         continue;
                     }
@@ -480,6 +480,16 @@ namespace GingerCore
             }
             result.Sort((a, b) => string.Compare(a.FullName, b.FullName, StringComparison.Ordinal));
             return result.ToArray();
+        }
+
+        /// <summary>
+        /// The nearest ConfigHidden of the type or its bases decides: a base marked hidden hides
+        /// its subclasses unless they say ConfigHidden(false).
+        /// </summary>
+        private static bool IsConfigHidden(Type type)
+        {
+            ConfigHiddenAttribute attribute = type.GetCustomAttribute<ConfigHiddenAttribute>(true);
+            return attribute != null && attribute.Hidden;
         }
 
         private static bool IsDirectChild(Type type, Type baseType)
