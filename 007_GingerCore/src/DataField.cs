@@ -625,7 +625,8 @@ namespace GingerCore
             {
                 return false;
             }
-            return appManager.OpenDocument(JumpDocumentTypeID, key);
+            appManager.OpenDocument(JumpDocumentTypeID, key);
+            return true;
         }
 
         #endregion
