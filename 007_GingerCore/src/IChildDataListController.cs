@@ -1,0 +1,6 @@
+namespace GingerCore
+{
+    public interface IChildDataListController : IDataListController, IChildDataController
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace GingerCore
+{
+    public interface IChildTableController : IDataTableController, IChildDataController
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace GingerCore
+{
+    public interface IGingerData
+    {
+        object GetValue(DataField field);
+    }
+}

@@ -1,0 +1,7 @@
+namespace GingerCore
+{
+    public interface IGingerParentKeyFinder
+    {
+        object GetParentKey(object key);
+    }
+}

@@ -1,0 +1,18 @@
+namespace GingerCore
+{
+    /// <summary>
+    /// The parts of a database address.
+    /// </summary>
+    public class SourceDB
+    {
+        public string Server { get; set; }
+
+        public int Port { get; set; }
+
+        public string DataBase { get; set; }
+
+        public string UserID { get; set; }
+
+        public string Pass { get; set; }
+    }
+}
