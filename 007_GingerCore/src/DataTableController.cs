@@ -391,7 +391,8 @@ namespace GingerCore
         #region Load and save
 
         /// <summary>
-        /// Reads Table anew for SelectContext; rows not saved are dropped.
+        /// Reads Table anew for SelectContext; rows not saved are dropped. The views hear of it
+        /// even when the reading fails and Table stays empty.
         /// </summary>
         public virtual bool LoadData()
         {
@@ -410,14 +411,13 @@ namespace GingerCore
             {
                 loaded = _connector.FillTable(select, _table, _selectContext);
             }
-            if (!loaded)
+            if (loaded)
             {
-                return false;
+                _table.AcceptChanges();
+                DataLoaded = true;
             }
-            _table.AcceptChanges();
-            DataLoaded = true;
             Raise(DataSourceChanged);
-            return true;
+            return loaded;
         }
 
         /// <summary>

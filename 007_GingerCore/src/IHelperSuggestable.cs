@@ -1,3 +1,5 @@
+using GingerCore.Config;
+using GingerCore.Data;
 using System;
 
 namespace GingerCore
