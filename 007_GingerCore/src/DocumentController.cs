@@ -443,6 +443,10 @@ namespace GingerCore
         public IChildDataController[] GetChildDataControllers()
         {
             List<IChildDataController> result = new List<IChildDataController>();
+            if (ValuesController == null)
+            {
+                return result.ToArray();
+            }
             foreach (int id in ParseIDs(ChildTableControllers))
             {
                 object controller = AppManager.GetDataController(id, ValuesController.GetContext());
