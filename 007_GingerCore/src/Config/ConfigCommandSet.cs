@@ -1,14 +1,44 @@
 namespace GingerCore.Config
 {
     /// <summary>
-    /// The commands a table controller reads and writes its table with.
+    /// The commands a table controller reads and writes its table with. An operation is allowed
+    /// when its command is set.
     /// </summary>
     public class ConfigCommandSet
     {
+        public ConfigCommandSet()
+        {
+        }
+
+        public ConfigCommandSet(IDataTableController owner)
+        {
+            Owner = owner;
+        }
+
+        /// <summary>
+        /// The controller the set belongs to; its key field receives the ID of an inserted row.
+        /// </summary>
+        public IDataTableController Owner { get; }
+
         public ConfigCommand SelectCommand { get; set; }
         public ConfigCommand SelectRowCommand { get; set; }
         public ConfigCommand InsertCommand { get; set; }
         public ConfigCommand UpdateCommand { get; set; }
         public ConfigCommand DeleteCommand { get; set; }
+
+        public bool AllowInsert
+        {
+            get { return InsertCommand != null; }
+        }
+
+        public bool AllowUpdate
+        {
+            get { return UpdateCommand != null; }
+        }
+
+        public bool AllowDelete
+        {
+            get { return DeleteCommand != null; }
+        }
     }
 }

@@ -1,0 +1,14 @@
+using System.Data;
+
+namespace GingerCore.Config
+{
+    /// <summary>
+    /// Stores the developer's configuration DataSet in a database.
+    /// </summary>
+    public interface IConfigDataAdapter
+    {
+        bool SaveChanges(DataSet configDataSet);
+        string[] GetConfigScripts(DataSet configDataSet);
+        bool ExecuteScript(string script);
+    }
+}
