@@ -34,7 +34,7 @@ namespace GingerCore.Config
 
         public override string GetDevelopmentName()
         {
-            return string.Format("{0} [{1}, {2}]", DisplayName, ID, Method);
+            return string.Format("{0} [{1}, {2}]", DisplayName, ID, ConfigValueConverter.EnumName(Method));
         }
 
         /// <summary>

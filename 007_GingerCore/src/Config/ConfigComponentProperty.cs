@@ -22,7 +22,7 @@ namespace GingerCore.Config
             DisplayName = ConfigPropertyUtils.GetDisplayName(property);
             Description = ConfigPropertyUtils.GetDescription(property);
             DataType = property.PropertyType;
-            ConfigType = configType ?? property.PropertyType;
+            ConfigType = configType ?? ConfigPropertyUtils.GetConfigType(property);
 
             ConfigurableAttribute configurable = ConfigPropertyUtils.GetAttribute<ConfigurableAttribute>(property);
             if (configurable != null)

@@ -231,7 +231,7 @@ namespace GingerCore.Config
             if (enumType != null)
             {
                 object value = ConfigValueConverter.FromText(property.PropertyValue, enumType);
-                return value == null ? property.PropertyValue : value.ToString();
+                return value == null ? property.PropertyValue : ConfigValueConverter.EnumName(value);
             }
             if (property.DataType == typeof(bool))
             {

@@ -142,7 +142,8 @@ namespace GingerCore.Config
         }
 
         /// <summary>
-        /// The public methods of the type the item runs.
+        /// The methods of the type the item runs that are marked [Configurable], or all its public
+        /// methods when none is marked.
         /// </summary>
         public string[] GetTargetMethods()
         {
@@ -152,9 +153,15 @@ namespace GingerCore.Config
             {
                 return result.ToArray();
             }
-            foreach (MethodInfo method in type.GetMethods(BindingFlags.Public | BindingFlags.Instance))
+            MethodInfo[] methods = type.GetMethods(BindingFlags.Public | BindingFlags.Instance);
+            bool marked = Array.Exists(methods, m => ConfigPropertyUtils.GetAttribute<ConfigurableAttribute>(m) != null);
+            foreach (MethodInfo method in methods)
             {
-                if (!method.IsSpecialName && method.DeclaringType != typeof(object) && !result.Contains(method.Name))
+                if (method.IsSpecialName || method.DeclaringType == typeof(object) || result.Contains(method.Name))
+                {
+                    continue;
+                }
+                if (!marked || ConfigPropertyUtils.GetAttribute<ConfigurableAttribute>(method) != null)
                 {
                     result.Add(method.Name);
                 }

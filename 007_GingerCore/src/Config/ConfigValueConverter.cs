@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Reflection;
 
 namespace GingerCore.Config
 {
@@ -23,6 +24,10 @@ namespace GingerCore.Config
             if (value is Type)
             {
                 return ((Type)value).AssemblyQualifiedName;
+            }
+            if (value is Enum)
+            {
+                return EnumName(value);
             }
             if (value is IFormattable)
             {
@@ -142,6 +147,23 @@ namespace GingerCore.Config
             }
             object converted = ConvertValue(value, columnType);
             return converted ?? DBNull.Value;
+        }
+
+        /// <summary>
+        /// The first declared name of an enum value: an enum with aliases gives its main
+        /// spelling, not whichever alias the runtime picks.
+        /// </summary>
+        public static string EnumName(object value)
+        {
+            Type type = value.GetType();
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Public | BindingFlags.Static))
+            {
+                if (Equals(field.GetValue(null), value))
+                {
+                    return field.Name;
+                }
+            }
+            return value.ToString();
         }
 
         public static object DefaultOf(Type type)

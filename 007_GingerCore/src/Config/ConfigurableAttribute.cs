@@ -5,9 +5,9 @@ namespace GingerCore.Config
     /// <summary>
     /// Marks a property whose value the configuration sets; the type, where given, is the kind of
     /// configuration item the property refers to by ID (or the enum, serial object or properties
-    /// set it holds).
+    /// set it holds). On a method: one a menu item may call.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Property)]
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Method)]
     public class ConfigurableAttribute : Attribute
     {
         public Type ConfigItemType { get; }
