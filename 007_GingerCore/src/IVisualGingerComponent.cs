@@ -1,0 +1,6 @@
+namespace GingerCore
+{
+    public interface IVisualGingerComponent : IGingerComponent, IVisualGingerTabElement
+    {
+    }
+}

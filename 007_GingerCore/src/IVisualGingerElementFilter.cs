@@ -1,0 +1,10 @@
+namespace GingerCore
+{
+    /// <summary>
+    /// A filter panel of a data browser.
+    /// </summary>
+    public interface IVisualGingerElementFilter : IVisualGingerElement
+    {
+        IGingerFilterEngine Filter { get; }
+    }
+}

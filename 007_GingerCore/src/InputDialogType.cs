@@ -1,0 +1,11 @@
+namespace GingerCore
+{
+    public enum InputDialogType
+    {
+        Default,
+        OkCancel,
+        AddDialog,
+        UpdateDialog,
+        InputParams
+    }
+}

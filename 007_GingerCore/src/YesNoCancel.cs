@@ -1,0 +1,9 @@
+namespace GingerCore
+{
+    public enum YesNoCancel
+    {
+        Yes,
+        No,
+        Cancel
+    }
+}
