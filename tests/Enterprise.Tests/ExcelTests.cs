@@ -88,7 +88,7 @@ namespace Enterprise.Tests
             Assert.Null(reader.Read(out string error));
             Assert.Contains("OLE DB", error);
 
-            var app = new GingerAppManager();
+            var app = new GingerAppManager(_folder, _folder, "test", false);
             MessageEventArgs message = null;
             app.MessageOccured += (s, e) => message = e;
             var connector = new DataConnectorExcelMS { FileName = file };
