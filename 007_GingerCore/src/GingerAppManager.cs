@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -509,13 +508,7 @@ namespace GingerCore
                 SendConfigurationError("Не найден компонент с кодом " + configID);
                 return null;
             }
-            IGingerComponent component = CreateConfiguredObject(config, config.GetComponentType()) as IGingerComponent;
-            if (component == null)
-            {
-                SendConfigurationError("'" + config.DisplayName + "' не является компонентом");
-                return null;
-            }
-            return component;
+            return CreateConfiguredObject<IGingerComponent>(config, config.GetComponentType(), "компонентом");
         }
 
         public bool ShowVisualComponent(int configID, VisualElementLocation location)
@@ -634,7 +627,7 @@ namespace GingerCore
                 case MenuActionType.Group:
                 case MenuActionType.Child:
                 case MenuActionType.ShowChilds:
-                    SendMessage("Пункт объединяет вложенные пункты и сам ничего не выполняет", item.DisplayName, MessageLevel.Info);
+                    // A group only holds the items under it; opening it runs nothing.
                     break;
                 case MenuActionType.Command:
                 case MenuActionType.EXE_CMD:
@@ -872,7 +865,7 @@ namespace GingerCore
                 return null;
             }
             string name;
-            if (!VisualComponentsManager.EditStringShort(configType.Name, "Новый объект", "Наименование нового объекта конфигурации", out name))
+            if (!VisualComponentsManager.EditStringShort(string.Empty, "Новый объект", "Наименование нового объекта конфигурации", out name) || string.IsNullOrWhiteSpace(name))
             {
                 return null;
             }
@@ -1507,7 +1500,7 @@ namespace GingerCore
                 SendConfigurationError("Не найден редактор значений с кодом " + configID);
                 return null;
             }
-            return CreateConfiguredObject(config, config.GetComponentType()) as IInplaceEditor;
+            return CreateConfiguredObject<IInplaceEditor>(config, config.GetComponentType(), "редактором значений");
         }
 
         /// <summary>
@@ -1683,7 +1676,7 @@ namespace GingerCore
                 SendConfigurationError("Не найдено представление данных с кодом " + configID);
                 return null;
             }
-            return CreateConfiguredObject(config, config.GetComponentType()) as IDataPresentation;
+            return CreateConfiguredObject<IDataPresentation>(config, config.GetComponentType(), "представлением данных");
         }
 
         public void ViewDataPresentation(int configID)
@@ -1736,7 +1729,7 @@ namespace GingerCore
                 SendConfigurationError("Не найден справочник с кодом " + configID);
                 return null;
             }
-            return CreateConfiguredObject(config, config.GetComponentType() ?? typeof(GingerReferenceBook)) as IReferenceBook;
+            return CreateConfiguredObject<IReferenceBook>(config, config.GetComponentType() ?? typeof(GingerReferenceBook), "справочником");
         }
 
         public void ViewReferenceBook(int configID)
@@ -1844,7 +1837,7 @@ namespace GingerCore
                 SendConfigurationError("Не найдена сущность с кодом " + entityID);
                 return null;
             }
-            manager = CreateConfiguredObject(config, config.GetComponentType()) as IEntityManager;
+            manager = CreateConfiguredObject<IEntityManager>(config, config.GetComponentType(), "сущностью");
             if (manager != null)
             {
                 _entityManagers[entityID] = manager;
@@ -1965,7 +1958,7 @@ namespace GingerCore
                 SendConfigurationError("Не найден тип документа с кодом " + documentTypeID);
                 return null;
             }
-            return CreateConfiguredObject(config, config.GetComponentType()) as IGingerDocument;
+            return CreateConfiguredObject<IGingerDocument>(config, config.GetComponentType(), "документом");
         }
 
         /// <summary>
@@ -2706,20 +2699,15 @@ namespace GingerCore
 
         /// <summary>
         /// Public classes with a parameterless constructor implementing the interface in the named
-        /// assemblies of the program folder; an assembly that is missing is skipped.
+        /// assemblies; an assembly that is missing is skipped.
         /// </summary>
         private Type[] FindPluginTypes(Type interfaceType, params string[] assemblyNames)
         {
             List<Type> result = new List<Type>();
             foreach (string name in assemblyNames)
             {
-                Assembly assembly;
-                try
-                {
-                    string path = Path.Combine(BinPath ?? string.Empty, name + ".dll");
-                    assembly = File.Exists(path) ? Assembly.LoadFrom(path) : Assembly.Load(name);
-                }
-                catch (Exception)
+                Assembly assembly = LoadPluginAssembly(name);
+                if (assembly == null)
                 {
                     continue;
                 }
@@ -2736,6 +2724,30 @@ namespace GingerCore
                     && interfaceType.IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null));
             }
             return result.ToArray();
+        }
+
+        /// <summary>
+        /// The assembly by name, as the program's own; else the file of that name in BinPath;
+        /// null when neither loads.
+        /// </summary>
+        private Assembly LoadPluginAssembly(string name)
+        {
+            try
+            {
+                return Assembly.Load(name);
+            }
+            catch (Exception)
+            {
+                string path = Path.Combine(BinPath ?? string.Empty, name + ".dll");
+                try
+                {
+                    return File.Exists(path) ? Assembly.LoadFrom(path) : null;
+                }
+                catch (Exception)
+                {
+                    return null;
+                }
+            }
         }
 
         /// <summary>
@@ -2847,7 +2859,27 @@ namespace GingerCore
             return instance;
         }
 
-        internal bool InitConfiguredObject(object instance, ConfigItem config)
+        /// <summary>
+        /// The same, for an object that must be of a kind; another kind is reported as not being
+        /// one (kindName, as in "не является компонентом").
+        /// </summary>
+        internal T CreateConfiguredObject<T>(ConfigItem config, Type type, string kindName) where T : class
+        {
+            object instance = CreateConfiguredObject(config, type);
+            if (instance == null)
+            {
+                return null;
+            }
+            T result = instance as T;
+            if (result == null)
+            {
+                SendConfigurationError("'" + config.DisplayName + "' не является " + kindName);
+                (instance as IDisposable)?.Dispose();
+            }
+            return result;
+        }
+
+        private bool InitConfiguredObject(object instance, ConfigItem config)
         {
             if (instance is IGingerComponent component)
             {

@@ -31,12 +31,7 @@ namespace GingerCore
             Type type = config.GetComponentType();
             if (_appManager != null)
             {
-                IDataConnector created = _appManager.CreateConfiguredObject(config, type) as IDataConnector;
-                if (created == null)
-                {
-                    _appManager.SendConfigurationError("'" + config.DisplayName + "' не является коннектором данных");
-                }
-                return created;
+                return _appManager.CreateConfiguredObject<IDataConnector>(config, type, "коннектором данных");
             }
             if (type == null)
             {
@@ -57,12 +52,7 @@ namespace GingerCore
             {
                 throw new InvalidOperationException("Сервис '" + config.DisplayName + "' создается только программой");
             }
-            IGingerService service = _appManager.CreateConfiguredObject(config, config.GetComponentType()) as IGingerService;
-            if (service == null)
-            {
-                _appManager.SendConfigurationError("'" + config.DisplayName + "' не является сервисом");
-            }
-            return service;
+            return _appManager.CreateConfiguredObject<IGingerService>(config, config.GetComponentType(), "сервисом");
         }
     }
 }
