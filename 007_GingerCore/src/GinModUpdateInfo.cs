@@ -11,7 +11,7 @@ namespace GingerCore
     /// </summary>
     public class GinModUpdateInfo
     {
-        public const string TEMP_FOLDER_NAME = "TmpUpdates";
+        private const string TEMP_FOLDER_NAME = "TmpUpdates";
 
         private readonly GingerAppManager _appManager;
 
@@ -48,7 +48,7 @@ namespace GingerCore
             return TargetPath == GinModUpdatePath.Ginger ? _appManager.HomePath : _appManager.BinPath;
         }
 
-        public string GetTargetFullName()
+        private string GetTargetFullName()
         {
             return Path.Combine(GetBaseFolder(), GetRelativeFolder(), TargetFileName);
         }

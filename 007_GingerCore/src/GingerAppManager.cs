@@ -16,7 +16,7 @@ namespace GingerCore
     /// </summary>
     public class GingerAppManager
     {
-        public const string SETTINGS_FILE_NAME = "Settings.xml";
+        private const string SETTINGS_FILE_NAME = "Settings.xml";
         private const string HIDDEN_MENU_ITEMS_KEY = "HiddenMenuItems";
         private const string CONFIG_ERROR_CAPTION = "Ошибка конфигурации";
         private const string WELCOME_COMPONENT_TYPE = "WeldaRel.Welcome.WelcomeMenuComponent";

@@ -72,7 +72,7 @@ namespace GingerCore
         /// <summary>
         /// Remembers the helpers open now, for "open last" at the next start.
         /// </summary>
-        public void SaveLastIDs()
+        internal void SaveLastIDs()
         {
             _appManager.Settings.SaveIntegerArray(_appManager.ConfigManager.ConfigurationID, LAST_HELPERS_KEY,
                 _helpers.Select(h => h.ConfigID).Distinct().ToArray());

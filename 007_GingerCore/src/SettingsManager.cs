@@ -202,7 +202,7 @@ namespace GingerCore
         /// <summary>
         /// The properties a user may set for himself ([UserProperty]).
         /// </summary>
-        public static PropertyInfo[] GetUserProperties(Type type)
+        internal static PropertyInfo[] GetUserProperties(Type type)
         {
             return type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
                 .Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && p.IsDefined(typeof(UserPropertyAttribute), true))
@@ -233,7 +233,7 @@ namespace GingerCore
             }
         }
 
-        public void SaveUserProperties(int configID, object target)
+        internal void SaveUserProperties(int configID, object target)
         {
             foreach (PropertyInfo property in GetUserProperties(target.GetType()))
             {
@@ -266,7 +266,7 @@ namespace GingerCore
         /// A value as the property's type: empty gives the type's default, enums come from a name
         /// or number, other values are converted invariantly.
         /// </summary>
-        public static object ConvertValue(object value, Type type)
+        internal static object ConvertValue(object value, Type type)
         {
             Type target = Nullable.GetUnderlyingType(type) ?? type;
             if (value == null || value == DBNull.Value)

@@ -27,7 +27,7 @@ namespace GingerCore
         /// A row with the columns Method (name or number), ConfigID, Title and Message; a missing
         /// column gives an empty value.
         /// </summary>
-        public static StartupItem FromRow(DataRow row)
+        internal static StartupItem FromRow(DataRow row)
         {
             StartupItemMethod method = StartupItemMethod.CONFIG;
             string methodText = Convert.ToString(row["Method"]);
