@@ -490,5 +490,10 @@ namespace GingerCore
             DataFields = null;
             AppManager = null;
         }
+
+        public void Dispose()
+        {
+            Release();
+        }
     }
 }

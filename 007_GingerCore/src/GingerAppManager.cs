@@ -173,7 +173,7 @@ namespace GingerCore
             }
             if (DevelopeMode)
             {
-                ConfigDeveloper = new ConfigurationDeveloper(ConfigManager, source, CreateConfigDataAdapter(source));
+                ConfigDeveloper = new ConfigurationDeveloper(ConfigManager, ConfigManager.ConfigDataSet, source.SourceType, source.Adress, CreateConfigDataAdapter(source));
             }
 
             foreach (ConfigDataConnector config in ConfigManager.DataConnectors.GetItems())
@@ -625,27 +625,22 @@ namespace GingerCore
             {
                 case MenuActionType.None:
                 case MenuActionType.Group:
-                case MenuActionType.Child:
-                case MenuActionType.ShowChilds:
                     // A group only holds the items under it; opening it runs nothing.
                     break;
                 case MenuActionType.Command:
-                case MenuActionType.EXE_CMD:
                 case MenuActionType.Batch:
                     ExecuteMenuCommand(item, context);
                     break;
                 case MenuActionType.Flash:
                 case MenuActionType.Form:
-                case MenuActionType.Grid:
-                    RunComponent(item.ObjectID, owner, context, item.MethodName);
+                    RunComponent(item.ConfigObjectID, owner, context, item.MethodName);
                     break;
                 case MenuActionType.TabProperties:
-                    ShowVisualComponent(item.ObjectID, VisualElementLocation.Main);
+                    ShowVisualComponent(item.ConfigObjectID, VisualElementLocation.Main);
                     break;
                 case MenuActionType.RowsComponentMethodCall:
-                case MenuActionType.EXE_ON_ROWS:
                 case MenuActionType.RequestComplex:
-                    RunComponent(item.ObjectID, owner, context, item.MethodName);
+                    RunComponent(item.ConfigObjectID, owner, context, item.MethodName);
                     break;
                 case MenuActionType.REFLECTG_SENDER:
                     if (owner == null)
@@ -656,15 +651,14 @@ namespace GingerCore
                     InvokeMethod(owner, item.MethodName, ToGingerContext(context));
                     break;
                 case MenuActionType.DBNavig:
-                case MenuActionType.Table:
-                    IDataTableController controller = GetDataController(item.ObjectID) as IDataTableController;
+                    IDataTableController controller = GetDataController(item.ConfigObjectID) as IDataTableController;
                     if (controller != null)
                     {
                         VisualComponentsManager.ViewDataTableController(controller);
                     }
                     break;
                 case MenuActionType.OpenDataTable:
-                    ViewDataCollection(item.ObjectID, ToGingerContext(context));
+                    ViewDataCollection(item.ConfigObjectID, ToGingerContext(context));
                     break;
                 case MenuActionType.Document:
                     GingerContext documentContext = ToGingerContext(context);
@@ -674,30 +668,30 @@ namespace GingerCore
                         SendMessage("Не задан номер документа", item.DisplayName, MessageLevel.Warning);
                         break;
                     }
-                    OpenDocument(item.ObjectID, documentContext[keyName]);
+                    OpenDocument(item.ConfigObjectID, documentContext[keyName]);
                     break;
                 case MenuActionType.OpenFormCreateDocument:
-                    IGingerDocument created = DocumentProduceWithDialog(item.ObjectID, ToGingerContext(context));
+                    IGingerDocument created = DocumentProduceWithDialog(item.ConfigObjectID, ToGingerContext(context));
                     if (created != null)
                     {
                         ShowDocument(created);
                     }
                     break;
                 case MenuActionType.ShowReference:
-                    ViewReferenceBook(item.ObjectID);
+                    ViewReferenceBook(item.ConfigObjectID);
                     break;
                 case MenuActionType.WindowEntityDocumentBrowser:
-                    ShowEntityReferenceBook(item.ObjectID, false);
+                    ShowEntityReferenceBook(item.ConfigObjectID, false);
                     break;
                 case MenuActionType.OpenUrl:
                     OpenLink(string.IsNullOrEmpty(item.MethodName) ? item.HelpLink : item.MethodName);
                     break;
                 case MenuActionType.WindowNativeString:
-                    object text = ExecuteScalar(item.ObjectID, ToGingerContext(context));
+                    object text = ExecuteScalar(item.ConfigObjectID, ToGingerContext(context));
                     VisualComponentsManager.ShowText(text == null ? string.Empty : text.ToString(), item.DisplayName, VisualElementLocation.Main);
                     break;
                 case MenuActionType.WindowHtml:
-                    object html = ExecuteScalar(item.ObjectID, ToGingerContext(context));
+                    object html = ExecuteScalar(item.ConfigObjectID, ToGingerContext(context));
                     VisualComponentsManager.ViewMessageHTML(new ErrorInfoItem(item.DisplayName, html == null ? string.Empty : html.ToString(), MessageLevel.Info));
                     break;
                 default:
@@ -712,10 +706,10 @@ namespace GingerCore
         /// </summary>
         private void ExecuteMenuCommand(ConfigMenuItem item, object context)
         {
-            ConfigCommand command = ConfigManager.Commands.Find(item.ObjectID);
+            ConfigCommand command = ConfigManager.Commands.Find(item.ConfigObjectID);
             if (command == null)
             {
-                SendConfigurationError("Пункт '" + item.DisplayName + "': не найдена команда с кодом " + item.ObjectID);
+                SendConfigurationError("Пункт '" + item.DisplayName + "': не найдена команда с кодом " + item.ConfigObjectID);
                 return;
             }
             GingerContext[] contexts = ToGingerContexts(context);
@@ -1500,7 +1494,7 @@ namespace GingerCore
                 SendConfigurationError("Не найден редактор значений с кодом " + configID);
                 return null;
             }
-            return CreateConfiguredObject<IInplaceEditor>(config, config.GetComponentType(), "редактором значений");
+            return CreateConfiguredObject<IInplaceEditor>(config, config.GetExtendedConfigurableType(), "редактором значений");
         }
 
         /// <summary>
@@ -1603,7 +1597,7 @@ namespace GingerCore
                 SendConfigurationError("Не найден контроллер данных с кодом " + configID);
                 return null;
             }
-            Type type = config is ConfigDataTableController tableConfig ? tableConfig.GetComponentType() : ((ConfigDataListController)config).GetComponentType();
+            Type type = config.GetExtendedConfigurableType();
             object controller = CreateConfiguredObject(config, type);
             if (controller == null)
             {
@@ -1676,7 +1670,7 @@ namespace GingerCore
                 SendConfigurationError("Не найдено представление данных с кодом " + configID);
                 return null;
             }
-            return CreateConfiguredObject<IDataPresentation>(config, config.GetComponentType(), "представлением данных");
+            return CreateConfiguredObject<IDataPresentation>(config, config.GetExtendedConfigurableType(), "представлением данных");
         }
 
         public void ViewDataPresentation(int configID)
@@ -1729,7 +1723,7 @@ namespace GingerCore
                 SendConfigurationError("Не найден справочник с кодом " + configID);
                 return null;
             }
-            return CreateConfiguredObject<IReferenceBook>(config, config.GetComponentType() ?? typeof(GingerReferenceBook), "справочником");
+            return CreateConfiguredObject<IReferenceBook>(config, config.GetExtendedConfigurableType() ?? typeof(GingerReferenceBook), "справочником");
         }
 
         public void ViewReferenceBook(int configID)
@@ -1837,7 +1831,7 @@ namespace GingerCore
                 SendConfigurationError("Не найдена сущность с кодом " + entityID);
                 return null;
             }
-            manager = CreateConfiguredObject<IEntityManager>(config, config.GetComponentType(), "сущностью");
+            manager = CreateConfiguredObject<IEntityManager>(config, config.GetExtendedConfigurableType(), "сущностью");
             if (manager != null)
             {
                 _entityManagers[entityID] = manager;
@@ -1942,7 +1936,7 @@ namespace GingerCore
             {
                 return null;
             }
-            if (!document.OpenDocument(documentID))
+            if (!document.Open(documentID))
             {
                 (document as IDisposable)?.Dispose();
                 return null;
@@ -1958,7 +1952,7 @@ namespace GingerCore
                 SendConfigurationError("Не найден тип документа с кодом " + documentTypeID);
                 return null;
             }
-            return CreateConfiguredObject<IGingerDocument>(config, config.GetComponentType(), "документом");
+            return CreateConfiguredObject<IGingerDocument>(config, config.GetExtendedConfigurableType(), "документом");
         }
 
         /// <summary>
@@ -2026,7 +2020,7 @@ namespace GingerCore
             {
                 return false;
             }
-            return document.DeleteDocument();
+            return document.Delete();
         }
 
         /// <summary>
@@ -2060,7 +2054,7 @@ namespace GingerCore
             {
                 return null;
             }
-            if (!document.CreateDocument(context ?? new GingerContext()))
+            if (!document.CreateNew(context ?? new GingerContext()))
             {
                 (document as IDisposable)?.Dispose();
                 return null;
@@ -2141,7 +2135,7 @@ namespace GingerCore
             {
                 return -1;
             }
-            return list.ExecuteAdd(values);
+            return list.ExecuteAppend(values.GetContext());
         }
 
         public int ExecuteDialogAdd(IGingerDataObjectsCollection list, IGingerValuesContext defaults, string caption, string description)
@@ -2162,7 +2156,7 @@ namespace GingerCore
             {
                 return false;
             }
-            return list.ExecuteUpdate(index, values);
+            return list.ExecuteUpdate(index, values.GetContext());
         }
 
         public bool ExecuteDialogUpdate(IReferenceBook book, int index, string caption, string description)
@@ -2582,11 +2576,10 @@ namespace GingerCore
             foreach (string name in context.Keys)
             {
                 _globalNamedValues[name] = context[name];
-                int entityID = context.GetEntityID(name);
-                if (entityID > 0)
-                {
-                    _globalEntityValues[entityID] = context[name];
-                }
+            }
+            foreach (int entityID in context.EntityIDs)
+            {
+                _globalEntityValues[entityID] = context.GetEntityValue(entityID);
             }
             GlobalContextChanged?.Invoke(this, EventArgs.Empty);
             Helpers.ReloadListening();

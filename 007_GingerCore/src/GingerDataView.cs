@@ -569,7 +569,8 @@ namespace GingerCore
             {
                 return false;
             }
-            return ColorFormatBuilder.CheckColors(field, GetContext(index), colors, out remappedColors);
+            IGingerValuesContext context = GetContext(index);
+            return ColorFormatBuilder.CheckColors(field, name => context.Contains(name) ? context[name] : null, colors, out remappedColors);
         }
 
         #endregion

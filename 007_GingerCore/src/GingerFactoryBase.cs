@@ -28,7 +28,7 @@ namespace GingerCore
 
         public IDataConnector CreateDataConnector(ConfigDataConnector config)
         {
-            Type type = config.GetComponentType();
+            Type type = config.GetExtendedConfigurableType();
             if (_appManager != null)
             {
                 return _appManager.CreateConfiguredObject<IDataConnector>(config, type, "коннектором данных");
@@ -52,7 +52,7 @@ namespace GingerCore
             {
                 throw new InvalidOperationException("Сервис '" + config.DisplayName + "' создается только программой");
             }
-            return _appManager.CreateConfiguredObject<IGingerService>(config, config.GetComponentType(), "сервисом");
+            return _appManager.CreateConfiguredObject<IGingerService>(config, config.GetExtendedConfigurableType(), "сервисом");
         }
     }
 }

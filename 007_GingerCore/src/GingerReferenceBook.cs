@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using GingerCore.Config;
+using GingerCore.Data;
 
 namespace GingerCore
 {
@@ -166,7 +167,7 @@ namespace GingerCore
         /// <summary>
         /// A reference book has no colour conditions.
         /// </summary>
-        public IDataListColorFormatter ConditionManager
+        public DataFieldsColorFormatBuilder ConditionManager
         {
             get { return null; }
         }
@@ -680,6 +681,11 @@ namespace GingerCore
             return true;
         }
 
+        public bool ExecuteRemove(int index)
+        {
+            return ExecuteRemove(GetContext(index));
+        }
+
         public bool SetValue(object value, int index, string fieldName)
         {
             DataRow row = GetRow(index);
@@ -711,6 +717,11 @@ namespace GingerCore
             _table = null;
             _rows.Clear();
             _keyIndex.Clear();
+        }
+
+        public void Dispose()
+        {
+            Release();
         }
     }
 }

@@ -261,9 +261,9 @@ namespace GingerCore
         public static string GetPropertyDBReflectedName(PropertyInfo property)
         {
             DBReflectedAttribute attribute = property.GetCustomAttribute<DBReflectedAttribute>(true);
-            if (attribute != null && !string.IsNullOrEmpty(attribute.Name))
+            if (attribute != null && !string.IsNullOrEmpty(attribute.FieldName))
             {
-                return attribute.Name;
+                return attribute.FieldName;
             }
             return property.Name;
         }

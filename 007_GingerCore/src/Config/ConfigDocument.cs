@@ -41,6 +41,14 @@ namespace GingerCore.Config
         [PropertyDisplayName("Компоненты документа")]
         public string ChildComponents { get; set; }
 
+        [Configurable(typeof(ConfigScript)), ConfigOptional, ConfigDisposable(0)]
+        [PropertyDisplayName("Сценарий при закрытии")]
+        public int CloseScriptID { get; set; }
+
+        [Configurable(typeof(ConfigScript)), ConfigOptional, ConfigDisposable(0)]
+        [PropertyDisplayName("Сценарий при удалении")]
+        public int DeleteScriptID { get; set; }
+
         protected override string ExtendedTypePropertyName
         {
             get { return nameof(DocumentType); }

@@ -5,8 +5,8 @@ namespace GingerCore.Config
     /// </summary>
     public class ConfigScript : ConfigItem
     {
-        [Configurable]
-        [PropertyDisplayName("Текст скрипта")]
-        public string ScriptText { get; set; }
+        [Configurable(typeof(ConfigCommand))]
+        [PropertyDisplayName("Команда")]
+        public int CommandID { get; set; }
     }
 }

@@ -7,6 +7,7 @@ namespace GingerCore.Config
     /// </summary>
     public interface IConfigDataAdapter
     {
+        GingerAppManager AppManager { get; set; }
         bool SaveChanges(DataSet configDataSet);
         string[] GetConfigScripts(DataSet configDataSet);
         bool ExecuteScript(string script);

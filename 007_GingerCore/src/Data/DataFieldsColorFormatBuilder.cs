@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace GingerCore.Data
 {
@@ -48,7 +49,7 @@ namespace GingerCore.Data
             Conditions.SetSerializeString(value);
             if (DataFields != null)
             {
-                Conditions.RemoveAll(c => !DataFields.Exists(df => df != null && string.Equals(df.FieldName, c.FieldName, StringComparison.OrdinalIgnoreCase)));
+                Conditions.RemoveAll(c => !DataFields.Any(df => df != null && string.Equals(df.FieldName, c.FieldName, StringComparison.OrdinalIgnoreCase)));
             }
         }
     }

@@ -274,6 +274,11 @@ namespace GingerCore.Mail
             }
         }
 
+        public void Dispose()
+        {
+            Release();
+        }
+
         public void Release()
         {
             if (_producer != null)
