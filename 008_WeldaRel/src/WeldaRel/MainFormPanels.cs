@@ -9,6 +9,7 @@ namespace WeldaRel
          /// Центральная часть экрана
          /// </summary>
         center = 0,
+        main = center,
         
         /// <summary>
         /// Левая часть экрана
