@@ -2,7 +2,7 @@ namespace GingerCore.Config
 {
     /// <summary>
     /// How a menu item appears as a quick button: not at all, as text, as an image, as an image
-    /// with a grid column of its own, or as image and text.
+    /// or as an image with a grid column of its own.
     /// </summary>
     public enum QuickButtonStyle
     {
@@ -12,7 +12,6 @@ namespace GingerCore.Config
         Icon = 2,
         IMAGE_ONLY = Icon,
         imageNoText = Icon,
-        IconGrid = 3,
-        ImageAndText = 4
+        IconGrid = 3
     }
 }
