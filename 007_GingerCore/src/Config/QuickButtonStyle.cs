@@ -1,8 +1,8 @@
 namespace GingerCore.Config
 {
     /// <summary>
-    /// How a menu item appears as a quick button: not at all, as text, as an image, as an image
-    /// or as an image with a grid column of its own.
+    /// How a menu item appears as a quick button: not at all, as text, as an image, or as an
+    /// image with a grid column of its own.
     /// </summary>
     public enum QuickButtonStyle
     {
