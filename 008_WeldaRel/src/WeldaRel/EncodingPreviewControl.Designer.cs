@@ -76,9 +76,11 @@ namespace WeldaRel
             this.lbEncodings.Size = new System.Drawing.Size(220, 416);
             this.lbEncodings.TabIndex = 0;
             this.lbEncodings.SelectedIndexChanged += new System.EventHandler(this.LbEncodings_SelectedIndexChanged);
+            this.lbEncodings.Format += new System.Windows.Forms.ListControlConvertEventHandler(this.LbEncodings_Format);
             // 
             // tbPreview
             // 
+            this.tbPreview.BackColor = System.Drawing.SystemColors.Window;
             this.tbPreview.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tbPreview.Font = new System.Drawing.Font(System.Drawing.FontFamily.GenericMonospace, 9F);
             this.tbPreview.Location = new System.Drawing.Point(0, 20);

@@ -25,7 +25,6 @@ namespace WeldaRel
         private void FillEncodings()
         {
             EncodingInfo[] encodings = Encoding.GetEncodings().OrderBy(info => info.CodePage).ToArray();
-            lbEncodings.DisplayMember = "DisplayName";
             lbEncodings.Items.AddRange(encodings);
             for (int i = 0; i < encodings.Length; i++)
             {
@@ -94,6 +93,12 @@ namespace WeldaRel
                     }
                 }
             }
+        }
+
+        private void LbEncodings_Format(object sender, ListControlConvertEventArgs e)
+        {
+            EncodingInfo info = (EncodingInfo)e.ListItem;
+            e.Value = info.CodePage + "  " + info.Name;
         }
 
         private void LbEncodings_SelectedIndexChanged(object sender, EventArgs e)

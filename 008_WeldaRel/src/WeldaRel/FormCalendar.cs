@@ -10,6 +10,7 @@ namespace WeldaRel
         public FormCalendar()
         {
             InitializeComponent();
+            ClientSize = new System.Drawing.Size(monthCalendar1.Right + 12, monthCalendar1.Bottom + 47);
         }
 
         public MonthCalendar Calendar

@@ -45,11 +45,15 @@ namespace WeldaRel
         {
             get
             {
-                if (lvObjects.SelectedItems.Count == 0)
+                // Read from the items: under Mono SelectedItems stays empty until the list has a window.
+                foreach (ListViewItem item in lvObjects.Items)
                 {
-                    return null;
+                    if (item.Selected)
+                    {
+                        return item.Tag;
+                    }
                 }
-                return lvObjects.SelectedItems[0].Tag;
+                return null;
             }
         }
 

@@ -74,7 +74,7 @@ namespace WeldaRel.Config
             // colLevel
             // 
             this.colLevel.Text = "Уровень";
-            this.colLevel.Width = 120;
+            this.colLevel.Width = 140;
             // 
             // colKind
             // 

@@ -20,11 +20,15 @@ namespace WeldaRel.Config
         {
             get
             {
-                if (lvImages.SelectedItems.Count == 0)
+                // Read from the items: under Mono SelectedItems stays empty until the list has a window.
+                foreach (ListViewItem item in lvImages.Items)
                 {
-                    return null;
+                    if (item.Selected)
+                    {
+                        return item.Tag as ConfigImageResource;
+                    }
                 }
-                return lvImages.SelectedItems[0].Tag as ConfigImageResource;
+                return null;
             }
         }
 

@@ -46,7 +46,7 @@ namespace WeldaRel.Welcome
             this.lblCaption.ForeColor = System.Drawing.SystemColors.HotTrack;
             this.lblCaption.Location = new System.Drawing.Point(50, 6);
             this.lblCaption.Name = "lblCaption";
-            this.lblCaption.Size = new System.Drawing.Size(330, 18);
+            this.lblCaption.Size = new System.Drawing.Size(300, 18);
             this.lblCaption.TabIndex = 1;
             this.lblCaption.Click += new System.EventHandler(this.Run_Click);
             // 
@@ -58,32 +58,30 @@ namespace WeldaRel.Welcome
             this.lblDescription.ForeColor = System.Drawing.SystemColors.GrayText;
             this.lblDescription.Location = new System.Drawing.Point(50, 26);
             this.lblDescription.Name = "lblDescription";
-            this.lblDescription.Size = new System.Drawing.Size(330, 18);
+            this.lblDescription.Size = new System.Drawing.Size(300, 18);
             this.lblDescription.TabIndex = 2;
             // 
             // lnkSetup
             // 
             this.lnkSetup.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.lnkSetup.Location = new System.Drawing.Point(390, 8);
+            this.lnkSetup.Location = new System.Drawing.Point(360, 8);
             this.lnkSetup.Name = "lnkSetup";
-            this.lnkSetup.Size = new System.Drawing.Size(70, 16);
+            this.lnkSetup.Size = new System.Drawing.Size(100, 16);
             this.lnkSetup.TabIndex = 3;
             this.lnkSetup.TabStop = true;
             this.lnkSetup.Text = "Настройка";
-            this.lnkSetup.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             this.lnkSetup.Visible = false;
             this.lnkSetup.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.LnkSetup_LinkClicked);
             // 
             // lnkHelp
             // 
             this.lnkHelp.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.lnkHelp.Location = new System.Drawing.Point(390, 27);
+            this.lnkHelp.Location = new System.Drawing.Point(360, 27);
             this.lnkHelp.Name = "lnkHelp";
-            this.lnkHelp.Size = new System.Drawing.Size(70, 16);
+            this.lnkHelp.Size = new System.Drawing.Size(100, 16);
             this.lnkHelp.TabIndex = 4;
             this.lnkHelp.TabStop = true;
             this.lnkHelp.Text = "Справка";
-            this.lnkHelp.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             this.lnkHelp.Visible = false;
             this.lnkHelp.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.LnkHelp_LinkClicked);
             // 
