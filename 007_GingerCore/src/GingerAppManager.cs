@@ -2436,8 +2436,9 @@ namespace GingerCore
         /// Reads a file the user picks into the data set, with the reader that can read it; an
         /// XML data set is read directly.
         /// </summary>
-        public bool LoadDatasetFromFile(DataSet dataSet, string filter = null)
+        public bool LoadDatasetFromFile(out DataSet dataSet, string filter = null)
         {
+            dataSet = null;
             IDataSetReader[] readers = GetFileReaders();
             if (string.IsNullOrEmpty(filter))
             {
@@ -2460,6 +2461,7 @@ namespace GingerCore
                         SendMessage("Нет средства чтения файла", Path.GetFileName(fileName), MessageLevel.Warning);
                         return false;
                     }
+                    dataSet = new DataSet(Path.GetFileNameWithoutExtension(fileName));
                     dataSet.ReadXml(fileName);
                     return true;
                 }
@@ -2469,10 +2471,7 @@ namespace GingerCore
                 {
                     return false;
                 }
-                foreach (DataTable table in read.Tables)
-                {
-                    dataSet.Tables.Add(table.Copy());
-                }
+                dataSet = read;
                 return true;
             }
             catch (Exception ex)
@@ -2486,9 +2485,10 @@ namespace GingerCore
         /// Text copied from a spreadsheet: the first line holds the column names, the columns are
         /// separated by tabs.
         /// </summary>
-        public bool LoadDatasetFromClipboard(DataSet dataSet)
+        public bool LoadDatasetFromClipboard(out DataSet dataSet)
         {
-            string text = VisualComponentsManager.GetClipboardText();
+            dataSet = null;
+            string text = VisualComponentsManager.GetClipboardText() ?? string.Empty;
             string[] lines = text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
             if (lines.Length == 0)
             {
@@ -2515,6 +2515,7 @@ namespace GingerCore
                 }
                 table.Rows.Add(row);
             }
+            dataSet = new DataSet("Буфер");
             dataSet.Tables.Add(table);
             return true;
         }

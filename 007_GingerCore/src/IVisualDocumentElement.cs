@@ -1,9 +1,9 @@
 namespace GingerCore
 {
     /// <summary>
-    /// A screen element that shows a document.
+    /// A screen element that shows a document; it is shown and closed like any other element.
     /// </summary>
-    public interface IVisualDocumentElement
+    public interface IVisualDocumentElement : IVisualGingerElement
     {
         IGingerDocument Document { get; }
     }

@@ -199,7 +199,7 @@ namespace WeldaRel
 
         private bool SelectTabWithConfigID(int configID)
         {
-            BitButtonTab[] tabs = bitButtonTabLinkContainer1.GetTabs();
+            BitButtonTab[] tabs = bitButtonTabLinkContainer1.GetTabs().ToArray();
             foreach (BitButtonTab tab in tabs)
             {
                 if (tab.Tag == null)

@@ -10,6 +10,7 @@ using LanbeVex;
 using GingerCore;
 using GingerCore.Config;
 using GingerCore.Data;
+using ReflectionUtils = GingerCore.ReflectionUtils;
 
 using WeldaRel.Properties;
 

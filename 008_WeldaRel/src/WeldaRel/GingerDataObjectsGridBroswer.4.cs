@@ -13,6 +13,7 @@ using GingerCore.Config;
 using GingerCore.Helpers;
 using System.ComponentModel;
 using System.Linq;
+using ReflectionUtils = GingerCore.ReflectionUtils;
 
 #endregion using
 

@@ -15,6 +15,7 @@ namespace WeldaRel
     using WeldaRel.Config;
     using Ginger.LegacyImports;
     using LanbeVex;
+    using ShellUtils = GingerCore.ShellUtils;
 
     using WeldaRel.Welcome;
     using System.IO;
