@@ -1,5 +1,6 @@
 using GingerCore;
 using GingerCore.Config;
+using WeldaRel.Config;
 using GingerCore.Utils;
 using System;
 using System.Data;
