@@ -24,7 +24,7 @@ namespace WeldaRel
         {
             get
             {
-                int height = pnlControls.Padding.Vertical;
+                int height = Padding.Vertical + pnlControls.Padding.Vertical + 2;
                 foreach (Control c in _controls)
                 {
                     height += c.Height + c.Margin.Vertical;
@@ -98,7 +98,7 @@ namespace WeldaRel
         private void ResetWidths()
         {
             int width = pnlControls.ClientSize.Width - pnlControls.Padding.Horizontal;
-            if (pnlControls.VerticalScroll.Visible)
+            if (RequiedHeight - Padding.Vertical > pnlControls.ClientSize.Height)
             {
                 width -= SystemInformation.VerticalScrollBarWidth;
             }

@@ -87,18 +87,18 @@ namespace WeldaRel
             // 
             // tsbUp
             // 
-            this.tsbUp.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.tsbUp.Image = global::WeldaRel.Properties.Resources.nav_up_green;
             this.tsbUp.Name = "tsbUp";
-            this.tsbUp.Text = "Проверять раньше";
+            this.tsbUp.Text = "Выше";
+            this.tsbUp.ToolTipText = "Проверять раньше";
             this.tsbUp.Click += new System.EventHandler(this.tsbUp_Click);
             // 
             // tsbDown
             // 
-            this.tsbDown.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.tsbDown.Image = global::WeldaRel.Properties.Resources.nav_down_green;
             this.tsbDown.Name = "tsbDown";
-            this.tsbDown.Text = "Проверять позже";
+            this.tsbDown.Text = "Ниже";
+            this.tsbDown.ToolTipText = "Проверять позже";
             this.tsbDown.Click += new System.EventHandler(this.tsbDown_Click);
             // 
             // lstConditions
@@ -151,16 +151,16 @@ namespace WeldaRel
             this.tlpEdit.Name = "tlpEdit";
             this.tlpEdit.Padding = new System.Windows.Forms.Padding(2, 4, 2, 2);
             this.tlpEdit.RowCount = 9;
-            this.tlpEdit.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 26F));
-            this.tlpEdit.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 26F));
-            this.tlpEdit.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 26F));
-            this.tlpEdit.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 26F));
-            this.tlpEdit.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 26F));
-            this.tlpEdit.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 26F));
-            this.tlpEdit.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 26F));
-            this.tlpEdit.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 26F));
-            this.tlpEdit.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 26F));
-            this.tlpEdit.Size = new System.Drawing.Size(420, 240);
+            this.tlpEdit.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 28F));
+            this.tlpEdit.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 28F));
+            this.tlpEdit.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 28F));
+            this.tlpEdit.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 28F));
+            this.tlpEdit.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 28F));
+            this.tlpEdit.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 28F));
+            this.tlpEdit.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 28F));
+            this.tlpEdit.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 28F));
+            this.tlpEdit.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 28F));
+            this.tlpEdit.Size = new System.Drawing.Size(420, 258);
             this.tlpEdit.TabIndex = 2;
             // 
             // lblField
@@ -247,8 +247,8 @@ namespace WeldaRel
             // 
             // btnBackColor
             // 
-            this.btnBackColor.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnBackColor.Size = new System.Drawing.Size(100, 23);
+            this.btnBackColor.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.btnBackColor.Margin = new System.Windows.Forms.Padding(3, 1, 3, 1);
             this.btnBackColor.Click += new System.EventHandler(this.btnBackColor_Click);
             this.toolTip1.SetToolTip(this.btnBackColor, "Выбрать цвет");
             this.btnBackColor.Name = "btnBackColor";
@@ -256,10 +256,11 @@ namespace WeldaRel
             // 
             // btnBackColorReset
             // 
-            this.btnBackColorReset.Anchor = System.Windows.Forms.AnchorStyles.Left;
-            this.btnBackColorReset.Image = global::WeldaRel.Properties.Resources.delete2;
+            this.btnBackColorReset.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.btnBackColorReset.Margin = new System.Windows.Forms.Padding(0, 1, 3, 1);
+            this.btnBackColorReset.Text = "×";
             this.btnBackColorReset.Name = "btnBackColorReset";
-            this.btnBackColorReset.Size = new System.Drawing.Size(26, 23);
+            this.btnBackColorReset.Size = new System.Drawing.Size(30, 26);
             this.btnBackColorReset.TabIndex = 11;
             this.toolTip1.SetToolTip(this.btnBackColorReset, "Без цвета");
             this.btnBackColorReset.UseVisualStyleBackColor = true;
@@ -275,8 +276,8 @@ namespace WeldaRel
             // 
             // btnForeColor
             // 
-            this.btnForeColor.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnForeColor.Size = new System.Drawing.Size(100, 23);
+            this.btnForeColor.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.btnForeColor.Margin = new System.Windows.Forms.Padding(3, 1, 3, 1);
             this.btnForeColor.Click += new System.EventHandler(this.btnForeColor_Click);
             this.toolTip1.SetToolTip(this.btnForeColor, "Выбрать цвет");
             this.btnForeColor.Name = "btnForeColor";
@@ -284,10 +285,11 @@ namespace WeldaRel
             // 
             // btnForeColorReset
             // 
-            this.btnForeColorReset.Anchor = System.Windows.Forms.AnchorStyles.Left;
-            this.btnForeColorReset.Image = global::WeldaRel.Properties.Resources.delete2;
+            this.btnForeColorReset.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.btnForeColorReset.Margin = new System.Windows.Forms.Padding(0, 1, 3, 1);
+            this.btnForeColorReset.Text = "×";
             this.btnForeColorReset.Name = "btnForeColorReset";
-            this.btnForeColorReset.Size = new System.Drawing.Size(26, 23);
+            this.btnForeColorReset.Size = new System.Drawing.Size(30, 26);
             this.btnForeColorReset.TabIndex = 14;
             this.toolTip1.SetToolTip(this.btnForeColorReset, "Без цвета");
             this.btnForeColorReset.UseVisualStyleBackColor = true;

@@ -194,8 +194,10 @@ namespace WeldaRel
         {
             bool needsValue = method != TokenMethod.IsEmpty && method != TokenMethod.NotEmpty;
             tbValue.Enabled = needsValue;
-            lblValueTo.Visible = method == TokenMethod.Between;
-            tbValueTo.Visible = method == TokenMethod.Between;
+            bool between = method == TokenMethod.Between;
+            lblValueTo.Visible = between;
+            tbValueTo.Visible = between;
+            tlpEdit.RowStyles[tlpEdit.GetRow(tbValueTo)].Height = between ? 28F : 0F;
         }
 
         private void ResetPreview()

@@ -79,7 +79,7 @@ namespace WeldaRel
         /// <summary>
         /// The filter in words: the quick search, or the conditions grouped by field.
         /// </summary>
-        public static string GetFilterDescription(IGingerFilterEngine engine)
+        private static string GetFilterDescription(IGingerFilterEngine engine)
         {
             if (engine == null || !engine.FilterExists)
             {

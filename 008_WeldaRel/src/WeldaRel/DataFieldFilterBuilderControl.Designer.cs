@@ -22,16 +22,14 @@ namespace WeldaRel
             this.pnlToken = new System.Windows.Forms.Panel();
             this.btnAdd = new System.Windows.Forms.Button();
             this.andOrFields = new WeldaRel.DataFieldFilterAndOrControl();
-            this.toolStrip1 = new System.Windows.Forms.ToolStrip();
-            this.tsbClear = new System.Windows.Forms.ToolStripButton();
-            this.tsbLoad = new System.Windows.Forms.ToolStripButton();
-            this.tsbSave = new System.Windows.Forms.ToolStripButton();
+            this.btnClear = new System.Windows.Forms.Button();
+            this.btnLoad = new System.Windows.Forms.Button();
+            this.btnSave = new System.Windows.Forms.Button();
             this.cmbField = new System.Windows.Forms.ComboBox();
             this.lblField = new System.Windows.Forms.Label();
             this.flpTokens = new System.Windows.Forms.FlowLayoutPanel();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.pnlEdit.SuspendLayout();
-            this.toolStrip1.SuspendLayout();
             this.SuspendLayout();
             // 
             // pnlEdit
@@ -39,7 +37,9 @@ namespace WeldaRel
             this.pnlEdit.Controls.Add(this.pnlToken);
             this.pnlEdit.Controls.Add(this.btnAdd);
             this.pnlEdit.Controls.Add(this.andOrFields);
-            this.pnlEdit.Controls.Add(this.toolStrip1);
+            this.pnlEdit.Controls.Add(this.btnClear);
+            this.pnlEdit.Controls.Add(this.btnLoad);
+            this.pnlEdit.Controls.Add(this.btnSave);
             this.pnlEdit.Controls.Add(this.cmbField);
             this.pnlEdit.Controls.Add(this.lblField);
             this.pnlEdit.Dock = System.Windows.Forms.DockStyle.Top;
@@ -87,47 +87,41 @@ namespace WeldaRel
             this.toolTip1.SetToolTip(this.andOrFields, "Связка условий разных полей");
             this.andOrFields.IsORChanged += new System.EventHandler(this.andOrFields_IsORChanged);
             // 
-            // toolStrip1
+            // btnSave
             // 
-            this.toolStrip1.CanOverflow = false;
-            this.toolStrip1.Dock = System.Windows.Forms.DockStyle.Right;
-            this.toolStrip1.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
-            this.toolStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.tsbClear,
-            this.tsbLoad,
-            this.tsbSave});
-            this.toolStrip1.Location = new System.Drawing.Point(686, 2);
-            this.toolStrip1.Name = "toolStrip1";
-            this.toolStrip1.RenderMode = System.Windows.Forms.ToolStripRenderMode.System;
-            this.toolStrip1.Size = new System.Drawing.Size(79, 24);
-            this.toolStrip1.TabIndex = 5;
+            this.btnSave.Dock = System.Windows.Forms.DockStyle.Right;
+            this.btnSave.Location = new System.Drawing.Point(705, 2);
+            this.btnSave.Name = "btnSave";
+            this.btnSave.Size = new System.Drawing.Size(60, 24);
+            this.btnSave.TabIndex = 7;
+            this.btnSave.Text = "Сохр.";
+            this.toolTip1.SetToolTip(this.btnSave, "Сохранить фильтр под именем");
+            this.btnSave.UseVisualStyleBackColor = true;
+            this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
             // 
-            // tsbClear
+            // btnLoad
             // 
-            this.tsbClear.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.tsbClear.Image = global::WeldaRel.Properties.Resources.funnel_delete;
-            this.tsbClear.Name = "tsbClear";
-            this.tsbClear.Size = new System.Drawing.Size(23, 21);
-            this.tsbClear.Text = "Очистить условия";
-            this.tsbClear.Click += new System.EventHandler(this.tsbClear_Click);
+            this.btnLoad.Dock = System.Windows.Forms.DockStyle.Right;
+            this.btnLoad.Location = new System.Drawing.Point(645, 2);
+            this.btnLoad.Name = "btnLoad";
+            this.btnLoad.Size = new System.Drawing.Size(60, 24);
+            this.btnLoad.TabIndex = 6;
+            this.btnLoad.Text = "Загр.";
+            this.toolTip1.SetToolTip(this.btnLoad, "Загрузить сохраненный фильтр");
+            this.btnLoad.UseVisualStyleBackColor = true;
+            this.btnLoad.Click += new System.EventHandler(this.btnLoad_Click);
             // 
-            // tsbLoad
+            // btnClear
             // 
-            this.tsbLoad.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.tsbLoad.Image = global::WeldaRel.Properties.Resources.funnel_preferences;
-            this.tsbLoad.Name = "tsbLoad";
-            this.tsbLoad.Size = new System.Drawing.Size(23, 21);
-            this.tsbLoad.Text = "Загрузить сохраненный фильтр";
-            this.tsbLoad.Click += new System.EventHandler(this.tsbLoad_Click);
-            // 
-            // tsbSave
-            // 
-            this.tsbSave.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.tsbSave.Image = global::WeldaRel.Properties.Resources.disk_blue;
-            this.tsbSave.Name = "tsbSave";
-            this.tsbSave.Size = new System.Drawing.Size(23, 21);
-            this.tsbSave.Text = "Сохранить фильтр";
-            this.tsbSave.Click += new System.EventHandler(this.tsbSave_Click);
+            this.btnClear.Dock = System.Windows.Forms.DockStyle.Right;
+            this.btnClear.Location = new System.Drawing.Point(575, 2);
+            this.btnClear.Name = "btnClear";
+            this.btnClear.Size = new System.Drawing.Size(70, 24);
+            this.btnClear.TabIndex = 5;
+            this.btnClear.Text = "Очистить";
+            this.toolTip1.SetToolTip(this.btnClear, "Удалить все условия");
+            this.btnClear.UseVisualStyleBackColor = true;
+            this.btnClear.Click += new System.EventHandler(this.btnClear_Click);
             // 
             // cmbField
             // 
@@ -172,8 +166,6 @@ namespace WeldaRel
             this.Size = new System.Drawing.Size(767, 30);
             this.pnlEdit.ResumeLayout(false);
             this.pnlEdit.PerformLayout();
-            this.toolStrip1.ResumeLayout(false);
-            this.toolStrip1.PerformLayout();
             this.ResumeLayout(false);
         }
 
@@ -183,10 +175,9 @@ namespace WeldaRel
         private System.Windows.Forms.Panel pnlToken;
         private System.Windows.Forms.Button btnAdd;
         private WeldaRel.DataFieldFilterAndOrControl andOrFields;
-        private System.Windows.Forms.ToolStrip toolStrip1;
-        private System.Windows.Forms.ToolStripButton tsbClear;
-        private System.Windows.Forms.ToolStripButton tsbLoad;
-        private System.Windows.Forms.ToolStripButton tsbSave;
+        private System.Windows.Forms.Button btnClear;
+        private System.Windows.Forms.Button btnLoad;
+        private System.Windows.Forms.Button btnSave;
         private System.Windows.Forms.ComboBox cmbField;
         private System.Windows.Forms.Label lblField;
         private System.Windows.Forms.FlowLayoutPanel flpTokens;

@@ -54,12 +54,12 @@ namespace WeldaRel
         {
             get
             {
-                return tsbSave.Visible;
+                return btnSave.Visible;
             }
             set
             {
-                tsbSave.Visible = value;
-                tsbLoad.Visible = value;
+                btnSave.Visible = value;
+                btnLoad.Visible = value;
             }
         }
 
@@ -162,7 +162,7 @@ namespace WeldaRel
 
         private void ResetSaveButtons()
         {
-            tsbSave.Enabled = _builder != null && _builder.GetAllTokens().Length > 0;
+            btnSave.Enabled = _builder != null && _builder.GetAllTokens().Length > 0;
         }
 
         private void SetEditor(DataFieldFilterTokenEditControl editor)
@@ -297,7 +297,7 @@ namespace WeldaRel
             Button button = new Button();
             button.FlatStyle = FlatStyle.Flat;
             button.FlatAppearance.BorderSize = 0;
-            button.Image = Properties.Resources.delete2;
+            button.Text = "×";
             button.Size = new Size(20, 23);
             button.Margin = new Padding(0, 2, 4, 2);
             button.Tag = token;
@@ -359,7 +359,7 @@ namespace WeldaRel
             _builder.RaiseFilterChangedEvent();
         }
 
-        private void tsbClear_Click(object sender, EventArgs e)
+        private void btnClear_Click(object sender, EventArgs e)
         {
             if (_builder != null)
             {
@@ -367,12 +367,12 @@ namespace WeldaRel
             }
         }
 
-        private void tsbLoad_Click(object sender, EventArgs e)
+        private void btnLoad_Click(object sender, EventArgs e)
         {
             LoadFilterSettings?.Invoke(this, EventArgs.Empty);
         }
 
-        private void tsbSave_Click(object sender, EventArgs e)
+        private void btnSave_Click(object sender, EventArgs e)
         {
             if (_builder == null || _builder.GetAllTokens().Length == 0)
             {

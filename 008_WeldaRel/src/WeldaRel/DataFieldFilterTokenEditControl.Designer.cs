@@ -52,7 +52,7 @@ namespace WeldaRel
             this.btnRemove.Dock = System.Windows.Forms.DockStyle.Right;
             this.btnRemove.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.btnRemove.FlatAppearance.BorderSize = 0;
-            this.btnRemove.Image = global::WeldaRel.Properties.Resources.delete2;
+            this.btnRemove.Text = "×";
             this.btnRemove.Location = new System.Drawing.Point(276, 0);
             this.btnRemove.Name = "btnRemove";
             this.btnRemove.Size = new System.Drawing.Size(24, 24);

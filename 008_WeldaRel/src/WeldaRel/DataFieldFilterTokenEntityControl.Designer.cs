@@ -34,7 +34,7 @@ namespace WeldaRel
             // 
             // btnClear
             // 
-            this.btnClear.Image = global::WeldaRel.Properties.Resources.clear_16;
+            this.btnClear.Text = "×";
             this.btnClear.Location = new System.Drawing.Point(121, 0);
             this.btnClear.Name = "btnClear";
             this.btnClear.Size = new System.Drawing.Size(24, 24);

@@ -127,8 +127,15 @@ namespace WeldaRel
             }
         }
 
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            FitHeight();
+        }
+
         private void ValueControllersAutoEditorForm_Shown(object sender, EventArgs e)
         {
+            FitHeight();
             valueControllersAutoFormContainer1.SetFocusToFirst();
         }
     }

@@ -46,12 +46,6 @@ namespace WeldaRel
             }
         }
 
-        [Browsable(false)]
-        public ValueControllerSet ValuesController
-        {
-            get { return _set; }
-        }
-
         public void SetValuesController(ValueControllerSet value)
         {
             flpInputs.SuspendLayout();

@@ -60,26 +60,26 @@ namespace WeldaRel.Config
             // 
             // tsbNew
             // 
-            this.tsbNew.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.tsbNew.Image = global::WeldaRel.Properties.Resources.document_new;
             this.tsbNew.Name = "tsbNew";
-            this.tsbNew.Text = "Новый текст";
+            this.tsbNew.Text = "Новый";
+            this.tsbNew.ToolTipText = "Новый текст";
             this.tsbNew.Click += new System.EventHandler(this.tsbNew_Click);
             // 
             // tsbOpen
             // 
-            this.tsbOpen.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.tsbOpen.Image = global::WeldaRel.Properties.Resources.open_folder_16;
             this.tsbOpen.Name = "tsbOpen";
-            this.tsbOpen.Text = "Открыть файл";
+            this.tsbOpen.Text = "Открыть";
+            this.tsbOpen.ToolTipText = "Загрузить текст из файла";
             this.tsbOpen.Click += new System.EventHandler(this.tsbOpen_Click);
             // 
             // tsbSaveFile
             // 
-            this.tsbSaveFile.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.tsbSaveFile.Image = global::WeldaRel.Properties.Resources.saveas_alt_16;
             this.tsbSaveFile.Name = "tsbSaveFile";
-            this.tsbSaveFile.Text = "Сохранить в файл";
+            this.tsbSaveFile.Text = "В файл";
+            this.tsbSaveFile.ToolTipText = "Сохранить текст в файл";
             this.tsbSaveFile.Click += new System.EventHandler(this.tsbSaveFile_Click);
             // 
             // toolStripSeparator1

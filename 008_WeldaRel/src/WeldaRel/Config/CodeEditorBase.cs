@@ -27,7 +27,7 @@ namespace WeldaRel.Config
             "exec", "execute", "go", "primary", "key", "foreign", "references", "default", "asc", "desc",
             "int", "bigint", "smallint", "bit", "decimal", "numeric", "float", "money", "varchar",
             "nvarchar", "char", "nchar", "text", "datetime", "date", "uniqueidentifier", "output",
-            "transaction", "commit", "rollback", "with", "nolock", "cast", "convert", "isnull", "count",
+            "transaction", "commit", "rollback", "with", "nolock", "add", "column", "constraint", "use", "cast", "convert", "isnull", "count",
             "sum", "min", "max", "avg", "getdate"
         };
 

@@ -17,11 +17,6 @@ namespace WeldaRel.Config
             get { return _editor.TextBox.TextLength; }
         }
 
-        public string TextContent
-        {
-            get { return _editor.TextBox.Text; }
-        }
-
         /// <summary>
         /// Replaces length characters from offset with text and puts the caret after it.
         /// </summary>

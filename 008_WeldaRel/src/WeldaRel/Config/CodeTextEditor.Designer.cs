@@ -38,6 +38,7 @@ namespace WeldaRel.Config
             this.rtbCode.Text = "";
             this.rtbCode.WordWrap = false;
             this.rtbCode.TextChanged += new System.EventHandler(this.rtbCode_TextChanged);
+            this.rtbCode.HandleCreated += new System.EventHandler(this.rtbCode_HandleCreated);
             this.rtbCode.VScroll += new System.EventHandler(this.rtbCode_VScroll);
             this.rtbCode.Resize += new System.EventHandler(this.rtbCode_Resize);
             // 

@@ -29,8 +29,6 @@ namespace WeldaRel.Config
             _document = new CodeTextDocument(this);
         }
 
-        public event EventHandler CodeChanged;
-
         [Browsable(false)]
         public CodeTextDocument Document
         {
@@ -64,12 +62,6 @@ namespace WeldaRel.Config
                 rtbCode.Text = value ?? string.Empty;
                 ColorizeNow();
             }
-        }
-
-        public bool ReadOnly
-        {
-            get { return rtbCode.ReadOnly; }
-            set { rtbCode.ReadOnly = value; }
         }
 
         internal RichTextBox TextBox
@@ -166,7 +158,6 @@ namespace WeldaRel.Config
                     }
                 }
                 rtbCode.Select(selectionStart, selectionLength);
-                rtbCode.SelectionColor = rtbCode.ForeColor;
             }
             finally
             {
@@ -185,13 +176,21 @@ namespace WeldaRel.Config
             timerColor.Stop();
             timerColor.Start();
             pnlLineNumbers.Invalidate();
-            CodeChanged?.Invoke(this, EventArgs.Empty);
         }
 
         private void timerColor_Tick(object sender, EventArgs e)
         {
             timerColor.Stop();
             Colorize();
+        }
+
+        /// <summary>
+        /// Colours set before the text box had a window are lost, so the text is coloured again.
+        /// </summary>
+        private void rtbCode_HandleCreated(object sender, EventArgs e)
+        {
+            timerColor.Stop();
+            timerColor.Start();
         }
 
         private void rtbCode_VScroll(object sender, EventArgs e)

@@ -69,7 +69,6 @@ namespace WeldaRel.Config
             // 
             // tsbUp
             // 
-            this.tsbUp.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.tsbUp.Image = global::WeldaRel.Properties.Resources.nav_up_green;
             this.tsbUp.Name = "tsbUp";
             this.tsbUp.Text = "Выше";
@@ -77,7 +76,6 @@ namespace WeldaRel.Config
             // 
             // tsbDown
             // 
-            this.tsbDown.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.tsbDown.Image = global::WeldaRel.Properties.Resources.nav_down_green;
             this.tsbDown.Name = "tsbDown";
             this.tsbDown.Text = "Ниже";
@@ -89,18 +87,18 @@ namespace WeldaRel.Config
             // 
             // tsbCheckAll
             // 
-            this.tsbCheckAll.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.tsbCheckAll.Image = global::WeldaRel.Properties.Resources.checked_16;
             this.tsbCheckAll.Name = "tsbCheckAll";
-            this.tsbCheckAll.Text = "Отметить все";
+            this.tsbCheckAll.Text = "Все";
+            this.tsbCheckAll.ToolTipText = "Отметить все";
             this.tsbCheckAll.Click += new System.EventHandler(this.tsbCheckAll_Click);
             // 
             // tsbUncheckAll
             // 
-            this.tsbUncheckAll.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
             this.tsbUncheckAll.Image = global::WeldaRel.Properties.Resources.uncheced_16;
             this.tsbUncheckAll.Name = "tsbUncheckAll";
-            this.tsbUncheckAll.Text = "Снять все отметки";
+            this.tsbUncheckAll.Text = "Ни одного";
+            this.tsbUncheckAll.ToolTipText = "Снять все отметки";
             this.tsbUncheckAll.Click += new System.EventHandler(this.tsbUncheckAll_Click);
             // 
             // toolStripSeparator2

@@ -5,10 +5,10 @@ using System.Windows.Forms;
 namespace WeldaRel.Grids
 {
     /// <summary>
-    /// Shows a yes/no value as text with the edit button of DataGridViewLabelButtonCell, so the
-    /// value is changed only through the button.
+    /// A yes/no value shown as the face of a button, so the value is changed only through the
+    /// button (CellContentClick) and never by a stray click on a check box.
     /// </summary>
-    public class DataGridViewBoolButtonCell : DataGridViewLabelButtonCell
+    public class DataGridViewBoolButtonCell : DataGridViewButtonCell
     {
         protected override object GetFormattedValue(object value, int rowIndex, ref DataGridViewCellStyle cellStyle, TypeConverter valueTypeConverter, TypeConverter formattedValueTypeConverter, DataGridViewDataErrorContexts context)
         {

@@ -3,15 +3,15 @@ using System.Windows.Forms;
 namespace WeldaRel.Grids
 {
     /// <summary>
-    /// Column of a yes/no field that is protected from a stray click: the value shows as text
-    /// and is changed through the cell's edit button (CellContentClick).
+    /// Column of a yes/no field that is protected from a stray click: the value shows as the text
+    /// of a button, and the button (CellContentClick) leads to the field's editor.
     /// </summary>
-    public class DataGridViewBoolButtonColumn : DataGridViewColumn
+    public class DataGridViewBoolButtonColumn : DataGridViewButtonColumn
     {
         public DataGridViewBoolButtonColumn()
-            : base(new DataGridViewBoolButtonCell())
         {
-            DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleCenter;
+            CellTemplate = new DataGridViewBoolButtonCell();
+            FlatStyle = FlatStyle.Popup;
         }
     }
 }
