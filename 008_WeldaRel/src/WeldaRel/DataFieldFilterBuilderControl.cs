@@ -21,6 +21,7 @@ namespace WeldaRel
         private DataFieldsFilterBuilder _builder;
         private DataFieldFilterTokenEditControl _editor;
         private bool _resizing;
+        private int _lastWidth;
 
         public DataFieldFilterBuilderControl()
         {
@@ -151,10 +152,18 @@ namespace WeldaRel
             ControlRelease?.Invoke(this, EventArgs.Empty);
         }
 
+        /// <summary>
+        /// A new width may wrap the conditions onto another number of lines.
+        /// </summary>
         protected override void OnSizeChanged(EventArgs e)
         {
             base.OnSizeChanged(e);
-            if (!_resizing && flpTokens.Controls.Count > 0 && Height != FixedHeight)
+            if (_resizing || Width == _lastWidth)
+            {
+                return;
+            }
+            _lastWidth = Width;
+            if (flpTokens.Controls.Count > 0)
             {
                 ResetHeight();
             }
