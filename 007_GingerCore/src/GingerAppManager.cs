@@ -1889,6 +1889,23 @@ namespace GingerCore
             return true;
         }
 
+        /// <summary>
+        /// Lets the user choose one of the field's fixed pairs.
+        /// </summary>
+        public bool SelectCompaundItem(DataFieldKeyValuePair field, out CompaundItem item, object initialKeyValue)
+        {
+            item = null;
+            CompaundItem[] items = field.GetItems();
+            object initial = items.FirstOrDefault(i => Equals(Convert.ToString(i.Key), Convert.ToString(initialKeyValue)));
+            object selected;
+            if (!VisualComponentsManager.SelectItem(items, field.Caption, field.Description, out selected, "Display", true, null, initial))
+            {
+                return false;
+            }
+            item = selected as CompaundItem;
+            return item != null;
+        }
+
         public bool SelectEntity(int entityID, out CompaundItem item, object initialKeyValue)
         {
             item = null;

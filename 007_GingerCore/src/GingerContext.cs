@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
+using System.Text.RegularExpressions;
 
 namespace GingerCore
 {
@@ -147,6 +148,18 @@ namespace GingerCore
         public string GetStringOrEmpty(string name)
         {
             return ValueUtils.ValueToString(this[name]);
+        }
+
+        /// <summary>
+        /// The text with each [Name] replaced by the context's value of that name as text.
+        /// </summary>
+        public string ReplaceContextByValues(string text)
+        {
+            if (string.IsNullOrEmpty(text))
+            {
+                return text;
+            }
+            return Regex.Replace(text, @"\[(\w+)\]", match => GetStringOrEmpty(match.Groups[1].Value));
         }
 
         public void Join(IGingerValuesContext context)

@@ -20,5 +20,10 @@ namespace GingerCore
         IGingerFormatter Formatter { get; }
 
         string GetDisplayName();
+
+        /// <summary>
+        /// The entity's records as key and display value.
+        /// </summary>
+        CompaundItem[] GetItems();
     }
 }

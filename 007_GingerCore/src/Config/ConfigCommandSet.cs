@@ -2,7 +2,7 @@ namespace GingerCore.Config
 {
     /// <summary>
     /// The commands a table controller reads and writes its table with. An operation is allowed
-    /// when its command is set.
+    /// by the owner's rights, or, without an owner, when its command is set.
     /// </summary>
     public class ConfigCommandSet
     {
@@ -28,17 +28,22 @@ namespace GingerCore.Config
 
         public bool AllowInsert
         {
-            get { return InsertCommand != null; }
+            get { return Owner != null ? Owner.AllowAdd : InsertCommand != null; }
         }
 
         public bool AllowUpdate
         {
-            get { return UpdateCommand != null; }
+            get { return Owner != null ? Owner.AllowUpdate : UpdateCommand != null; }
         }
 
         public bool AllowDelete
         {
-            get { return DeleteCommand != null; }
+            get { return Owner != null ? Owner.AllowDelete : DeleteCommand != null; }
+        }
+
+        public bool IsEditable
+        {
+            get { return AllowInsert || AllowUpdate || AllowDelete; }
         }
     }
 }

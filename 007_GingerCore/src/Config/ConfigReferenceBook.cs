@@ -26,7 +26,7 @@ namespace GingerCore.Config
 
         [Configurable(typeof(ConfigEntityInfo)), ConfigOptional, ConfigDisposable(0)]
         [PropertyDisplayName("Сущность")]
-        public int EntityID { get; set; }
+        public int EntityInfoID { get; set; }
 
         [Configurable, ConfigOptional]
         [PropertyDisplayName("Поле отображения")]

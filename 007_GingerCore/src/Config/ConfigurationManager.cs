@@ -1201,7 +1201,7 @@ namespace GingerCore.Config
             List<ConfigReferenceBook> result = new List<ConfigReferenceBook>();
             foreach (ConfigReferenceBook book in ReferenceBooks.GetSortedItems())
             {
-                if (entityID != 0 && book.EntityID == entityID)
+                if (entityID != 0 && book.EntityInfoID == entityID)
                 {
                     result.Add(book);
                 }

@@ -653,7 +653,7 @@ namespace WeldaRel
             }
 
             string flt;
-            if (InputUtils.SelectString(fltList.ToArray(), "Выберите фильтр", string.Empty, out flt, default(List<ComboBox>), VisualStyler.TryGetVisualStyler(_controller.AppManager)))
+            if (InputUtils.SelectString(fltList.ToArray(), "Выберите фильтр", string.Empty, out flt, null, VisualStyler.TryGetVisualStyler(_controller.AppManager)))
             {
                 string entryName = "Filter_" + flt;
                 string sf = this._controller.AppManager.Settings.ReadStringProperty(_controller.ConfigID, entryName, string.Empty);

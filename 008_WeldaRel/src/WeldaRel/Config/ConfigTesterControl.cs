@@ -146,7 +146,7 @@ namespace WeldaRel.Config
             }
             foreach (ConfigTestingResult result in results)
             {
-                AddResult(result.Level, kind, result.Config ?? tested, result.Message);
+                AddResult(result.Level, kind, result.Item ?? tested, result.Message);
             }
         }
 
