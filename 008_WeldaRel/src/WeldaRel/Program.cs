@@ -1,0 +1,61 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using GingerCore;
+using GingerCore.Config;
+
+namespace WeldaRel
+{
+    static class Program
+    {
+        /// <summary>
+        /// WeldaRel.exe &lt;configuration file&gt; [--dev]: an .xml project file, or a .gcfg/.ecfg
+        /// runtime file.
+        /// </summary>
+        [STAThread]
+        static int Main(string[] args)
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+
+            string adress = null;
+            bool developeMode = false;
+            foreach (string arg in args)
+            {
+                if (arg == "--dev")
+                {
+                    developeMode = true;
+                }
+                else
+                {
+                    adress = AppUtils.GetConfigFile(arg);
+                }
+            }
+            if (string.IsNullOrEmpty(adress))
+            {
+                return Fail("Укажите файл конфигурации: WeldaRel.exe <файл> [--dev]");
+            }
+
+            ConfigSourceItem source = new ConfigSourceItem
+            {
+                DisplayName = Path.GetFileNameWithoutExtension(adress),
+                SourceType = Path.GetExtension(adress).Equals(".xml", StringComparison.OrdinalIgnoreCase) ? ConfigSourceType.file : ConfigSourceType.ext_file,
+                Adress = adress
+            };
+            GingerAppManager app = new GingerAppManager(Application.StartupPath, AppUtils.GetHomePath(source), Environment.UserName, developeMode);
+            if (!app.LoadConfiguration(source, out string errorMessage))
+            {
+                return Fail(errorMessage);
+            }
+            Application.Run(new GingerMainForm { AppManager = app });
+            return 0;
+        }
+
+        private static int Fail(string message)
+        {
+            Console.Error.WriteLine(message);
+            MessageBox.Show(message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            return 1;
+        }
+    }
+}
