@@ -1257,7 +1257,7 @@ namespace GingerCore.Config
                 {
                 }
             }
-            return Environment.UserName;
+            return _appManager != null ? _appManager.UserName : Environment.UserName;
         }
         #endregion
 

@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using GingerCore;
+using GingerCore.Config;
+using WeldaRel;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// The program as Program.Main starts it: the sample configuration loaded into a home folder
+    /// of the test's own and the main form shown.
+    /// </summary>
+    public sealed class ShellRun : IDisposable
+    {
+        public static readonly string RootPath = FindRoot();
+
+        public string HomePath { get; } = Path.Combine(Path.GetTempPath(), "weldarel-" + Guid.NewGuid().ToString("N"));
+        public GingerAppManager App { get; private set; }
+        public GingerMainForm Form { get; private set; }
+
+        public ShellRun(string configFile = null, bool developeMode = false)
+        {
+            Directory.CreateDirectory(HomePath);
+            Start(configFile ?? Path.Combine(RootPath, "samples", "demo", "demo.xml"), developeMode);
+        }
+
+        public void Start(string configFile, bool developeMode = false)
+        {
+            var source = new ConfigSourceItem { DisplayName = Path.GetFileNameWithoutExtension(configFile), SourceType = ConfigSourceType.file, Adress = configFile, HomePath = HomePath };
+            App = new GingerAppManager(Path.GetDirectoryName(typeof(GingerMainForm).Assembly.Location), HomePath, "tester", developeMode);
+            if (!App.LoadConfiguration(source, out string error))
+            {
+                throw new InvalidOperationException(error);
+            }
+            App.SilenceExit = true;
+            Form = new GingerMainForm { AppManager = App };
+            Form.Show();
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Closes the main form as the user does; the settings are written on the way.
+        /// </summary>
+        public void Close()
+        {
+            Form.Close();
+            Application.DoEvents();
+            Form.Dispose();
+        }
+
+        public T Find<T>(Func<T, bool> match = null) where T : Control
+        {
+            return All<T>(Form).FirstOrDefault(c => match == null || match(c));
+        }
+
+        public static System.Collections.Generic.IEnumerable<T> All<T>(Control parent) where T : Control
+        {
+            foreach (Control child in parent.Controls)
+            {
+                if (child is T found)
+                {
+                    yield return found;
+                }
+                foreach (T inner in All<T>(child))
+                {
+                    yield return inner;
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            if (!Form.IsDisposed)
+            {
+                Close();
+            }
+            Directory.Delete(HomePath, true);
+        }
+
+        private static string FindRoot()
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "Enterprise.sln")))
+            {
+                dir = Path.GetDirectoryName(dir);
+            }
+            return dir;
+        }
+    }
+}
