@@ -375,6 +375,11 @@ namespace WeldaRel
             {
                 BuildDefaultHelpMenu();
             }
+
+            // Mono's ToolStripPanel keeps the height of one row, which hides the quick buttons'
+            // row under the menu.
+            toolStripContainer1.TopToolStripPanel.AutoSize = false;
+            toolStripContainer1.TopToolStripPanel.Height = toolStrip1.Items.Count > 0 ? toolStrip1.Bottom : menuStrip1.Bottom;
         }
 
         /// <summary>
