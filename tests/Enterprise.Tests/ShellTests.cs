@@ -1,8 +1,14 @@
+using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using GingerCore;
 using GingerCore.Config;
+using LanbeVex;
+using WeldaRel;
+using WeldaRel.Welcome;
 using Xunit;
 
 namespace Enterprise.Tests
@@ -41,6 +47,79 @@ namespace Enterprise.Tests
             Assert.False(app.LoadConfiguration(source, out error));
             Assert.False(string.IsNullOrEmpty(error));
             File.Delete(broken);
+        }
+    
+        [Fact]
+        public void WelcomeListsRootItemsAndItsItemsRunThroughTheMenuActions()
+        {
+            using (var run = new ShellRun())
+            {
+                var welcome = run.Find<WelcomeMenuComponent>();
+                Assert.NotNull(welcome);
+                Button root = ShellRun.All<Button>(run.Find<WelcomeLeftPanel>()).Single();
+                Assert.Equal("Главная", root.Text);
+                root.PerformClick();
+                WelcomeMenuItem[] items = ShellRun.All<WelcomeMenuItem>(welcome).ToArray();
+                Assert.Equal(new[] { "Начало работы", "Собрать пакет обновления" }, items.Select(i => i.Caption));
+
+                run.Find<TabsContainer>().DeleteControl(welcome);
+                Assert.Null(run.Find<WelcomeMenuComponent>());
+                ToolStripMenuItem main = (ToolStripMenuItem)run.Find<MenuStrip>().Items[0];
+                main.DropDownItems[0].PerformClick();
+                Application.DoEvents();
+                Assert.NotNull(run.Find<WelcomeMenuComponent>());
+            }
+        }
+
+        [Fact]
+        public void MessagesGoToAPopupOrNowhereWhileBusyAndTheLogShowsThemAll()
+        {
+            using (var run = new ShellRun())
+            {
+                run.App.SendMessage("Первое сообщение", "Проверка", MessageLevel.Warning);
+                Application.DoEvents();
+                FormPopupInfo popup = Application.OpenForms.OfType<FormPopupInfo>().Single();
+                Assert.Contains(ShellRun.All<Control>(popup), c => c.Text.Contains("Первое сообщение"));
+                popup.Close();
+
+                run.App.SendProgressStart("Работа", 3, true);
+                run.App.SendMessage("Второе сообщение", "Проверка", MessageLevel.Error);
+                Application.DoEvents();
+                Assert.Empty(Application.OpenForms.OfType<FormPopupInfo>());
+                run.App.SendProgressEnd();
+
+                run.App.ShowLog(false, VisualElementLocation.main);
+                Application.DoEvents();
+                ListView log = run.Find<MessageLogViewer>().Controls.OfType<ListView>().Single();
+                Assert.Equal(2, log.VirtualListSize);
+            }
+        }
+
+        [Fact]
+        public void HiddenMenuItemsWindowBoundsAndAppearanceComeBackAfterARestart()
+        {
+            using (var run = new ShellRun())
+            {
+                ToolStripMenuItem help = run.Find<MenuStrip>().Items.OfType<ToolStripMenuItem>().Single(i => i.Text == WeldaRel.Properties.Resources.strHelp);
+                help.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Настроить меню").PerformClick();
+                MenuSetupControl setup = run.Find<MenuSetupControl>();
+                TreeNode package = ShellRun.All<TreeView>(setup).Single().Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Собрать пакет обновления");
+                package.Checked = false;
+                ShellRun.All<Button>(setup).Single(b => b.Text == "Применить").PerformClick();
+                Assert.Single(((ToolStripMenuItem)run.Find<MenuStrip>().Items[0]).DropDownItems);
+
+                help.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Внешний вид").PerformClick();
+                Assert.NotNull(run.Find<PropertyGrid>());
+                run.Form.Bounds = new Rectangle(30, 20, 520, 400);
+                run.Close();
+                Assert.True(File.Exists(Path.Combine(run.HomePath, "Settings.xml")));
+                Assert.True(File.Exists(Path.Combine(run.HomePath, "vstyler.xml")));
+
+                run.Start(Path.Combine(ShellRun.RootPath, "samples", "demo", "demo.xml"));
+                ToolStripMenuItem main = (ToolStripMenuItem)run.Find<MenuStrip>().Items[0];
+                Assert.Equal(new[] { "Начало работы" }, main.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+                Assert.Equal(new Rectangle(30, 20, 520, 400), run.Form.Bounds);
+            }
         }
     }
 }
