@@ -1109,8 +1109,42 @@ namespace GingerCore
             if (connector != null)
             {
                 _dataConnectors[configID] = connector;
+                RunDatabaseTester(connector);
             }
             return connector;
+        }
+
+        /// <summary>
+        /// The database tester the connector's configuration names checks the database when the
+        /// connector is first created: a missing database is created, from the tester's own
+        /// script (its CreateNew) where it has one, and missing tables are added from the table
+        /// checks.
+        /// </summary>
+        private void RunDatabaseTester(IDataConnector connector)
+        {
+            ConfigDataConnector config = ConfigManager.DataConnectors.Find(connector.ConfigID);
+            if (config == null || config.DatabaseTesterComponentID == 0)
+            {
+                return;
+            }
+            IGingerComponent component = CreateComponent(config.DatabaseTesterComponentID);
+            IDatabaseTester tester = component as IDatabaseTester;
+            if (tester == null)
+            {
+                component?.Dispose();
+                return;
+            }
+            bool ready = true;
+            if (!tester.CheckExistance(config.ID))
+            {
+                MethodInfo createNew = tester.GetType().GetMethod("CreateNew", new[] { typeof(int) });
+                ready = createNew == null || (bool)createNew.Invoke(tester, new object[] { config.ID });
+            }
+            if (ready)
+            {
+                tester.CheckStructure(connector, true);
+            }
+            component.Dispose();
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace Enterprise.Tests
         public void Start(string configFile, bool developeMode = false)
         {
             var source = new ConfigSourceItem { DisplayName = Path.GetFileNameWithoutExtension(configFile), SourceType = ConfigSourceType.file, Adress = configFile, HomePath = HomePath };
-            App = new GingerAppManager(Path.GetDirectoryName(typeof(GingerMainForm).Assembly.Location), HomePath, "tester", developeMode);
+            App = new GingerAppManager(Path.Combine(RootPath, "bin"), HomePath, "tester", developeMode);
             if (!App.LoadConfiguration(source, out string error))
             {
                 throw new InvalidOperationException(error);

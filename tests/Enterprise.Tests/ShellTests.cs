@@ -24,9 +24,9 @@ namespace Enterprise.Tests
                 MenuStrip menu = run.Find<MenuStrip>();
                 var main = (ToolStripMenuItem)menu.Items[0];
                 Assert.Equal("Главная", main.Text);
-                Assert.Equal(new[] { "Начало работы", "Собрать пакет обновления" }, main.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+                Assert.Equal(new[] { "Начало работы", "Собрать пакет обновления", "Проверить демо-базу" }, main.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
                 Assert.Contains(menu.Items.Cast<ToolStripItem>(), i => i.Text == WeldaRel.Properties.Resources.strHelp);
-                Assert.Equal(2, run.Form.QuickButtonsToolStrip.Items.Count);
+                Assert.Equal(3, run.Form.QuickButtonsToolStrip.Items.Count);
                 StatusStrip status = run.Find<StatusStrip>();
                 Assert.Equal(string.Format(WeldaRel.Properties.Resources.strCurrentUserAndMode, "tester", "файл проекта demo"), status.Items["toolStripStatusLabel1"].Text);
             }
@@ -56,11 +56,10 @@ namespace Enterprise.Tests
             {
                 var welcome = run.Find<WelcomeMenuComponent>();
                 Assert.NotNull(welcome);
-                Button root = ShellRun.All<Button>(run.Find<WelcomeLeftPanel>()).Single();
-                Assert.Equal("Главная", root.Text);
+                Button root = ShellRun.All<Button>(run.Find<WelcomeLeftPanel>()).Single(b => b.Text == "Главная");
                 root.PerformClick();
                 WelcomeMenuItem[] items = ShellRun.All<WelcomeMenuItem>(welcome).ToArray();
-                Assert.Equal(new[] { "Начало работы", "Собрать пакет обновления" }, items.Select(i => i.Caption));
+                Assert.Equal(new[] { "Начало работы", "Собрать пакет обновления", "Проверить демо-базу" }, items.Select(i => i.Caption));
 
                 run.Find<TabsContainer>().DeleteControl(welcome);
                 Assert.Null(run.Find<WelcomeMenuComponent>());
@@ -106,7 +105,7 @@ namespace Enterprise.Tests
                 TreeNode package = ShellRun.All<TreeView>(setup).Single().Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Собрать пакет обновления");
                 package.Checked = false;
                 ShellRun.All<Button>(setup).Single(b => b.Text == "Применить").PerformClick();
-                Assert.Single(((ToolStripMenuItem)run.Find<MenuStrip>().Items[0]).DropDownItems);
+                Assert.Equal(2, ((ToolStripMenuItem)run.Find<MenuStrip>().Items[0]).DropDownItems.Count);
 
                 help.DropDownItems.OfType<ToolStripMenuItem>().Single(i => i.Text == "Внешний вид").PerformClick();
                 Assert.NotNull(run.Find<PropertyGrid>());
@@ -117,7 +116,7 @@ namespace Enterprise.Tests
 
                 run.Start(Path.Combine(ShellRun.RootPath, "samples", "demo", "demo.xml"));
                 ToolStripMenuItem main = (ToolStripMenuItem)run.Find<MenuStrip>().Items[0];
-                Assert.Equal(new[] { "Начало работы" }, main.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+                Assert.Equal(new[] { "Начало работы", "Проверить демо-базу" }, main.DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
                 Assert.Equal(new Rectangle(30, 20, 520, 400), run.Form.Bounds);
             }
         }

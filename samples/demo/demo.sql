@@ -1,0 +1,12 @@
+CREATE TABLE Partners (ID INTEGER PRIMARY KEY AUTOINCREMENT, Name TEXT NOT NULL, INN TEXT, KPP TEXT, Address TEXT);
+CREATE TABLE Goods (ID INTEGER PRIMARY KEY AUTOINCREMENT, Name TEXT NOT NULL, Unit TEXT, Price NUMERIC, VatRate INTEGER);
+CREATE TABLE Invoices (ID INTEGER PRIMARY KEY AUTOINCREMENT, Number TEXT, InvoiceDate TEXT, PartnerID INTEGER, Registered INTEGER DEFAULT 0);
+CREATE TABLE InvoiceRows (ID INTEGER PRIMARY KEY AUTOINCREMENT, InvoiceID INTEGER NOT NULL, GoodsID INTEGER, Quantity NUMERIC, Price NUMERIC, VatRate INTEGER, Codes TEXT);
+INSERT INTO Partners (Name, INN, KPP, Address) VALUES ('ООО "Ромашка"', '7701234567', '770101001', 'г. Москва, ул. Садовая, д. 1');
+INSERT INTO Partners (Name, INN, KPP, Address) VALUES ('ИП Петров Иван Сергеевич', '500100732259', NULL, 'г. Тула, ул. Ленина, д. 5');
+INSERT INTO Goods (Name, Unit, Price, VatRate) VALUES ('Мыло туалетное', 'шт', 45.5, 22);
+INSERT INTO Goods (Name, Unit, Price, VatRate) VALUES ('Шампунь 250 мл', 'шт', 210, 22);
+INSERT INTO Goods (Name, Unit, Price, VatRate) VALUES ('Туалетная вода 50 мл', 'шт', 1890, 22);
+INSERT INTO Invoices (Number, InvoiceDate, PartnerID, Registered) VALUES ('1', '2026-12-01', 1, 0);
+INSERT INTO InvoiceRows (InvoiceID, GoodsID, Quantity, Price, VatRate) VALUES (1, 1, 10, 45.5, 22);
+INSERT INTO InvoiceRows (InvoiceID, GoodsID, Quantity, Price, VatRate) VALUES (1, 2, 4, 210, 22);
