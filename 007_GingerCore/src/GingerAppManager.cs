@@ -651,7 +651,7 @@ namespace GingerCore
                     InvokeMethod(owner, item.MethodName, ToGingerContext(context));
                     break;
                 case MenuActionType.DBNavig:
-                    IDataTableController controller = GetDataController(item.ConfigObjectID) as IDataTableController;
+                    IDataTableController controller = GetDataController(item.ConfigObjectID, ToGingerContext(context), owner, true) as IDataTableController;
                     if (controller != null)
                     {
                         VisualComponentsManager.ViewDataTableController(controller);
@@ -1651,7 +1651,7 @@ namespace GingerCore
             {
                 controllerContext.Join(context, true);
             }
-            if (loadData && controller is IDataTableController tableController)
+            if (loadData && controller is IDataTableController tableController && tableController.LoadModel != DataLoadModel.Manual)
             {
                 IGingerComponent loading = tableController as IGingerComponent;
                 if (loading != null)
