@@ -6,6 +6,8 @@ using GingerCore;
 using GingerCore.Config;
 using WeldaRel;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Enterprise.Tests
 {
     /// <summary>

@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using GingerCore;
+using GingerCore.Config;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    public class FileDataTests
+    {
+        private static long Count(ShellRun run, string sql)
+        {
+            using (var connection = new SQLiteConnection("Data Source=" + Path.Combine(run.HomePath, "Data", "demo.db")))
+            {
+                connection.Open();
+                return (long)new SQLiteCommand(sql, connection).ExecuteScalar();
+            }
+        }
+
+        private static GingerContext Context(params object[] namesAndValues)
+        {
+            var context = new GingerContext();
+            for (int i = 0; i < namesAndValues.Length; i += 2)
+            {
+                context.Add((string)namesAndValues[i], namesAndValues[i + 1]);
+            }
+            return context;
+        }
+
+        [Fact]
+        public void SampleDatabaseIsCreatedAtStartAndItsTablesAreReadAndWritten()
+        {
+            using (var run = new ShellRun())
+            {
+                GingerAppManager app = run.App;
+                Assert.Equal(3, Count(run, "SELECT COUNT(*) FROM Goods"));
+
+                var goods = (IDataTableController)app.GetDataController(1, null, null, true);
+                Assert.Equal(3, goods.Table.Rows.Count);
+                Assert.True(goods.Add(Context("Name", "Крем для рук", "Unit", "шт", "Price", 99m, "VatRate", 22)));
+                Assert.Equal(1, Count(run, "SELECT COUNT(*) FROM Goods WHERE Name = 'Крем для рук'"));
+
+                var partners = (IDataTableController)app.GetDataController(2, null, null, true);
+                Assert.True(partners.Add(Context("Name", "АО Лютик", "INN", "7702000001")));
+                DataRow added = partners.Table.Select("Name = 'АО Лютик'").Single();
+                var changed = new GingerContext(added) { ["Address"] = "г. Казань" };
+                Assert.True(partners.Update(changed));
+                Assert.Equal(1, Count(run, "SELECT COUNT(*) FROM Partners WHERE Address = 'г. Казань'"));
+                Assert.True(partners.Delete(new GingerContext("ID", added["ID"])));
+                Assert.Equal(0, Count(run, "SELECT COUNT(*) FROM Partners WHERE Name = 'АО Лютик'"));
+
+                DataTable expensive = app.ExecuteSelectCommand(6, new GingerContext("MinPrice", 200));
+                Assert.Equal(new[] { "Шампунь 250 мл", "Туалетная вода 50 мл" }, expensive.Rows.Cast<DataRow>().Select(r => r["Name"]));
+
+                Assert.True(app.ExecuteInsertCommandReturnID(app.ConfigManager.Commands.Find(3), new GingerContext("Name", "ООО Василёк"), out object id));
+                Assert.Equal(Count(run, "SELECT ID FROM Partners WHERE Name = 'ООО Василёк'"), System.Convert.ToInt64(id));
+
+                IDataConnector connector = app.GetDataConnector(1);
+                Assert.Contains(connector.GetNativeInfoTables(), t => t.TableName == "InvoiceRows");
+                NativeInfoTable invoices = connector.GetNativeInfoTables().Single(t => t.TableName == "Invoices");
+                Assert.Contains(connector.GetNativeInfoColumns(invoices), c => c.ColumnName == "InvoiceDate");
+            }
+        }
+
+        [Fact]
+        public void CommandOnAMissingTableGivesTheConnectorsMessage()
+        {
+            using (var run = new ShellRun())
+            {
+                var messages = new List<MessageEventArgs>();
+                run.App.MessageOccured += (s, e) => messages.Add(e);
+                ConfigCommand broken = new ConfigCommand { DataConnectorID = 1, CommandText = "SELECT * FROM NoSuchTable" };
+                Assert.Empty(run.App.GetDataConnector(1).SelectTable(broken, new GingerContext()).Rows);
+                Assert.Contains(messages, m => m.Level == MessageLevel.Error && m.Message.Contains("NoSuchTable"));
+            }
+        }
+    }
+}
