@@ -289,6 +289,7 @@ namespace GingerCore
             if (_table == null || _table.Columns.Count == 0)
             {
                 _table = DataUtils.CreateTable(_config);
+                _table.TableName = select.CommandText;
             }
             if (_table == null || _table.Columns.Count == 0)
             {

@@ -2504,25 +2504,22 @@ namespace GingerCore
             }
             try
             {
-                IDataSetReader reader = readers.FirstOrDefault(r => r.CanRead(fileName));
-                if (reader == null)
+                foreach (IDataSetReader reader in readers.Where(r => r.CanRead(fileName)))
                 {
-                    if (!fileName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase))
+                    reader.SourceString = fileName;
+                    dataSet = reader.Read();
+                    if (dataSet != null)
                     {
-                        SendMessage("Нет средства чтения файла", Path.GetFileName(fileName), MessageLevel.Warning);
-                        return false;
+                        return true;
                     }
-                    dataSet = new DataSet(Path.GetFileNameWithoutExtension(fileName));
-                    dataSet.ReadXml(fileName);
-                    return true;
                 }
-                reader.SourceString = fileName;
-                DataSet read = reader.Read();
-                if (read == null)
+                if (!fileName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase))
                 {
+                    SendMessage("Нет средства чтения файла", Path.GetFileName(fileName), MessageLevel.Warning);
                     return false;
                 }
-                dataSet = read;
+                dataSet = new DataSet(Path.GetFileNameWithoutExtension(fileName));
+                dataSet.ReadXml(fileName);
                 return true;
             }
             catch (Exception ex)

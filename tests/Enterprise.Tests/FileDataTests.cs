@@ -77,5 +77,97 @@ namespace Enterprise.Tests
                 Assert.Contains(messages, m => m.Level == MessageLevel.Error && m.Message.Contains("NoSuchTable"));
             }
         }
+
+        [Fact]
+        public void XmlConnectorFillsAndPostsATableKeptAsAFile()
+        {
+            using (var run = new ShellRun())
+            {
+                var controller = (IDataTableController)run.App.GetDataController(3, null, null, true);
+                Assert.Empty(controller.Table.Rows);
+                Assert.True(controller.Add(Context("ID", 1, "Text", "Позвонить поставщику")));
+                Assert.True(File.Exists(Path.Combine(run.HomePath, "Data", "Notes.xml")));
+
+                controller = (IDataTableController)run.App.GetDataController(3, null, null, true);
+                Assert.Equal("Позвонить поставщику", controller.Table.Rows[0]["Text"]);
+                Assert.True(controller.Add(Context("ID", 2, "Text", "Сверить остатки")));
+                var saved = new DataSet();
+                saved.ReadXml(Path.Combine(run.HomePath, "Data", "Notes.xml"));
+                Assert.Equal(new[] { "Позвонить поставщику", "Сверить остатки" }, saved.Tables["Notes"].Rows.Cast<DataRow>().Select(r => r["Text"]));
+            }
+        }
+
+        [Fact]
+        public void FilesAreReadThroughTheProgramsReaders()
+        {
+            using (var run = new ShellRun())
+            {
+                string workbook = Path.Combine(run.HomePath, "prices.xlsx");
+                new DataConnectorExcel.ExcelWriter().WriteArray(new[] { new object[] { "Товар", "Цена" }, new object[] { "Мыло", 45 } }, "Цены", workbook);
+                string text = Path.Combine(run.HomePath, "prices.csv");
+                File.WriteAllText(text, "Товар;Цена\r\nШампунь;210\r\n", System.Text.Encoding.GetEncoding(1251));
+
+                ShellRun.AnswerFileDialog(workbook);
+                Assert.True(run.App.LoadDatasetFromFile(out DataSet read));
+                Assert.Equal("Мыло", read.Tables["Цены"].Rows[1][0]);
+                ShellRun.AnswerFileDialog(text);
+                Assert.True(run.App.LoadDatasetFromFile(out read));
+                Assert.Equal("Шампунь", read.Tables[0].Rows[1][0]);
+                ShellRun.AnswerFileDialog(Path.Combine(run.HomePath, "Data", "demo.db"));
+                Assert.True(run.App.LoadDatasetFromFile(out read));
+                Assert.Equal(3, read.Tables["Goods"].Rows.Count);
+                Assert.Equal(2, read.Tables["InvoiceRows"].Rows.Count);
+            }
+        }
+
+        private static string[] TableNames(string databaseFile)
+        {
+            using (var connection = new SQLiteConnection("Data Source=" + databaseFile))
+            {
+                connection.Open();
+                var names = new List<string>();
+                using (SQLiteDataReader reader = new SQLiteCommand("SELECT name FROM sqlite_master WHERE type = 'table' AND name NOT LIKE 'sqlite%' ORDER BY name", connection).ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        names.Add(reader.GetString(0));
+                    }
+                }
+                return names.ToArray();
+            }
+        }
+
+        [Fact]
+        public void CreateScriptRecreatesTheTablesOfTheDatabase()
+        {
+            using (var run = new ShellRun())
+            {
+                string script = Path.Combine(run.HomePath, "tables.sql");
+                ShellRun.AnswerFileDialog(script);
+                run.App.ConfigMenuExec(run.App.ConfigManager.MenuItems.Find(9), null, null);
+
+                string copy = Path.Combine(run.HomePath, "copy.db");
+                using (var connection = new SQLiteConnection("Data Source=" + copy))
+                {
+                    connection.Open();
+                    new SQLiteCommand(File.ReadAllText(script), connection).ExecuteNonQuery();
+                }
+                Assert.Equal(new[] { "Goods", "InvoiceRows", "Invoices", "Partners" }, TableNames(copy));
+            }
+        }
+
+        [Fact]
+        public void ConfigurationIsExportedToSQLiteInDeveloperMode()
+        {
+            using (var run = new ShellRun(developeMode: true))
+            {
+                string export = Path.Combine(run.HomePath, "config.db");
+                ShellRun.AnswerFileDialog(export);
+                run.App.ConfigMenuExec(run.App.ConfigManager.MenuItems.Find(10), null, null);
+                string[] expected = run.App.ConfigDeveloper.ConfigDataSet.Tables.Cast<DataTable>().Select(t => t.TableName).OrderBy(n => n, System.StringComparer.Ordinal).ToArray();
+                Assert.Equal(expected, TableNames(export));
+                Assert.Contains(run.Boxes, b => b.Contains("Экспорт конфигурации в SQLite"));
+            }
+        }
     }
 }

@@ -22,9 +22,25 @@ namespace Enterprise.Tests
         public GingerAppManager App { get; private set; }
         public GingerMainForm Form { get; private set; }
 
+        /// <summary>
+        /// Texts of the message boxes shown so far; each is answered with its first button.
+        /// </summary>
+        public System.Collections.Generic.List<string> Boxes { get; } = new System.Collections.Generic.List<string>();
+
+        private readonly Timer _boxAnswerer = new Timer { Interval = 200 };
+
         public ShellRun(string configFile = null, bool developeMode = false)
         {
             Directory.CreateDirectory(HomePath);
+            _boxAnswerer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().FullName.Contains("MessageBox")).ToArray())
+                {
+                    Boxes.Add(string.Join(" ", All<Control>(box).Select(c => c.Text)) + " " + box.Text);
+                    All<Button>(box).First().PerformClick();
+                }
+            };
+            _boxAnswerer.Start();
             Start(configFile ?? Path.Combine(RootPath, "samples", "demo", "demo.xml"), developeMode);
         }
 
@@ -72,8 +88,30 @@ namespace Enterprise.Tests
             }
         }
 
+        /// <summary>
+        /// Answers the next open or save file dialog with the file, as a user typing its name.
+        /// </summary>
+        public static void AnswerFileDialog(string fileName)
+        {
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().FullName.Contains("CommonDialog"));
+                if (dialog == null)
+                {
+                    return;
+                }
+                timer.Stop();
+                timer.Dispose();
+                All<ComboBox>(dialog).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
+                All<Button>(dialog).First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+            };
+            timer.Start();
+        }
+
         public void Dispose()
         {
+            _boxAnswerer.Dispose();
             if (!Form.IsDisposed)
             {
                 Close();
