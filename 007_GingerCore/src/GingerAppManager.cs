@@ -2840,7 +2840,7 @@ namespace GingerCore
         /// </summary>
         public static DataField CreateDataField(DataColumn column)
         {
-            return new NativeInfoColumn(column).ToDataField();
+            return DataField.Create(column);
         }
 
         /// <summary>
@@ -2848,13 +2848,7 @@ namespace GingerCore
         /// </summary>
         public static DataField CreateDataField(PropertyInfo property)
         {
-            DataColumn column = new DataColumn(property.Name, Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType);
-            PropertyDisplayNameAttribute displayName = (PropertyDisplayNameAttribute)Attribute.GetCustomAttribute(property, typeof(PropertyDisplayNameAttribute));
-            if (displayName != null)
-            {
-                column.Caption = displayName.DisplayName;
-            }
-            return CreateDataField(column);
+            return DataField.Create(property);
         }
 
         /// <summary>
