@@ -1611,12 +1611,12 @@ namespace GingerCore
 
         public object GetDataController(int configID)
         {
-            return GetDataController(configID, null, null, false);
+            return GetDataController(configID, null, null, true);
         }
 
         public object GetDataController(int configID, GingerContext selectContext)
         {
-            return GetDataController(configID, selectContext, null, false);
+            return GetDataController(configID, selectContext, null, true);
         }
 
         /// <summary>

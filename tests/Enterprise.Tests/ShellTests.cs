@@ -120,5 +120,26 @@ namespace Enterprise.Tests
                 Assert.Equal(new Rectangle(30, 20, 520, 400), run.Form.Bounds);
             }
         }
+
+        [Fact]
+        public void BellMenuOpensClosesAndReopensTheConfiguredHelpers()
+        {
+            using (var run = new ShellRun())
+            {
+                ToolStripDropDownButton bell = ShellRun.All<StatusStrip>(run.Form).SelectMany(s => s.Items.OfType<ToolStripDropDownButton>()).Single(b => b.Name == "toolStripDropDownButtonHelpers");
+                ToolStripItem goods = bell.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Подсказка: товары");
+                goods.PerformClick();
+                Application.DoEvents();
+                Func<HelperTableControllerBrowser> open = () => Application.OpenForms.Cast<Form>().SelectMany(f => ShellRun.All<HelperTableControllerBrowser>(f)).FirstOrDefault(h => !h.IsDisposed);
+                Assert.Equal(3, open().TableController.Table.Rows.Count);
+
+                bell.DropDownItems["closeAllToolStripMenuItem"].PerformClick();
+                Application.DoEvents();
+                Assert.Null(open());
+                bell.DropDownItems["openLastSetToolStripMenuItem"].PerformClick();
+                Application.DoEvents();
+                Assert.NotNull(open());
+            }
+        }
     }
 }
