@@ -181,10 +181,7 @@ namespace DataConnectorMSSQL
                 // Only fields that have a total and a matching column in Table get a total.
                 if (_fieldsSet[i].Total != GingerCore.Data.TotalType.None && Table.Columns.IndexOf(_fieldsSet[i].FieldName) >= 0)
                 {
-                    // The column is picked by the position i in _fieldsSet, not by FieldName. This
-                    // relies on the order of the field set matching the order of the table
-                    // columns.
-                    calculator.Add(Table.Columns[i], _fieldsSet[i].Total, _fieldsSet[i].Format);
+                    calculator.Add(Table.Columns[_fieldsSet[i].FieldName], _fieldsSet[i].Total, _fieldsSet[i].Format);
                 }
             }
 
@@ -288,7 +285,7 @@ namespace DataConnectorMSSQL
                 _appManager.SendConfigurationError(config.DisplayName + " IS NOT Configuration for table controller");
                 return false;
             }
-            DataFields = new DataFieldSet(_appManager);
+            DataFields = _fieldsSet = new DataFieldSet(_appManager);
 
             if (CreateTable() == false)
                 return false;

@@ -467,7 +467,7 @@ namespace DataConnectorMSSQL
         }
 
         /// <summary>
-        /// Builds a SELECT over the DataTable's expression columns from sourceTableName, with an
+        /// Builds a SELECT over the DataTable's plain columns from sourceTableName, with an
         /// equality test per whereContext key joined by AND. Values are inlined into the text, not
         /// passed as parameters.
         /// </summary>
@@ -478,9 +478,9 @@ namespace DataConnectorMSSQL
             bool first = true;
             for (int i = 0; i < table.Columns.Count; i++)
             {
-                // Only columns with a non-empty Expression are selected. A table whose columns
-                // have no Expression produces "SELECT  FROM name" with an empty column list.
-                if (!string.IsNullOrEmpty(table.Columns[i].Expression))
+                // A column with an Expression is computed by the DataTable itself, so only plain
+                // columns are selected.
+                if (string.IsNullOrEmpty(table.Columns[i].Expression))
                 {
                     // When checkColumns is given, names are matched to it ignoring case, and
                     // columns missing from it are dropped from the select list.
@@ -881,8 +881,8 @@ namespace DataConnectorMSSQL
 
         /// <summary>
         /// Expects at least four words separated by single spaces, with "procedure" as the second
-        /// word, and returns the fourth word. For "CREATE PROCEDURE dbo.P ..." the fourth word is
-        /// whatever follows the name, so the exact spacing the caller passes decides the result.
+        /// word, and returns the third word: "dbo.P" for "CREATE PROCEDURE dbo.P ...". The exact
+        /// spacing the caller passes decides the result.
         /// </summary>
         public static string ExtractProcedureName(string definition)
         {
@@ -895,7 +895,7 @@ namespace DataConnectorMSSQL
             // case, or when there are fewer than four words.
             if (arr[1].Equals("procedure", StringComparison.CurrentCultureIgnoreCase))
             {
-                return arr[3];
+                return arr[2];
             }
             return string.Empty;
         }

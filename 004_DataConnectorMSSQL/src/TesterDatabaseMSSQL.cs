@@ -160,13 +160,11 @@ namespace DataConnectorMSSQL
                     
                     cmd.Parameters["@TargetFileName"].Value = System.IO.Path.GetFileName(fileName);
                     cmd.Parameters["@FileSource"].Value = System.IO.File.ReadAllBytes(fileName);
-                    // The supplied description text is never sent. When one is given, the file's
-                    // version-resource description is used instead; otherwise an empty string is
-                    // sent.
+                    // Without a description an empty string is sent.
                     if (string.IsNullOrEmpty(description))
                         cmd.Parameters["@FileDescription"].Value = string.Empty;
                     else
-                        cmd.Parameters["@FileDescription"].Value = fileVer.FileDescription;
+                        cmd.Parameters["@FileDescription"].Value = description;
                     cmd.Parameters["@TargetFolder"].Value = outputFolder;
                     cmd.Parameters["@FileVersion"].Value = fileVer.FileVersion;
                     // The home path is tested before the bin path, so a bin folder inside home is

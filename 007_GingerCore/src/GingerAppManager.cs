@@ -2887,6 +2887,8 @@ namespace GingerCore
                 SendMessage(ex.InnerException ?? ex, config.DisplayName, MessageLevel.Error);
                 return null;
             }
+            // The configured values are in place before the object sets itself up.
+            config.GetExtendedConfigProperties().Apply(instance);
             if (!InitConfiguredObject(instance, config))
             {
                 (instance as IDisposable)?.Dispose();

@@ -6,10 +6,33 @@ namespace GingerCore
 {
     /// <summary>
     /// Base of a database tester component; CheckTable compares one table checker with the
-    /// database.
+    /// database. Run from a menu (Execute), it checks the database of ExecutingDataConnectorID.
     /// </summary>
-    public abstract class TesterDatabaseComponent : GingerComponentBase, IDatabaseTester
+    public abstract class TesterDatabaseComponent : GingerComponentBase, IDatabaseTester, IGingerExecutableComponent
     {
+        private readonly GingerContext _executeContext = new GingerContext();
+
+        [Configurable(typeof(ConfigDataConnector))]
+        [PropertyDescription("Коннектор БД для запуска пользовательского метода Execute. В иных случаях коннектор сам запускает тестер")]
+        public int ExecutingDataConnectorID { get; set; }
+
+        public GingerContext ExecuteContext
+        {
+            get { return _executeContext; }
+        }
+
+        public bool ExecuteResult { get; private set; }
+
+        /// <summary>
+        /// A database that cannot be reached is not checked further; one that can is checked and
+        /// repaired by the table checkers.
+        /// </summary>
+        public void Execute()
+        {
+            ExecuteResult = false;
+            ExecuteResult = CheckExistance(ExecutingDataConnectorID) && CheckStructure(AppManager.GetDataConnector(ExecutingDataConnectorID), true);
+        }
+
         public abstract bool CheckExistance(int connectorID);
 
         public abstract bool CheckStructure(IDataConnector connector, bool repairAuto);
