@@ -766,9 +766,17 @@ namespace GingerCore
             {
                 documentComponent.SetDocument(document);
             }
+            // A component working on rows of a collection, run from a table controller, gets a
+            // view of the controller for the run.
+            IGingerDataObjectsCollection controllerView = null;
             if (owner is IDataTableController controller)
             {
                 ReflectionSetProperty(component, "TableController", controller);
+                if (component is IGingerExecutableDataRowsFromCollectionComponent rowsComponent)
+                {
+                    controllerView = controller.CreateView();
+                    rowsComponent.Collection = controllerView as IGingerDataRowsCollection;
+                }
             }
             if (owner is IGingerDataObjectsCollection)
             {
@@ -781,6 +789,7 @@ namespace GingerCore
                 {
                     component.Dispose();
                 }
+                controllerView?.Release();
                 return invoked;
             }
             if (component is IGingerExecutableComponent executable)
@@ -789,6 +798,7 @@ namespace GingerCore
                 executable.Execute();
                 bool result = executable.ExecuteResult;
                 component.Dispose();
+                controllerView?.Release();
                 return result;
             }
             if (component is IVisualGingerElement element)

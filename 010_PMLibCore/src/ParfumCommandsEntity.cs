@@ -288,7 +288,7 @@ namespace PMLibCore
     [ConfigHidden(false)]
     [ConfigDisplayName("Упаковка PM")]
     [ConfigDescription("Упаковка PM на локальном кеше через команды")]
-    public class ParfumPackCommandsEntity : ParfumPropertyCommandsEntity<ConcPM>, IParfumDataEntity
+    public class ParfumPackCommandsEntity : ParfumPropertyCommandsEntity<PackPM>, IParfumDataEntity
     {
         /// <summary>
         /// Тип значения
@@ -301,8 +301,7 @@ namespace PMLibCore
         /// <param name="id">ID</param>
         public bool Exist(long id)
         {
-            // The pack entity stores ConcPM values while EntityType reports pack; the check only
-            // tests the local ID key.
+            // The check only tests the local ID key.
             return _dict.ContainsKey(id);
         }
     }
@@ -313,7 +312,7 @@ namespace PMLibCore
     [ConfigHidden(false)]
     [ConfigDisplayName("Упаковка PM")]
     [ConfigDescription("Упаковка PM на локальном кеше в таблице БД")]
-    public class ParfumPackTableEntity : ParfumPropertyTableEntity<ConcPM>, IParfumDataEntity
+    public class ParfumPackTableEntity : ParfumPropertyTableEntity<PackPM>, IParfumDataEntity
     {
         /// <summary>
         /// Тип значения
@@ -326,7 +325,7 @@ namespace PMLibCore
         /// <param name="id">ID</param>
         public bool Exist(long id)
         {
-            // Local pack ID lookup against the cache of table rows, with values typed as ConcPM.
+            // Local pack ID lookup against the cache of table rows.
             return _dict.ContainsKey(id);
         }
     }
