@@ -175,6 +175,7 @@ namespace PMLibCore
             // Обновление данных в строках
             foreach (DataRow item in Rows)
                 Collection.ExecuteRefresh(Collection.IndexOf(item));
+            ExecuteResult = true;
         }
 
         #endregion
