@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using MessageEventArgs = GingerCore.MessageEventArgs;
 
 namespace MailToolLib
 {
