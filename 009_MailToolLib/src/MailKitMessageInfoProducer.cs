@@ -163,7 +163,7 @@ namespace MailToolLib
                 info.FolderName = string.Empty;
 
             if(smr.Flags!=null)
-                if(smr.Flags== MessageFlags.Seen)
+                if(smr.Flags.Value.HasFlag(MessageFlags.Seen))
                     info.Seen = true;
 
             // Attachments come from the fetched body structure and are always added.
@@ -481,7 +481,7 @@ namespace MailToolLib
             if (pos < 0)
                 return rawHeader;
             else
-                return rawHeader.Substring(0,pos);
+                return rawHeader.Substring(0,pos).Trim();
         }
 
         /// <summary>

@@ -10,3 +10,5 @@ INSERT INTO Goods (Name, Unit, Price, VatRate) VALUES ('Туалетная во�
 INSERT INTO Invoices (Number, InvoiceDate, PartnerID, Registered) VALUES ('1', '2026-12-01', 1, 0);
 INSERT INTO InvoiceRows (InvoiceID, GoodsID, Quantity, Price, VatRate) VALUES (1, 1, 10, 45.5, 22);
 INSERT INTO InvoiceRows (InvoiceID, GoodsID, Quantity, Price, VatRate) VALUES (1, 2, 4, 210, 22);
+CREATE TABLE MailAccounts (MailAccountID INTEGER PRIMARY KEY AUTOINCREMENT, Email TEXT NOT NULL, SenderName TEXT, ImapServer TEXT, ImapPort INTEGER, SmtpServer TEXT, SmtpPort INTEGER, UseSSL INTEGER DEFAULT 0, UserID TEXT, Password TEXT);
+INSERT INTO MailAccounts (Email, SenderName, ImapPort, SmtpPort, UseSSL) VALUES ('office@example.org', 'Отдел снабжения', 143, 25, 0);

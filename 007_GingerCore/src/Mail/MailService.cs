@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Net.Mail;
-using System.Reflection;
 using GingerCore.Config;
 
 namespace GingerCore.Mail
@@ -102,25 +101,6 @@ namespace GingerCore.Mail
             }
         }
 
-        private static Type FindType(string typeName)
-        {
-            Type type = Type.GetType(typeName, false);
-            if (type != null)
-            {
-                return type;
-            }
-            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                type = assembly.GetType(typeName, false);
-                if (type != null)
-                {
-                    return type;
-                }
-            }
-            int dot = typeName.IndexOf('.');
-            return Assembly.Load(dot > 0 ? typeName.Substring(0, dot) : typeName).GetType(typeName, true);
-        }
-
         private MailAccountsManager GetAccountManager()
         {
             if (!_accountsLoaded)
@@ -150,9 +130,15 @@ namespace GingerCore.Mail
                 AppManager.SendConfigurationError("Не задан почтовый клиент сервиса " + GetDisplayName());
                 return false;
             }
+            Type type = ReflectionUtils.FindTypeInDomain(ProducerTypeName, false, true);
+            if (type == null)
+            {
+                AppManager.SendConfigurationError("Не найден почтовый клиент " + ProducerTypeName);
+                return false;
+            }
             try
             {
-                _producer = Activator.CreateInstance(FindType(ProducerTypeName.Trim())) as IMailMessageInfoProducer;
+                _producer = Activator.CreateInstance(type) as IMailMessageInfoProducer;
             }
             catch (Exception e)
             {

@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace GingerCore.Mail
 {
     /// <summary>
-    /// A message prepared for sending from one account: one recipient gets it directly, several
-    /// get it as blind copies.
+    /// A message prepared for sending from one account: one recipient gets it directly with a copy
+    /// to the sender, several get it as blind copies (as the send-mail form sets by default).
     /// </summary>
     public class SimpleMailSender
     {
@@ -59,7 +59,7 @@ namespace GingerCore.Mail
             {
                 if (_recipients.Count == 1)
                 {
-                    Service.MailProducer.SendMail(Account, _recipients[0], MessageTitle, MessageBody, _attachments.ToArray(), false);
+                    Service.MailProducer.SendMail(Account, _recipients[0], MessageTitle, MessageBody, _attachments.ToArray(), true);
                 }
                 else
                 {

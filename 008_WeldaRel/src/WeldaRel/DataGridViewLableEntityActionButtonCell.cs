@@ -162,6 +162,8 @@ namespace WeldaRel
         {
             //override Paint to draw adding/dismissing buttons
 
+            // Mono's base paint reads the cell's own style, which the Style getter creates
+            _ = Style;
             base.Paint(graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, paintParts);
 
             // first paint the borders and background of the cell
