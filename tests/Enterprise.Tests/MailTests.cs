@@ -193,6 +193,7 @@ namespace Enterprise.Tests
                 run.App.RuntimeProgressStart += (s, e) => fetched.Add(e.ValueInteger);
                 Deliver(Letter("Иван Петров", "ivan@example.org", "Прайс-лист на декабрь"));
                 Deliver(Letter("Ольга Смирнова", "olga@example.org", "Счёт № 5"));
+                Deliver(Letter("Склад", "store@example.org", "Остатки за ноябрь"), "Archive");
                 MailMessageInfo[] first = Infos(service.LoadMessageHeadersSince(account, DateTime.Today, null));
                 MailMessageInfo ivan = first.Single(i => i.FromAdress == "ivan@example.org");
                 Assert.Equal("Иван Петров", ivan.From);
@@ -204,6 +205,7 @@ namespace Enterprise.Tests
                 Assert.Equal(3, second.Length);
                 Assert.Equal(new[] { 2, 1 }, fetched);
                 Assert.Equal(3, StoredRows(run, "SELECT UID FROM MailAccount_1").Length);
+                Assert.Equal(new[] { "Остатки за ноябрь" }, Infos(service.LoadMessageHeadersSince(account, DateTime.Today, "Archive")).Select(i => i.Subject));
 
                 run.Close();
                 run.Start(Path.Combine(ShellRun.RootPath, "samples", "demo", "demo.xml"));
@@ -343,6 +345,7 @@ namespace Enterprise.Tests
                     .Invoke(grid, new object[] { new DataGridViewCellEventArgs(2, row) });
                 Assert.Equal("содержимое прайс.xlsx", File.ReadAllText(saved));
                 Assert.Contains(popups, p => p.StartsWith("Сохранено вложений: 1"));
+                Assert.Equal(1L, StoredRows(run, "SELECT Seen FROM MailAccount_1 WHERE Subject = 'Прайс-лист'").Single()[0]);
             }
         }
 

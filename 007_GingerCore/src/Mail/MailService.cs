@@ -15,12 +15,15 @@ namespace GingerCore.Mail
     [ConfigDescription("Почтовый сервис: учетные записи, получение и отправка писем, хранилище заголовков")]
     public class MailService : IGingerService
     {
+        private const string INBOX_NAME = "INBOX";
+
         private ConfigService _config;
         private readonly MailAccountsManager _accountManager = new MailAccountsManager();
         private bool _accountsLoaded;
         private IMailMessageInfoProducer _producer;
         private IMailMessageStorage _storage;
         private IMailAdressBook _adressBook;
+        private string _loadingFolder;
 
         [Configurable]
         [ConfigImportant]
@@ -338,7 +341,7 @@ namespace GingerCore.Mail
 
         /// <summary>
         /// The headers of the account's messages received since the date; the folder defaults to
-        /// the inbox.
+        /// the inbox. Headers stored before come from the store, only the others from the server.
         /// </summary>
         public TypedDataTable<MailMessageInfo> LoadMessageHeadersSince(MailAccount account, DateTime afterDate, string folder)
         {
@@ -349,7 +352,16 @@ namespace GingerCore.Mail
             }
             SetProducerAccount(account);
             _producer.AfterDate = afterDate;
-            MailMessageInfo[] infos = string.IsNullOrEmpty(folder) ? _producer.LoadMessages() : _producer.LoadMessages(folder);
+            MailMessageInfo[] infos;
+            _loadingFolder = string.IsNullOrEmpty(folder) ? INBOX_NAME : folder;
+            try
+            {
+                infos = string.IsNullOrEmpty(folder) ? _producer.LoadMessages() : _producer.LoadMessages(folder);
+            }
+            finally
+            {
+                _loadingFolder = null;
+            }
             foreach (MailMessageInfo info in infos)
             {
                 table.Add(info);
@@ -378,21 +390,45 @@ namespace GingerCore.Mail
             return _producer.DownloadRawMessage(info, fileName);
         }
 
+        /// <summary>
+        /// The UIDs of the stored messages; while a folder is being loaded, of that folder's
+        /// messages only (a UID is unique within its folder).
+        /// </summary>
         public HashSet<int> GetStoredID(MailAccount account, DateTime afterDate)
         {
             if (_storage == null)
             {
                 return new HashSet<int>();
             }
-            return _storage.GetStoredUIDs(account, afterDate);
+            if (_loadingFolder == null)
+            {
+                return _storage.GetStoredUIDs(account, afterDate);
+            }
+            HashSet<int> result = new HashSet<int>();
+            foreach (MailMessageInfo info in GetStoredMessages(account, afterDate))
+            {
+                result.Add((int)info.UID);
+            }
+            return result;
         }
 
         public void FillStoredMessages(MailAccount account, DateTime afterDate, List<MailMessageInfo> list)
         {
+            list.AddRange(GetStoredMessages(account, afterDate));
+        }
+
+        private List<MailMessageInfo> GetStoredMessages(MailAccount account, DateTime afterDate)
+        {
+            List<MailMessageInfo> stored = new List<MailMessageInfo>();
             if (_storage != null)
             {
-                _storage.FillMailMessagesList(account, afterDate, list);
+                _storage.FillMailMessagesList(account, afterDate, stored);
             }
+            if (_loadingFolder != null)
+            {
+                stored.RemoveAll(i => !string.Equals(i.FolderName, _loadingFolder, StringComparison.OrdinalIgnoreCase));
+            }
+            return stored;
         }
 
         public bool StoreMessage(MailAccount account, MailMessageInfo info)

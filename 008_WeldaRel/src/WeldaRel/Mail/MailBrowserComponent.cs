@@ -96,7 +96,7 @@ namespace WeldaRel.Mail
             browser.Account = account;
             browser.Folder = folder;
             browser.DateAfter = dateAfter;
-            browser.AttachmentDownload += (sender, e) => SaveAttachments(service, e.Info);
+            browser.AttachmentDownload += (sender, e) => SaveAttachments(service, browser, e.Info);
             browser.AddToolStripButton(CreateFoldersButton(service, browser));
             browser.AddToolStripButton(new ToolStripButton("Письма отправителя", Resources.mail_view, (sender, e) => FindMessagesFrom(service, browser)));
             browser.AddToolStripButton(new ToolStripButton("Написать", Resources.mail_new, (sender, e) => SendMail(service)));
@@ -133,9 +133,9 @@ namespace WeldaRel.Mail
 
         /// <summary>
         /// One attachment is saved to a file the user names, several into a folder the user
-        /// chooses.
+        /// chooses; a message whose attachments were saved counts as read.
         /// </summary>
-        private static void SaveAttachments(MailService service, MailMessageInfo info)
+        private static void SaveAttachments(MailService service, MailListBrowser browser, MailMessageInfo info)
         {
             string[] names = info.AttachmentFileNames.Split(new string[] { "; " }, StringSplitOptions.RemoveEmptyEntries);
             if (names.Length == 0)
@@ -178,6 +178,7 @@ namespace WeldaRel.Mail
             }
             if (saved > 0)
             {
+                browser.SetSeen(info);
                 service.AppManager.SendPopupMessage("Сохранено вложений: " + saved + " (" + Path.GetDirectoryName(files[0]) + ")", service.GetDisplayName(), MessageLevel.Info);
             }
         }
