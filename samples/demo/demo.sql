@@ -32,3 +32,5 @@ INSERT INTO PMPacks (PMID, Name, ShortName) VALUES (22, 'Набор', 'set');
 ALTER TABLE Goods ADD COLUMN PackID INTEGER;
 ALTER TABLE Goods ADD COLUMN ProductTypeID INTEGER;
 ALTER TABLE Goods ADD COLUMN Volume NUMERIC;
+CREATE TABLE MailAccounts (MailAccountID INTEGER PRIMARY KEY AUTOINCREMENT, Email TEXT NOT NULL, SenderName TEXT, ImapServer TEXT, ImapPort INTEGER, SmtpServer TEXT, SmtpPort INTEGER, UseSSL INTEGER DEFAULT 0, UserID TEXT, Password TEXT);
+INSERT INTO MailAccounts (Email, SenderName, ImapPort, SmtpPort, UseSSL) VALUES ('office@example.org', 'Отдел снабжения', 143, 25, 0);
