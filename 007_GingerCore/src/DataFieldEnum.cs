@@ -5,7 +5,8 @@ using GingerCore.Config;
 namespace GingerCore
 {
     /// <summary>
-    /// A field whose value is a member of an enum, shown by its name.
+    /// A field whose value is a member of an enum, shown by its name; input forms edit it as the
+    /// name in text (their Enum value type is the serialized-object editor).
     /// </summary>
     [ConfigDisplayName("Перечисление")]
     [ConfigDescription("Поле со значением из перечисления")]
@@ -15,7 +16,7 @@ namespace GingerCore
 
         public DataFieldEnum()
         {
-            ValueType = GingerValueType.Enum;
+            ValueType = GingerValueType.Text;
         }
 
         public DataFieldEnum(Type enumType) : this()
@@ -25,7 +26,7 @@ namespace GingerCore
 
         public DataFieldEnum(PropertyInfo property) : base(property)
         {
-            ValueType = GingerValueType.Enum;
+            ValueType = GingerValueType.Text;
             EnumType = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
         }
 
