@@ -87,12 +87,16 @@ namespace Enterprise.Tests
                 SetValues(tables.Rows.Add(), "ID", "300", "DisplayName", "Contacts", "TableName", "Contacts", "CheckOrder", "1");
                 SetValues(tables.Rows.Add(), "ID", "301", "DisplayName", "Calls", "TableName", "Calls", "CheckOrder", "2",
                     "CreateScript", "CREATE TABLE Calls (ID INT NOT NULL AUTO_INCREMENT PRIMARY KEY, ContactID INT NOT NULL, CallDate DATETIME)");
-                DataTable columns = config.Tables.Add("ColumnChecks");
+                DataTable columns = config.Tables["ColumnChecks"] ?? config.Tables.Add("ColumnChecks");
+                columns.Clear();
                 foreach (string name in new[] { "ID", "DisplayName", "TableCheckID", "ColumnName", "CreateScript" })
                 {
-                    columns.Columns.Add(name);
+                    if (!columns.Columns.Contains(name))
+                    {
+                        columns.Columns.Add(name);
+                    }
                 }
-                columns.Rows.Add("300", "Email", "300", "Email", "ALTER TABLE Contacts ADD Email VARCHAR(100)");
+                SetValues(columns.Rows.Add(), "ID", "300", "DisplayName", "Email", "TableCheckID", "300", "ColumnName", "Email", "CreateScript", "ALTER TABLE Contacts ADD Email VARCHAR(100)");
             }
             string file = Path.Combine(Path.GetTempPath(), "mysql-" + Guid.NewGuid().ToString("N") + ".xml");
             config.WriteXml(file);

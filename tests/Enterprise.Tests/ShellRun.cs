@@ -94,17 +94,27 @@ namespace Enterprise.Tests
         public static void AnswerFileDialog(string fileName)
         {
             var timer = new Timer { Interval = 200 };
+            bool answered = false;
             timer.Tick += (s, e) =>
             {
                 Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().FullName.Contains("CommonDialog"));
                 if (dialog == null)
                 {
+                    if (answered)
+                    {
+                        timer.Stop();
+                        timer.Dispose();
+                    }
                     return;
                 }
-                timer.Stop();
-                timer.Dispose();
+                if (!dialog.Visible)
+                {
+                    return;
+                }
+                // Mono's dialog may ignore a click made before it is ready: click until it closes.
                 All<ComboBox>(dialog).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
                 All<Button>(dialog).First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+                answered = true;
             };
             timer.Start();
         }
