@@ -94,27 +94,24 @@ namespace Enterprise.Tests
         public static void AnswerFileDialog(string fileName)
         {
             var timer = new Timer { Interval = 200 };
-            bool answered = false;
+            Form answered = null;
             timer.Tick += (s, e) =>
             {
                 Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().FullName.Contains("CommonDialog"));
-                if (dialog == null)
+                if (answered != null && dialog != answered)
                 {
-                    if (answered)
-                    {
-                        timer.Stop();
-                        timer.Dispose();
-                    }
+                    timer.Stop();
+                    timer.Dispose();
                     return;
                 }
-                if (!dialog.Visible)
+                if (dialog == null || !dialog.Visible)
                 {
                     return;
                 }
                 // Mono's dialog may ignore a click made before it is ready: click until it closes.
                 All<ComboBox>(dialog).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
                 All<Button>(dialog).First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
-                answered = true;
+                answered = dialog;
             };
             timer.Start();
         }
