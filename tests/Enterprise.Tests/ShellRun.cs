@@ -111,11 +111,11 @@ namespace Enterprise.Tests
 
         public void Dispose()
         {
-            _boxAnswerer.Dispose();
             if (!Form.IsDisposed)
             {
                 Close();
             }
+            _boxAnswerer.Dispose();
             Directory.Delete(HomePath, true);
         }
 

@@ -60,7 +60,7 @@ namespace GingerCore.Config
 
         /// <summary>
         /// Creates an item; when the visual side edits new items, it is kept only if accepted.
-        /// A new command is then handed over for its text.
+        /// A new command of a configured connector is then handed over for its text.
         /// </summary>
         public ConfigItem NewItem(Type configType, GingerContext context)
         {
@@ -85,7 +85,7 @@ namespace GingerCore.Config
                 ConfigManager.DeleteItem(item);
                 return null;
             }
-            if (item is ConfigCommand)
+            if (item is ConfigCommand && ConfigManager.DataConnectors.Exists(((ConfigCommand)item).DataConnectorID))
             {
                 CommandDefinitionNeed?.Invoke(this, new GingerConfigEventArgs(item));
             }

@@ -706,7 +706,7 @@ namespace WeldaRel
             }
             else if (node.Tag.GetType().Equals(typeof(ConfigCategoryNode)))
             {
-                if (((ConfigCategoryNode)node.Tag).Type == CategoryType.data)
+                if (((ConfigCategoryNode)node.Tag).Type == CategoryType.data && (node.Nodes.Count == 0 || node.Nodes[0].Tag == null))
                     ResetData();
                 else if (((ConfigCategoryNode)node.Tag).Type == CategoryType.menus)
                     ResetMenuApplication();
