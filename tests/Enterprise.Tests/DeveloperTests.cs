@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using GingerCore;
 using GingerCore.Config;
@@ -54,7 +55,7 @@ namespace Enterprise.Tests
             OnDialog(f => f is T, f =>
             {
                 ShellRun.All<TextBox>(f).First().Text = text;
-                ShellRun.All<Button>(f).First(b => b.DialogResult == DialogResult.OK).PerformClick();
+                ShellRun.All<Button>(f).Single(b => b.Name == "btnOk").PerformClick();
             });
         }
 
@@ -74,9 +75,75 @@ namespace Enterprise.Tests
             Application.DoEvents();
         }
 
-        private static void Dump(TreeNodeCollection nodes, string indent)
+        private static void Press(Control control, Keys key)
         {
-            foreach (TreeNode n in nodes) { Console.WriteLine(indent + n.Text + " tag=" + (n.Tag == null ? "null" : n.Tag.GetType().Name) + " exp=" + n.IsExpanded); Dump(n.Nodes, indent + "  "); }
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { new KeyEventArgs(key) });
+        }
+
+        /// <summary>
+        /// Picks the item in the next list of configuration items and confirms it.
+        /// </summary>
+        private static void PickItem(int id)
+        {
+            OnDialog(f => ShellRun.All<ConfigObjectListView>(f).Any(), f =>
+            {
+                ConfigObjectListView list = ShellRun.All<ConfigObjectListView>(f).Single();
+                list.LocateID(id);
+                Button ok = ShellRun.All<Button>(f).FirstOrDefault(b => b.Visible && b.DialogResult == DialogResult.OK);
+                if (ok != null)
+                {
+                    ok.PerformClick();
+                }
+                else
+                {
+                    Press(list, Keys.Return);
+                }
+            });
+        }
+
+        /// <summary>
+        /// In the properties dialog of a new item: edits one property with its editor, then OK.
+        /// </summary>
+        private static void EditInPropertiesDialog(string propertyName, Action answerEditor)
+        {
+            OnDialog(f => ShellRun.All<ConfigComponentPropertiesEditor>(f).Any(), f =>
+            {
+                DataGridView grid = ShellRun.All<DataGridView>(f).Single();
+                DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => ((ConfigComponentProperty)r.Tag).PropertyName == propertyName);
+                grid.CurrentCell = row.Cells[1];
+                answerEditor();
+                ShellRun.All<Button>(f).Single(b => b.Name == "btnEdit").PerformClick();
+                ShellRun.All<Button>(f).Single(b => b.Name == "btnApply").PerformClick();
+            });
+        }
+
+        /// <summary>
+        /// Presses the edit button of a property row in an item's editor tab.
+        /// </summary>
+        private static void EditInItemEditor(ShellRun run, ConfigItem item, string propertyName)
+        {
+            ConfigItemEditor editor = ShellRun.All<ConfigItemEditor>(run.Form).Single(e => e.Item == item);
+            DataGridView grid = ShellRun.All<DataGridView>(editor).Single();
+            int row = Enumerable.Range(0, grid.RowCount).Single(i => (string)grid.Rows[i].Cells[1].Value == propertyName);
+            typeof(DataGridView).GetMethod("OnCellContentClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new DataGridViewCellEventArgs(3, row) });
+            Application.DoEvents();
+        }
+
+        private static TreeNode FindNode(TreeNodeCollection nodes, ConfigItem item)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                if (item.Equals(node.Tag))
+                {
+                    return node;
+                }
+                TreeNode found = FindNode(node.Nodes, item);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
         }
 
         [Fact]
@@ -84,24 +151,96 @@ namespace Enterprise.Tests
         {
             using (var run = new ShellRun(_project, developeMode: true))
             {
+                ConfigurationManager config = run.App.ConfigManager;
                 Click(run, WeldaRel.Properties.Resources.strConfigObjectsView);
                 ConfigurationTreeViewControl tree = run.Find<ConfigurationTreeViewControl>();
-                ToolStripDropDownButton add = ShellRun.All<ToolStrip>(tree).First().Items.OfType<ToolStripDropDownButton>().Single();
-                TreeView tv = ShellRun.All<TreeView>(tree).Single();
-                tv.BeforeExpand += (s, e) => Console.WriteLine("BE " + e.Node.Text + " " + e.Node.FullPath);
-                tv.AfterExpand += (s, e) => Console.WriteLine("AE " + e.Node.Text + " " + e.Node.Nodes.Count);
-                tv.AfterCollapse += (s, e) => Console.WriteLine("AC " + e.Node.Text);
-                tv.BeforeCollapse += (s, e) => Console.WriteLine("BC " + e.Node.Text);
-                foreach (ToolStripMenuItem kind in add.DropDownItems.OfType<ToolStripMenuItem>().ToArray())
+                ToolStrip toolbar = ShellRun.All<ToolStrip>(tree).First();
+                ToolStripDropDownButton add = toolbar.Items.OfType<ToolStripDropDownButton>().Single();
+                ToolStripMenuItem[] kinds = add.DropDownItems.OfType<ToolStripMenuItem>().ToArray();
+                foreach (ToolStripMenuItem kind in kinds)
                 {
-                    Console.WriteLine("KIND " + kind.Text);
                     TypeInto<FormDialogInputString>("Новый " + kind.Text);
-                    AcceptPropertiesDialog();
-                    try { kind.PerformClick(); } catch (Exception) {  throw; }
+                    if (kind.Text == "Команда")
+                    {
+                        EditInPropertiesDialog("DataConnectorID", () => PickItem(1));
+                    }
+                    else if (kind.Text == "Компонент")
+                    {
+                        EditInPropertiesDialog("ComponentType", () => OnDialog(f => ShellRun.All<TypeSelector>(f).Any(), f =>
+                        {
+                            TypeSelector selector = ShellRun.All<TypeSelector>(f).Single();
+                            selector.SetSelectedType(typeof(HelperTableControllerBrowser));
+                            ShellRun.All<Button>(selector).Single(b => b.Name == "btnSelect").PerformClick();
+                        }));
+                    }
+                    else
+                    {
+                        AcceptPropertiesDialog();
+                    }
+                    kind.PerformClick();
                     Application.DoEvents();
                 }
-                ConfigItem[] added = run.App.ConfigManager.CollectionWrappersDict.Values.SelectMany(c => run.App.ConfigManager.GetConfigItemsOfType(c.StoredType, true)).Where(i => i.DisplayName.StartsWith("Новый ")).ToArray();
-                Assert.Equal(add.DropDownItems.OfType<ToolStripMenuItem>().Count(), added.Length);
+                ConfigItem[] added = config.CollectionWrappersDict.Values.SelectMany(c => config.GetConfigItemsOfType(c.StoredType, true)).Where(i => i.DisplayName.StartsWith("Новый ")).ToArray();
+                Assert.Equal(kinds.Length, added.Length);
+
+                var command = (ConfigCommand)added.Single(i => i is ConfigCommand);
+                Assert.Equal(1, command.DataConnectorID);
+                CodeEditorSQL sqlEditor = run.Find<CodeEditorSQL>(e => e.Command == command);
+                sqlEditor.CommandText = "SELECT * FROM Goods WHERE Price > 100";
+                ShellRun.All<ToolStrip>(sqlEditor).First().Items["tsbApply"].PerformClick();
+                Assert.Equal("SELECT * FROM Goods WHERE Price > 100", command.CommandText);
+
+                var component = (ConfigGingerComponent)added.Single(i => i is ConfigGingerComponent);
+                Assert.Equal(typeof(HelperTableControllerBrowser), Type.GetType(component.ComponentType, true));
+                PickItem(2);
+                EditInItemEditor(run, component, "ConfigTableControllerID");
+                Assert.Equal("ConfigTableControllerID=2", component.ComponentProperties);
+
+                var menu = (ConfigMenuItem)added.Single(i => i is ConfigMenuItem);
+                PickItem(1);
+                EditInItemEditor(run, menu, "ParentMenuItemID");
+                OnDialog(f => f is FormDialogSelectValue, f =>
+                {
+                    ((FormDialogSelectValue)f).ComboBox.SelectedItem = "TabProperties";
+                    ShellRun.All<Button>(f).Single(b => b.Name == "btnOk").PerformClick();
+                });
+                EditInItemEditor(run, menu, "Action");
+                TypeInto<FormDialogInputNumber>(component.ID.ToString());
+                EditInItemEditor(run, menu, "ConfigObjectID");
+                TypeInto<FormDialogInputNumber>("9");
+                EditInItemEditor(run, menu, "DisplayOrder");
+                EditInItemEditor(run, menu, "ContextRequied");
+                Assert.Equal(new object[] { 1, MenuActionType.TabProperties, component.ID, 9, true }, new object[] { menu.ParentMenuItemID, menu.Action, menu.ConfigObjectID, menu.DisplayOrder, menu.ContextRequied });
+
+                TreeView treeView = ShellRun.All<TreeView>(tree).Single();
+                ConfigItem assembly = added.Single(i => i is ConfigAssembly);
+                treeView.SelectedNode = FindNode(treeView.Nodes, assembly);
+                tree.ContextMenuStrip = treeView.ContextMenuStrip;
+                treeView.ContextMenuStrip.Items["menuDelete"].PerformClick();
+                Assert.Null(config.Assemblies.Find(assembly.ID));
+                Assert.Null(FindNode(treeView.Nodes, assembly));
+
+                treeView.SelectedNode = FindNode(treeView.Nodes, component);
+                treeView.ContextMenuStrip.Items["copyIDToClipboard"].PerformClick();
+                Assert.Equal(component.ID.ToString(), Clipboard.GetText());
+
+                toolbar.Items["toolStripButton1"].PerformClick();
+                Assert.Contains(run.Boxes, b => b.Contains("Изменения записаны"));
+                string saved = run.App.ConfigDeveloper.ConfigDataSet.GetXml();
+                run.Close();
+
+                run.Start(_project, true);
+                Assert.Equal(saved, run.App.ConfigDeveloper.ConfigDataSet.GetXml());
+                ToolStripMenuItem main = (ToolStripMenuItem)run.Find<MenuStrip>().Items[0];
+                Assert.Equal("Новый Меню", main.DropDownItems.Cast<ToolStripItem>().Last().Text);
+
+                ConfigItem renamed = run.App.ConfigManager.Commands.Find(command.ID);
+                renamed.DisplayName = "Команда после перезапуска";
+                Assert.True(run.App.ConfigDeveloper.SaveItemChanges(renamed, out string error));
+                run.Boxes.Clear();
+                run.Close();
+                Assert.Contains(run.Boxes, b => b.Contains("Сохранить конфигурацию?"));
+                Assert.Contains("Команда после перезапуска", File.ReadAllText(_project));
             }
         }
     }

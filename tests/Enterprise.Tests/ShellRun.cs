@@ -36,7 +36,9 @@ namespace Enterprise.Tests
             {
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().FullName.Contains("MessageBox")).ToArray())
                 {
-                    Boxes.Add(string.Join(" ", All<Control>(box).Select(c => c.Text)) + " " + box.Text);
+                    // Mono's message box draws its text itself and keeps it in a field.
+                    object message = box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(box);
+                    Boxes.Add(string.Join(" ", All<Control>(box).Select(c => c.Text)) + " " + box.Text + " " + message);
                     All<Button>(box).First().PerformClick();
                 }
             };
