@@ -146,6 +146,31 @@ namespace Enterprise.Tests
             return null;
         }
 
+        private static void NodeClick(TreeView tree, TreeNode node)
+        {
+            typeof(TreeView).GetMethod("OnNodeMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0) });
+            Application.DoEvents();
+        }
+
+        private static void SelectType(Type type)
+        {
+            OnDialog(f => f is FormDialogSelectValue, f =>
+            {
+                ((FormDialogSelectValue)f).ComboBox.SelectedItem = type;
+                ShellRun.All<Button>(f).Single(b => b.Name == "btnOk").PerformClick();
+            });
+        }
+
+        /// <summary>
+        /// Edits one property in a properties editor that is on screen.
+        /// </summary>
+        private static void EditProperty(ConfigComponentPropertiesEditor editor, string propertyName)
+        {
+            DataGridView grid = ShellRun.All<DataGridView>(editor).Single();
+            grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => ((ConfigComponentProperty)r.Tag).PropertyName == propertyName).Cells[1];
+            ShellRun.All<Button>(editor).Single(b => b.Name == "btnEdit").PerformClick();
+        }
+
         [Fact]
         public void TreeAddsEachItemKindEditsDeletesAndSavesTheProject()
         {
@@ -215,7 +240,6 @@ namespace Enterprise.Tests
                 TreeView treeView = ShellRun.All<TreeView>(tree).Single();
                 ConfigItem assembly = added.Single(i => i is ConfigAssembly);
                 treeView.SelectedNode = FindNode(treeView.Nodes, assembly);
-                tree.ContextMenuStrip = treeView.ContextMenuStrip;
                 treeView.ContextMenuStrip.Items["menuDelete"].PerformClick();
                 Assert.Null(config.Assemblies.Find(assembly.ID));
                 Assert.Null(FindNode(treeView.Nodes, assembly));
@@ -241,6 +265,105 @@ namespace Enterprise.Tests
                 run.Close();
                 Assert.Contains(run.Boxes, b => b.Contains("Сохранить конфигурацию?"));
                 Assert.Contains("Команда после перезапуска", File.ReadAllText(_project));
+            }
+        }
+        [Fact]
+        public void DatasetBrowserExportsImportsMergesAndSetsTheAccount()
+        {
+            string runtime = Path.Combine(_folder, "demo.gcfg");
+            string export = Path.Combine(_folder, "export.xml");
+            string fields = Path.Combine(_folder, "fields.xml");
+            string item = Path.Combine(_folder, "item.txt");
+            string external = Path.Combine(_folder, "external.xml");
+            File.WriteAllLines(item, new[] { "DisplayName\tМасса нетто", "ColumnName\tNetWeight", "Caption\tМасса, кг" });
+            File.WriteAllText(external, "<GingerConfiguration><DataFields><ID>2</ID><DisplayName>Единица</DisplayName><ColumnName>Unit</ColumnName></DataFields>"
+                + "<Scripts><ID>250</ID><DisplayName>Внешний скрипт</DisplayName></Scripts></GingerConfiguration>");
+            using (var run = new ShellRun(_project, developeMode: true))
+            {
+                ConfigurationManager config = run.App.ConfigManager;
+                Click(run, WeldaRel.Properties.Resources.strConfigDataset);
+                ConfigDatasetTreeView tables = run.Find<ConfigDatasetTreeView>();
+                TreeNode fieldsNode = tables.Nodes.Cast<TreeNode>().Single(n => n.Text == "Поля данных");
+                NodeClick(tables, fieldsNode);
+                ConfigObjectsBrowser browser = run.Find<ConfigObjectsBrowser>();
+                Assert.Equal(10, browser.ObjectListView.VirtualListSize);
+
+                ToolStrip bar = ShellRun.All<ToolStrip>(browser).First();
+                EditInPropertiesDialog("DisplayName", () => TypeInto<FormDialogInputString>("Вес"));
+                bar.Items["toolStripButton1"].PerformClick();
+                ConfigDataField weight = config.DataFields.GetItems().Single(f => f.DisplayName == "Вес");
+                Assert.Same(weight, browser.SelectedItem);
+                bar.Items["tsbShowProperties"].PerformClick();
+                TypeInto<FormDialogInputString>("Weight");
+                EditProperty(ShellRun.All<ConfigComponentPropertiesEditor>(browser).Single(), "ColumnName");
+                Assert.Equal("Weight", weight.ColumnName);
+
+                fieldsNode.Expand();
+                NodeClick(tables, fieldsNode.Nodes.Cast<TreeNode>().Single(n => n.Text == "Вес"));
+                ConfigComponentPropertiesEditor tab = run.Find<ConfigComponentPropertiesEditor>(e => e.ConfigItemInEdit == weight && !browser.Contains(e));
+                TypeInto<FormDialogInputString>("Масса брутто, кг");
+                EditProperty(tab, "Description");
+                ShellRun.All<Button>(tab).Single(b => b.Name == "btnApply").PerformClick();
+                Assert.Equal("Масса брутто, кг", weight.Description);
+
+                ShellRun.AnswerFileDialog(runtime);
+                Click(run, WeldaRel.Properties.Resources.strConfigurationExportRuntime);
+                ShellRun.AnswerFileDialog(export);
+                Click(run, WeldaRel.Properties.Resources.strConfigurationExportProject);
+                DataSet exported = config.ProduceConfigDataSet();
+                exported.ReadXml(export, XmlReadMode.IgnoreSchema);
+                Assert.Equal("Масса брутто, кг", exported.Tables["DataFields"].Rows.Find(weight.ID)["Description"]);
+
+                SelectType(typeof(ConfigDataField));
+                ShellRun.AnswerFileDialog(fields);
+                Click(run, "Выгрузить таблицу конфигурации");
+                browser.ObjectListView.LocateID(3);
+                bar.Items["toolStripButton2"].PerformClick();
+                Assert.Null(config.DataFields.Find(3));
+                SelectType(typeof(ConfigDataField));
+                ShellRun.AnswerFileDialog(fields);
+                Click(run, "Загрузить таблицу конфигурации");
+                Assert.Equal("Price", config.DataFields.Find(3).ColumnName);
+                Assert.Equal(21, config.DataFields.Count);
+                Assert.Contains(ShellRun.All<Control>(Application.OpenForms.OfType<FormPopupInfo>().Single()), c => c.Text.Contains("Код 12 уже занят объектом \"Вес\""));
+
+                SelectType(typeof(ConfigDataField));
+                ShellRun.AnswerFileDialog(item);
+                Click(run, "Загрузить объект конфигурации");
+                ConfigDataField net = config.DataFields.GetItems().Single(f => f.DisplayName == "Масса нетто");
+                Assert.Equal(new[] { "NetWeight", "Масса, кг" }, new[] { net.ColumnName, net.Caption });
+
+                ShellRun.AnswerFileDialog(external);
+                Click(run, WeldaRel.Properties.Resources.strConfigurationLoadExternal);
+                Assert.Equal("Единица", run.App.ConfigManager.DataFields.Find(2).DisplayName);
+                Assert.Equal("Внешний скрипт", run.App.ConfigManager.Scripts.Find(250).DisplayName);
+
+                OnDialog(f => ShellRun.All<ConfigComponentPropertiesEditor>(f).Any(), f =>
+                {
+                    TypeInto<FormDialogInputString>("2");
+                    EditProperty(ShellRun.All<ConfigComponentPropertiesEditor>(f).Single(), "ConfigurationVersion");
+                    ShellRun.All<Button>(f).Single(b => b.Name == "btnApply").PerformClick();
+                });
+                Click(run, WeldaRel.Properties.Resources.strConfigurationProperties);
+                OnDialog(f => f is FormEditConfigUser, f =>
+                {
+                    ((FormEditConfigUser)f).UserName = "admin";
+                    ((FormEditConfigUser)f).UserPass = "secret";
+                    ShellRun.All<Button>(f).Single(b => b.Name == "btnOk").PerformClick();
+                });
+                Click(run, WeldaRel.Properties.Resources.strConfigurationAccount);
+                Assert.False(run.App.ConfigDeveloper.ConfigDataSet.HasChanges());
+                run.Close();
+
+                run.Start(_project, true);
+                Assert.Equal(new[] { "2", "admin", "secret" }, new[] { run.App.ConfigManager.ConfigurationVersion, run.App.ConfigManager.ConfigurationUser, run.App.ConfigManager.ConfigurationPass });
+                Assert.Equal(22, run.App.ConfigManager.DataFields.Count);
+                run.Close();
+
+                run.Start(runtime);
+                Assert.Equal("Демонстрационная конфигурация,  версия - 1", run.Form.Text);
+                Assert.Equal("Масса брутто, кг", run.App.ConfigManager.DataFields.Find(weight.ID).Description);
+                Assert.Equal(3, ((IDataTableController)run.App.GetDataController(1, null, null, true)).Table.Rows.Count);
             }
         }
     }

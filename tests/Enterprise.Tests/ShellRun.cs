@@ -46,9 +46,13 @@ namespace Enterprise.Tests
             Start(configFile ?? Path.Combine(RootPath, "samples", "demo", "demo.xml"), developeMode);
         }
 
+        /// <summary>
+        /// Starts the program as Program.Main does: an .xml project file, or a .gcfg/.ecfg
+        /// runtime file.
+        /// </summary>
         public void Start(string configFile, bool developeMode = false)
         {
-            var source = new ConfigSourceItem { DisplayName = Path.GetFileNameWithoutExtension(configFile), SourceType = ConfigSourceType.file, Adress = configFile, HomePath = HomePath };
+            var source = new ConfigSourceItem { DisplayName = Path.GetFileNameWithoutExtension(configFile), SourceType = Path.GetExtension(configFile) == ".xml" ? ConfigSourceType.file : ConfigSourceType.ext_file, Adress = configFile, HomePath = HomePath };
             App = new GingerAppManager(Path.Combine(RootPath, "bin"), HomePath, "tester", developeMode);
             if (!App.LoadConfiguration(source, out string error))
             {
@@ -95,6 +99,8 @@ namespace Enterprise.Tests
         /// </summary>
         public static void AnswerFileDialog(string fileName)
         {
+            // Mono's file dialog opens on the desktop folder and will not close while it is missing.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             var timer = new Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {

@@ -839,7 +839,9 @@ namespace GingerCore.Config
         }
 
         /// <summary>
-        /// Adds an item from named values; the context's ID is kept when no item has it yet.
+        /// Adds an item from named values; the context's ID is kept when no item has it yet,
+        /// else the item gets a new ID and the developer is told. An item that cannot be saved
+        /// (no name) is reported and not added.
         /// </summary>
         internal ConfigItem ImportItem(Type configType, GingerContext context)
         {
@@ -853,20 +855,30 @@ namespace GingerCore.Config
             {
                 return null;
             }
-            if (id > 0 && id != item.ID && Find(typeof(ConfigItem), id) == null)
+            if (id > 0 && id != item.ID)
             {
-                DataTable table = EnsureDataSet().Tables[GetTableName(configType)];
-                DataRow row = FindItemRow(table, item.ID);
-                item.ID = id;
-                if (row != null)
+                ConfigItem existing = GetStore(configType).FindItem(id);
+                if (existing == null)
                 {
-                    row["ID"] = id;
+                    DataTable table = EnsureDataSet().Tables[GetTableName(configType)];
+                    DataRow row = FindItemRow(table, item.ID);
+                    item.ID = id;
+                    if (row != null)
+                    {
+                        row["ID"] = id;
+                    }
+                    GetStore(configType).Put(item);
                 }
-                GetStore(configType).Put(item);
+                else
+                {
+                    ReportNote("Код " + id + " уже занят объектом \"" + existing.DisplayName + "\": \"" + item.DisplayName + "\" загружен с кодом " + item.ID, "Загрузка конфигурации");
+                }
             }
             if (!SaveItem(item, out string error))
             {
                 ReportError(error, item.DisplayName);
+                DeleteItem(item);
+                return null;
             }
             return item;
         }
@@ -1528,6 +1540,17 @@ namespace GingerCore.Config
             if (_appManager != null && !string.IsNullOrEmpty(message))
             {
                 _appManager.SendMessage(message, caption ?? string.Empty, MessageLevel.Error);
+            }
+        }
+
+        /// <summary>
+        /// A warning in the popup (and the log), for notes that may come many at once.
+        /// </summary>
+        internal void ReportNote(string message, string caption)
+        {
+            if (_appManager != null && !string.IsNullOrEmpty(message))
+            {
+                _appManager.SendPopupMessage(message, caption ?? string.Empty, MessageLevel.Warning);
             }
         }
 
