@@ -4,6 +4,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using GingerCore.Config;
 
@@ -25,6 +26,7 @@ namespace GingerCore
         private readonly Dictionary<int, IGingerService> _services = new Dictionary<int, IGingerService>();
         private readonly Dictionary<int, IReferenceBook> _referenceBooks = new Dictionary<int, IReferenceBook>();
         private readonly Dictionary<int, IEntityManager> _entityManagers = new Dictionary<int, IEntityManager>();
+        private readonly HashSet<int> _missingEntities = new HashSet<int>();
         private readonly List<ErrorInfoItem> _log = new List<ErrorInfoItem>();
         private readonly List<StartupItem> _startupItems = new List<StartupItem>();
         private readonly Dictionary<int, object> _globalEntityValues = new Dictionary<int, object>();
@@ -1225,8 +1227,10 @@ namespace GingerCore
         }
 
         /// <summary>
-        /// Developer mode: adds a table checker for every table of the databases that can tell
-        /// their structure and has none yet.
+        /// Developer mode: adds a table checker for every table of the databases that have a
+        /// database tester and no checker for that table yet. A checker holds the table's
+        /// structure as the database describes it, as the script that creates the table, so the
+        /// tester can create it in a database that lacks it.
         /// </summary>
         public void FillTableCheckers()
         {
@@ -1236,10 +1240,15 @@ namespace GingerCore
                 return;
             }
             int added = 0;
-            int order = ConfigManager.TableCheckers.GetItems().Length;
-            foreach (IDataConnector connector in _dataConnectors.Values)
+            int order = ConfigManager.TableCheckers.GetItems().Select(c => c.CheckOrder).DefaultIfEmpty(0).Max();
+            foreach (ConfigDataConnector config in ConfigManager.DataConnectors.GetItems())
             {
-                if (!connector.IsInformationSchemaSupported())
+                if (!ConfigManager.Components.Exists(config.DatabaseTesterComponentID))
+                {
+                    continue;
+                }
+                IDataConnector connector = GetDataConnector(config.ID);
+                if (connector == null)
                 {
                     continue;
                 }
@@ -1253,13 +1262,50 @@ namespace GingerCore
                     values.Add("DisplayName", table.TableName);
                     values.Add("TableName", table.TableName);
                     values.Add("CheckOrder", ++order);
-                    if (ConfigDeveloper.NewItem(typeof(ConfigTableCheck), values) != null)
+                    values.Add("CreateScript", GetCreateTableScript(table, connector.GetNativeInfoColumns(table)));
+                    if (ConfigManager.NewItem(typeof(ConfigTableCheck), values) != null)
                     {
                         added++;
                     }
                 }
             }
             SendPopupMessage("Добавлено тестеров таблиц: " + added, "Тестеры БД", MessageLevel.Info);
+        }
+
+        /// <summary>
+        /// CREATE TABLE with the columns, types, defaults, NOT NULL and primary key the database
+        /// reports.
+        /// </summary>
+        private static string GetCreateTableScript(NativeInfoTable table, NativeInfoColumn[] columns)
+        {
+            List<string> definitions = new List<string>();
+            List<string> keys = columns.Where(c => c.IsPrimaryKey).OrderBy(c => c.OrdinalPosition).Select(c => c.ColumnName).ToList();
+            foreach (NativeInfoColumn column in columns.OrderBy(c => c.OrdinalPosition))
+            {
+                StringBuilder definition = new StringBuilder(column.ColumnName);
+                if (!string.IsNullOrWhiteSpace(column.DataType))
+                {
+                    definition.Append(' ').Append(column.DataType);
+                }
+                if (keys.Count == 1 && column.IsPrimaryKey)
+                {
+                    definition.Append(" PRIMARY KEY");
+                }
+                else if (string.Equals(column.IsNullable, bool.FalseString, StringComparison.OrdinalIgnoreCase) || string.Equals(column.IsNullable, "NO", StringComparison.OrdinalIgnoreCase))
+                {
+                    definition.Append(" NOT NULL");
+                }
+                if (!string.IsNullOrEmpty(column.ColumnDefault))
+                {
+                    definition.Append(" DEFAULT ").Append(column.ColumnDefault);
+                }
+                definitions.Add(definition.ToString());
+            }
+            if (keys.Count > 1)
+            {
+                definitions.Add("PRIMARY KEY (" + string.Join(", ", keys) + ")");
+            }
+            return "CREATE TABLE " + table.TableName + " (" + string.Join(", ", definitions) + ");";
         }
 
         public bool CheckCommandAvailable(int commandID, bool sendError = false)
@@ -1862,7 +1908,11 @@ namespace GingerCore
             ConfigEntityInfo config = ConfigManager.Entities.Find(entityID);
             if (config == null)
             {
-                SendConfigurationError("Не найдена сущность с кодом " + entityID);
+                // Views ask again on every repaint: the missing entity is reported once.
+                if (_missingEntities.Add(entityID))
+                {
+                    SendConfigurationError("Не найдена сущность с кодом " + entityID);
+                }
                 return null;
             }
             manager = CreateConfiguredObject<IEntityManager>(config, config.GetExtendedConfigurableType(), "сущностью");

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -144,6 +145,16 @@ namespace Enterprise.Tests
                 }
             }
             return null;
+        }
+
+        private static GingerContext Context(params object[] namesAndValues)
+        {
+            var context = new GingerContext();
+            for (int i = 0; i < namesAndValues.Length; i += 2)
+            {
+                context.Add((string)namesAndValues[i], namesAndValues[i + 1]);
+            }
+            return context;
         }
 
         private static void NodeClick(TreeView tree, TreeNode node)
@@ -364,6 +375,82 @@ namespace Enterprise.Tests
                 Assert.Equal("Демонстрационная конфигурация,  версия - 1", run.Form.Text);
                 Assert.Equal("Масса брутто, кг", run.App.ConfigManager.DataFields.Find(weight.ID).Description);
                 Assert.Equal(3, ((IDataTableController)run.App.GetDataController(1, null, null, true)).Table.Rows.Count);
+            }
+        }
+        [Fact]
+        public void DeveloperMenuToolsTestTheDatabaseAndTheConfiguration()
+        {
+            string httpRoot = Environment.GetEnvironmentVariable("DEV_HTTP_ROOT") ?? throw new InvalidOperationException("No HTTP server: .ci/servers/http.sh sets DEV_HTTP_ROOT");
+            string url = "http://" + Environment.GetEnvironmentVariable("DEV_HTTP_HOST") + ":" + Environment.GetEnvironmentVariable("DEV_HTTP_PORT") + "/ping.txt";
+            File.WriteAllText(Path.Combine(httpRoot, "ping.txt"), "pong: ответ сервера");
+            using (var run = new ShellRun(_project, developeMode: true))
+            {
+                string database = Path.Combine(run.HomePath, "Data", "demo.db");
+                using (var connection = new SQLiteConnection("Data Source=" + database))
+                {
+                    connection.Open();
+                    new SQLiteCommand("CREATE TABLE Stock (GoodsID INTEGER NOT NULL, Store TEXT DEFAULT 'main', Quantity NUMERIC, PRIMARY KEY (GoodsID, Store))", connection).ExecuteNonQuery();
+                }
+                Click(run, "Сформировать тестеры БД");
+                ConfigTableCheck stock = run.App.ConfigManager.TableCheckers.GetItems().Single(c => c.TableName == "Stock");
+                Assert.Equal("CREATE TABLE Stock (GoodsID INTEGER NOT NULL, Store TEXT DEFAULT 'main', Quantity NUMERIC, PRIMARY KEY (GoodsID, Store));", stock.CreateScript);
+
+                OnDialog(f => f is FormDialogSelectValue, f =>
+                {
+                    ComboBox connectors = ((FormDialogSelectValue)f).ComboBox;
+                    connectors.SelectedItem = connectors.Items.Cast<ConfigDataConnector>().Single(c => c.ID == 1);
+                    ShellRun.All<Button>(f).Single(b => b.Name == "btnOk").PerformClick();
+                });
+                Click(run, "Показать строку подключения");
+                Assert.Equal("DataPath=Data\nFileName=demo.db", run.Find<TextEditorCtrl>().Content);
+
+                OnDialog(f => f is FormImageResourceSelect, f =>
+                {
+                    ListBox images = ShellRun.All<ListBox>(f).Single();
+                    images.SelectedItem = images.Items.Cast<ConfigImageResource>().First(r => r.KeyName == "table_sql" && r.AssemblyName.StartsWith("WeldaRel,"));
+                    ShellRun.All<Button>(f).Single(b => b.Text == "OK").PerformClick();
+                });
+                Click(run, WeldaRel.Properties.Resources.strConfigurationAddImage);
+                ConfigImageResource image = run.App.ConfigManager.ImageResources.GetItems().Single(r => r.KeyName == "table_sql");
+                Assert.NotNull(VisualComponentManagerWinForms.GetImage(image));
+                ConfigMenuItem goods = run.App.ConfigManager.MenuItems.Find(5);
+                run.App.ViewConfigItemProperties(goods);
+                PickItem(image.ID);
+                EditInItemEditor(run, goods, "ConfigImageID");
+
+                Click(run, "Монитор контекста");
+                GlobalContextMonitorList monitor = run.Find<GlobalContextMonitorList>();
+                var context = new GingerEntityContext();
+                context.AddEntityValue(7, 42);
+                run.App.GlobalContextJoin(context);
+                Assert.Equal(new[] { "7", "", "42", "" }, monitor.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(i => i.Text));
+                Application.DoEvents();
+                Assert.Single(run.Boxes, b => b.Contains("Не найдена сущность с кодом 7"));
+
+                TypeInto<FormDialogInputString>(url);
+                Click(run, "Тест http");
+                Assert.Contains(ShellRun.All<TextBox>(run.Form), t => t.Text == "pong: ответ сервера");
+
+                run.App.ConfigManager.NewItem(typeof(ConfigGingerComponent), Context("DisplayName", "Пропавший компонент", "ComponentType", "WeldaRel.NoSuchComponent, WeldaRel"));
+                Click(run, "Проверка текущей конфигурации");
+                ConfigTesterControl tester = run.Find<ConfigTesterControl>();
+                ListViewItem missing = ShellRun.All<ListView>(tester).Single().Items.Cast<ListViewItem>().Single();
+                Assert.Equal(new[] { "Ошибка", "Компонент", "Тип компонента не найден" }, new[] { missing.Text, missing.SubItems[1].Text, missing.SubItems[3].Text });
+
+                Click(run, WeldaRel.Properties.Resources.strConfigurationNewReport);
+                Assert.Contains(ShellRun.All<ToolStrip>(run.Find<UserControl>(c => c.GetType().FullName == "FastReport.frdesign")).Single().Items.Cast<ToolStripItem>(), i => i.Text == "Отчёт 1 (новый)");
+
+                run.Close();
+                File.Delete(database);
+                run.Start(_project, true);
+                using (var connection = new SQLiteConnection("Data Source=" + database))
+                {
+                    connection.Open();
+                    Assert.Equal(0L, new SQLiteCommand("SELECT COUNT(*) FROM Stock", connection).ExecuteScalar());
+                }
+                ToolStripItem goodsButton = run.Form.QuickButtonsToolStrip.Items.Cast<ToolStripItem>().Single(b => b.Text == "Товары");
+                Assert.Equal(image.ID, ((ConfigMenuItem)goodsButton.Tag).ConfigImageID);
+                Assert.NotNull(goodsButton.Image);
             }
         }
     }

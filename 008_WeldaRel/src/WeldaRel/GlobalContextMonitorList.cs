@@ -41,7 +41,7 @@ namespace WeldaRel
       VirtualListSize = _keyList.Count;
 
       _appManager.GlobalContextChanged += _appManager_GlobalContextChanged;
-      AutoResizeColumns( ColumnHeaderAutoResizeStyle.ColumnContent );
+      if( _keyList.Count > 0 ) AutoResizeColumns( ColumnHeaderAutoResizeStyle.ColumnContent ); // Mono throws on an empty virtual list
     }
 
     private void _appManager_GlobalContextChanged( object sender, EventArgs e )
@@ -65,7 +65,7 @@ namespace WeldaRel
       int entityID = _keyList[ e.ItemIndex ];
       e.Item = new ListViewItem( entityID.ToString() );
       IEntityManager entityMgr = _appManager.GetEntityManager( entityID );
-      // Without an entity manager, Entity is empty and no DisplayText column value is added.
+      // Without an entity manager, Entity and DisplayText are empty.
       if( entityMgr == null )
       {
         e.Item.SubItems.Add( string.Empty );
@@ -79,6 +79,7 @@ namespace WeldaRel
       {
         e.Item.SubItems.Add( entityMgr.Formatter.GetDisplayValue( _appManager.GlobalContextValueGet( entityID ) ) );
       }
+      else e.Item.SubItems.Add( string.Empty ); // Mono's list wants a cell for every column
     }
 
     protected override void Dispose( bool disposing )
