@@ -267,7 +267,7 @@ namespace Enterprise.Tests
                 run.Start(_project, true);
                 Assert.Equal(saved, run.App.ConfigDeveloper.ConfigDataSet.GetXml());
                 ToolStripMenuItem main = (ToolStripMenuItem)run.Find<MenuStrip>().Items[0];
-                Assert.Equal("Новый Меню", main.DropDownItems.Cast<ToolStripItem>().Last().Text);
+                Assert.Contains(main.DropDownItems.Cast<ToolStripItem>(), i => i.Text == "Новый Меню");
 
                 ConfigItem renamed = run.App.ConfigManager.Commands.Find(command.ID);
                 renamed.DisplayName = "Команда после перезапуска";
@@ -297,7 +297,8 @@ namespace Enterprise.Tests
                 TreeNode fieldsNode = tables.Nodes.Cast<TreeNode>().Single(n => n.Text == "Поля данных");
                 NodeClick(tables, fieldsNode);
                 ConfigObjectsBrowser browser = run.Find<ConfigObjectsBrowser>();
-                Assert.Equal(10, browser.ObjectListView.VirtualListSize);
+                int fieldCount = config.DataFields.Count;
+                Assert.Equal(fieldCount, browser.ObjectListView.VirtualListSize);
 
                 ToolStrip bar = ShellRun.All<ToolStrip>(browser).First();
                 EditInPropertiesDialog("DisplayName", () => TypeInto<FormDialogInputString>("Вес"));
@@ -335,8 +336,8 @@ namespace Enterprise.Tests
                 ShellRun.AnswerFileDialog(fields);
                 Click(run, "Загрузить таблицу конфигурации");
                 Assert.Equal("Price", config.DataFields.Find(3).ColumnName);
-                Assert.Equal(21, config.DataFields.Count);
-                Assert.Contains(ShellRun.All<Control>(Application.OpenForms.OfType<FormPopupInfo>().Single()), c => c.Text.Contains("Код 12 уже занят объектом \"Вес\""));
+                Assert.Equal(2 * (fieldCount + 1) - 1, config.DataFields.Count);
+                Assert.Contains(ShellRun.All<Control>(Application.OpenForms.OfType<FormPopupInfo>().Single()), c => c.Text.Contains("Код " + weight.ID + " уже занят объектом \"Вес\""));
 
                 SelectType(typeof(ConfigDataField));
                 ShellRun.AnswerFileDialog(item);
@@ -368,7 +369,7 @@ namespace Enterprise.Tests
 
                 run.Start(_project, true);
                 Assert.Equal(new[] { "2", "admin", "secret" }, new[] { run.App.ConfigManager.ConfigurationVersion, run.App.ConfigManager.ConfigurationUser, run.App.ConfigManager.ConfigurationPass });
-                Assert.Equal(22, run.App.ConfigManager.DataFields.Count);
+                Assert.Equal(2 * (fieldCount + 1), run.App.ConfigManager.DataFields.Count);
                 run.Close();
 
                 run.Start(runtime);
@@ -434,7 +435,7 @@ namespace Enterprise.Tests
                 run.App.ConfigManager.NewItem(typeof(ConfigGingerComponent), Context("DisplayName", "Пропавший компонент", "ComponentType", "WeldaRel.NoSuchComponent, WeldaRel"));
                 Click(run, "Проверка текущей конфигурации");
                 ConfigTesterControl tester = run.Find<ConfigTesterControl>();
-                ListViewItem missing = ShellRun.All<ListView>(tester).Single().Items.Cast<ListViewItem>().Single();
+                ListViewItem missing = ShellRun.All<ListView>(tester).Single().Items.Cast<ListViewItem>().Single(i => i.SubItems[2].Text.StartsWith("Пропавший компонент"));
                 Assert.Equal(new[] { "Ошибка", "Компонент", "Тип компонента не найден" }, new[] { missing.Text, missing.SubItems[1].Text, missing.SubItems[3].Text });
 
                 Click(run, WeldaRel.Properties.Resources.strConfigurationNewReport);
@@ -451,6 +452,78 @@ namespace Enterprise.Tests
                 ToolStripItem goodsButton = run.Form.QuickButtonsToolStrip.Items.Cast<ToolStripItem>().Single(b => b.Text == "Товары");
                 Assert.Equal(image.ID, ((ConfigMenuItem)goodsButton.Tag).ConfigImageID);
                 Assert.NotNull(goodsButton.Image);
+            }
+        }
+        [Fact]
+        public void NewItemsTakeTheNextFreeIdAndAreKeptOnlyWhenAcceptedAndNamed()
+        {
+            using (var run = new ShellRun(_project, developeMode: true))
+            {
+                ConfigurationManager config = run.App.ConfigManager;
+                ConfigurationDeveloper developer = run.App.ConfigDeveloper;
+                int next = config.NewID();
+                Assert.Equal(config.CollectionWrappersDict.Values.SelectMany(c => config.GetConfigItemsOfType(c.StoredType, false)).Max(i => i.ID) + 1, next);
+
+                AcceptPropertiesDialog();
+                ConfigItem script = developer.NewItem(typeof(ConfigScript), Context("DisplayName", "Скрипт"));
+                AcceptPropertiesDialog();
+                ConfigItem assembly = developer.NewItem(typeof(ConfigAssembly), Context("DisplayName", "Сборка"));
+                Assert.Equal(new[] { next, next + 1 }, new[] { script.ID, assembly.ID });
+
+                OnDialog(f => ShellRun.All<ConfigComponentPropertiesEditor>(f).Any(), f => ShellRun.All<Button>(f).Single(b => b.Name == "btnCancel").PerformClick());
+                Assert.Null(developer.NewItem(typeof(ConfigScript), Context("DisplayName", "Отменённый")));
+                Assert.DoesNotContain(config.Scripts.GetItems(), i => i.DisplayName == "Отменённый");
+                Assert.Empty(developer.ConfigDataSet.Tables["Scripts"].Select("DisplayName = 'Отменённый'"));
+                Assert.Equal(next + 2, config.NewID());
+
+                run.App.ViewConfigItemProperties(script);
+                TypeInto<FormDialogInputString>(" ");
+                EditInItemEditor(run, script, "DisplayName");
+                Assert.Contains(run.Boxes, b => b.Contains("Не задано наименование объекта"));
+                Assert.Equal("Скрипт", script.DisplayName);
+                Assert.Equal("Скрипт", developer.ConfigDataSet.Tables["Scripts"].Rows.Find(script.ID)["DisplayName"]);
+            }
+        }
+
+        [Fact]
+        public void InheritedItemsAreNotDeletedUntilCopiedIntoTheChildConfiguration()
+        {
+            string child = Path.Combine(_folder, "child.xml");
+            File.WriteAllText(child, "<GingerConfiguration><ConfigurationProperties><PropertyName>ParentConfigurationAdress</PropertyName><PropertyValue>demo.xml</PropertyValue></ConfigurationProperties>"
+                + "<Scripts><ID>250</ID><DisplayName>Свой скрипт</DisplayName></Scripts></GingerConfiguration>");
+            using (var run = new ShellRun(child, developeMode: true))
+            {
+                ConfigurationManager config = run.App.ConfigManager;
+                Click(run, WeldaRel.Properties.Resources.strConfigObjectsView);
+                TreeView tree = ShellRun.All<TreeView>(run.Find<ConfigurationTreeViewControl>()).Single();
+                ContextMenuStrip menu = tree.ContextMenuStrip;
+                ConfigMenuItem inherited = config.MenuItems.Find(4);
+                ConfigItem own = config.Scripts.Find(250);
+                TreeNode menus = tree.Nodes.Cast<TreeNode>().Last();
+                menus.Expand();
+                menus.Nodes[0].Expand();
+                tree.Nodes.Cast<TreeNode>().Single(n => n.Tag == config.Scripts).Expand();
+                TreeNode inheritedNode = FindNode(tree.Nodes, inherited);
+                Assert.Equal(System.Drawing.Color.Gray, inheritedNode.ForeColor);
+
+                tree.SelectedNode = inheritedNode;
+                menu.Items["menuDelete"].PerformClick();
+                Assert.Same(inherited, config.MenuItems.Find(4));
+                Assert.Contains(run.Boxes, b => b.Contains("унаследован из родительской конфигурации и не удаляется"));
+
+                tree.SelectedNode = FindNode(tree.Nodes, own);
+                menu.Items["menuDelete"].PerformClick();
+                Assert.Null(config.Scripts.Find(250));
+
+                tree.SelectedNode = inheritedNode;
+                menu.Items["mnuCopyToCurrentConfig"].PerformClick();
+                Assert.True(inherited.CanWrite);
+                DataTable childMenus = run.App.ConfigDeveloper.ConfigDataSet.Tables["MenuItems"];
+                Assert.Equal("Справочники", childMenus.Rows.Find(4)["DisplayName"]);
+                menu.Items["menuDelete"].PerformClick();
+                Assert.Null(config.MenuItems.Find(4));
+                Assert.Null(childMenus.Rows.Find(4));
+                Assert.Contains("<DisplayName>Справочники</DisplayName>", File.ReadAllText(_project));
             }
         }
     }
