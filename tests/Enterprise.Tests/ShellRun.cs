@@ -36,7 +36,9 @@ namespace Enterprise.Tests
             {
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().FullName.Contains("MessageBox")).ToArray())
                 {
-                    Boxes.Add(string.Join(" ", All<Control>(box).Select(c => c.Text)) + " " + box.Text);
+                    // Mono's message box draws its text itself and keeps it in a field.
+                    object message = box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(box);
+                    Boxes.Add(string.Join(" ", All<Control>(box).Select(c => c.Text)) + " " + box.Text + " " + message);
                     All<Button>(box).First().PerformClick();
                 }
             };
@@ -44,9 +46,13 @@ namespace Enterprise.Tests
             Start(configFile ?? Path.Combine(RootPath, "samples", "demo", "demo.xml"), developeMode);
         }
 
+        /// <summary>
+        /// Starts the program as Program.Main does: an .xml project file, or a .gcfg/.ecfg
+        /// runtime file.
+        /// </summary>
         public void Start(string configFile, bool developeMode = false)
         {
-            var source = new ConfigSourceItem { DisplayName = Path.GetFileNameWithoutExtension(configFile), SourceType = ConfigSourceType.file, Adress = configFile, HomePath = HomePath };
+            var source = new ConfigSourceItem { DisplayName = Path.GetFileNameWithoutExtension(configFile), SourceType = Path.GetExtension(configFile) == ".xml" ? ConfigSourceType.file : ConfigSourceType.ext_file, Adress = configFile, HomePath = HomePath };
             App = new GingerAppManager(Path.Combine(RootPath, "bin"), HomePath, "tester", developeMode);
             if (!App.LoadConfiguration(source, out string error))
             {
@@ -93,6 +99,8 @@ namespace Enterprise.Tests
         /// </summary>
         public static void AnswerFileDialog(string fileName)
         {
+            // Mono's file dialog opens on the desktop folder and will not close while it is missing.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             var timer = new Timer { Interval = 200 };
             Form answered = null;
             timer.Tick += (s, e) =>
@@ -118,11 +126,11 @@ namespace Enterprise.Tests
 
         public void Dispose()
         {
-            _boxAnswerer.Dispose();
             if (!Form.IsDisposed)
             {
                 Close();
             }
+            _boxAnswerer.Dispose();
             Directory.Delete(HomePath, true);
         }
 
