@@ -1,0 +1,402 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using GingerCore;
+using WeldaRel.Config;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// The update jobs against the FTP and HTTP servers of .ci/servers/ftp.sh, each in a folder of
+    /// its own there. The test host's folder has no gsu.exe, so the program reports it missing and
+    /// leaves the update in TmpUpdates; gsu is then run on it as the program would run it.
+    /// </summary>
+    public class UpdatesTests
+    {
+        private static string Env(string name)
+        {
+            string value = Environment.GetEnvironmentVariable(name);
+            if (string.IsNullOrEmpty(value))
+            {
+                throw new InvalidOperationException(name + " is not set: the FTP and HTTP servers of .ci/servers/ftp.sh are needed");
+            }
+            return value;
+        }
+
+        private static string FtpUser => Env("FTP_USER");
+        private static string FtpPass => Env("FTP_PASS");
+
+        /// <summary>
+        /// A new folder on the FTP server: its address and its path on disk.
+        /// </summary>
+        private static string FtpFolder(out string localPath)
+        {
+            string name = "t" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            localPath = Path.Combine(Env("FTP_ROOT"), name);
+            Directory.CreateDirectory(localPath);
+            return "ftp://" + Env("FTP_HOST") + ":" + Env("FTP_PORT") + "/" + name;
+        }
+
+        private static void WriteZip(string zipFile, params string[] namesAndTexts)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(zipFile));
+            using (ZipArchive archive = ZipFile.Open(zipFile, ZipArchiveMode.Create))
+            {
+                for (int i = 0; i < namesAndTexts.Length; i += 2)
+                {
+                    using (var writer = new StreamWriter(archive.CreateEntry(namesAndTexts[i]).Open()))
+                    {
+                        writer.Write(namesAndTexts[i + 1]);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The sample configuration with the given configuration properties and component
+        /// properties ("900:FtpAdress"), written into the folder.
+        /// </summary>
+        private static string ConfigCopy(string folder, string fileName, params string[] namesAndValues)
+        {
+            XDocument doc = XDocument.Load(Path.Combine(ShellRun.RootPath, "samples", "demo", "demo.xml"));
+            for (int i = 0; i < namesAndValues.Length; i += 2)
+            {
+                string name = namesAndValues[i];
+                string value = namesAndValues[i + 1];
+                if (name.Contains(":"))
+                {
+                    string[] parts = name.Split(':');
+                    XElement component = doc.Root.Elements("Components").Single(c => (string)c.Element("ID") == parts[0]);
+                    List<string> lines = ((string)component.Element("ComponentProperties") ?? string.Empty).Split('\n').Where(l => !l.StartsWith(parts[1] + "=")).ToList();
+                    lines.Add(parts[1] + "=" + value);
+                    component.SetElementValue("ComponentProperties", string.Join("\n", lines.Where(l => l.Length > 0)));
+                    continue;
+                }
+                doc.Root.Elements("ConfigurationProperties").Where(p => (string)p.Element("PropertyName") == name).Remove();
+                doc.Root.AddFirst(new XElement("ConfigurationProperties", new XElement("PropertyName", name), new XElement("PropertyValue", value)));
+            }
+            Directory.CreateDirectory(folder);
+            string file = Path.Combine(folder, fileName);
+            doc.Save(file);
+            return file;
+        }
+
+        private static string NewFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "updates-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        private static List<MessageEventArgs> Messages(ShellRun run)
+        {
+            var messages = new List<MessageEventArgs>();
+            run.App.MessageOccured += (s, e) => messages.Add(e);
+            return messages;
+        }
+
+        private static void Click(ShellRun run, string root, string item)
+        {
+            var menu = (ToolStripMenuItem)run.Find<MenuStrip>().Items.Cast<ToolStripItem>().Single(i => i.Text == root);
+            menu.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == item).PerformClick();
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// ShellRun.AnswerFileDialog, repeated until the dialog has closed: Mono's open dialog
+        /// can miss an Open click that comes while it is still filling its list.
+        /// </summary>
+        private static void AnswerFileDialog(string fileName)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 300 };
+            bool answered = false;
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().FullName.Contains("CommonDialog"));
+                if (dialog == null)
+                {
+                    if (answered)
+                    {
+                        timer.Stop();
+                        timer.Dispose();
+                    }
+                    return;
+                }
+                answered = true;
+                ShellRun.All<ComboBox>(dialog).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
+                ShellRun.All<Button>(dialog).First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+            };
+            timer.Start();
+        }
+
+        private static string Text(string file)
+        {
+            return File.ReadAllText(file).Trim();
+        }
+
+        private static void AssertUpdaterMissing(List<MessageEventArgs> messages)
+        {
+            Assert.Contains(messages, m => m.Level == MessageLevel.Error && m.Message.Contains("gsu.exe") && m.Message.Contains("TmpUpdates"));
+        }
+
+        [Fact]
+        public void PackageIsBuiltFromTheProgramFiles()
+        {
+            using (var run = new ShellRun())
+            {
+                string zip = Path.Combine(run.HomePath, "out", "GingerUpdates.zip");
+                Directory.CreateDirectory(Path.GetDirectoryName(zip));
+                AnswerFileDialog(zip);
+                Click(run, "Обновления", "Собрать пакет обновления");
+
+                using (ZipArchive archive = ZipFile.OpenRead(zip))
+                {
+                    string[] names = archive.Entries.Select(e => e.FullName).ToArray();
+                    Assert.Contains("WeldaRel.exe", names);
+                    Assert.Contains("GingerCore.dll", names);
+                    Assert.Contains("gsu.exe", names);
+                    Assert.DoesNotContain(names, n => n.EndsWith(".pdb"));
+                }
+                Assert.False(Directory.Exists(Path.Combine(run.HomePath, "TempPackageFolder")));
+            }
+        }
+
+        [Fact]
+        public void DeployPutsThePackageIntoAFolderOfTheProgramVersion()
+        {
+            string folder = NewFolder();
+            string ftp = FtpFolder(out string ftpPath);
+            string config = ConfigCopy(folder, "demo.xml", "900:FtpAdress", ftp, "900:FtpUser", FtpUser, "900:FtpPass", FtpPass);
+            using (var run = new ShellRun(config))
+            {
+                var messages = Messages(run);
+                Click(run, "Обновления", "Опубликовать обновление");
+
+                string version = Application.ProductVersion.Replace('.', '_');
+                using (ZipArchive archive = ZipFile.OpenRead(Path.Combine(ftpPath, version, "GingerUpdates.zip")))
+                {
+                    Assert.Contains(archive.Entries, e => e.FullName == "WeldaRel.exe");
+                }
+                Assert.Contains(messages, m => m.Message == "Deploy completed");
+
+                Click(run, "Обновления", "Опубликовать обновление");
+                Assert.Contains(messages, m => m.Level == MessageLevel.Error && m.Message == "Папка " + version + " уже существует!");
+            }
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void CheckOverFtpDownloadsTheNewestVersionFolder()
+        {
+            string folder = NewFolder();
+            string ftp = FtpFolder(out string ftpPath);
+            int major = new Version(Application.ProductVersion).Major;
+            foreach (string version in new[] { major + "_0_0_0", (major + 1) + "_2_0_0", (major + 1) + "_10_0_0" })
+            {
+                WriteZip(Path.Combine(ftpPath, version, "GingerUpdates.zip"), "version.txt", version.Replace('_', '.'));
+            }
+            Directory.CreateDirectory(Path.Combine(ftpPath, "archive"));
+            string config = ConfigCopy(folder, "demo.xml", "UpdaterAdress", ftp, "UpdaterUser", FtpUser, "UpdaterPass", FtpPass);
+            using (var run = new ShellRun(config))
+            {
+                var messages = Messages(run);
+                Click(run, WeldaRel.Properties.Resources.strHelp, WeldaRel.Properties.Resources.strCheckUpdates);
+
+                string newest = (major + 1) + ".10.0.0";
+                Assert.Contains(run.Boxes, b => b.EndsWith(WeldaRel.Properties.Resources.strConfirmRequied));
+                Assert.Equal(newest, Text(Path.Combine(run.HomePath, "TmpUpdates", "version.txt")));
+                Assert.False(File.Exists(Path.Combine(run.HomePath, "TmpUpdates", "updates.zip")));
+                AssertUpdaterMissing(messages);
+            }
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void DownloadOverHttpIsAppliedByGsuWhichRestartsTheProgram()
+        {
+            string folder = NewFolder();
+            string name = "h" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            WriteZip(Path.Combine(Env("HTTP_ROOT"), name, "GingerUpdates.zip"), "version.txt", "2", "lib/extra.dll", "extra");
+            string adress = "http://" + Env("FTP_HOST") + ":" + Env("HTTP_PORT") + "/" + name + "/GingerUpdates.zip";
+            string config = ConfigCopy(folder, "demo.xml", "UpdaterAdress", adress);
+
+            // A program folder of the test's own: app.sh logs the version it runs with and, the
+            // first time, stays a while, so that gsu has to wait for it.
+            string program = Path.Combine(folder, "program");
+            Directory.CreateDirectory(program);
+            File.WriteAllText(Path.Combine(program, "version.txt"), "1");
+            File.WriteAllText(Path.Combine(program, "app.sh"),
+                "#!/bin/sh\ndir=$(dirname \"$0\")\nv=$(cat \"$dir/version.txt\")\necho \"start $v $PWD $*\" >> \"$dir/log.txt\"\n" +
+                "[ \"$v\" = 1 ] && sleep 2\necho \"exit $v\" >> \"$dir/log.txt\"\n");
+            using (var run = new ShellRun(config))
+            {
+                var messages = Messages(run);
+                Click(run, "Обновления", "Загрузить обновление");
+                string tmp = Path.Combine(run.HomePath, "TmpUpdates");
+                Assert.Equal("2", Text(Path.Combine(tmp, "version.txt")));
+                AssertUpdaterMissing(messages);
+
+                Process.Start(new ProcessStartInfo("/bin/sh", "\"" + Path.Combine(program, "app.sh") + "\" demo.xml --dev") { UseShellExecute = false, WorkingDirectory = folder }).Dispose();
+                Thread.Sleep(300);
+                var gsu = new ProcessStartInfo(Path.Combine(ShellRun.RootPath, "bin", "gsu.exe"), " \"app.sh\" \"" + program + "\" \"" + run.HomePath + "\" \"" + tmp + "\"") { UseShellExecute = true };
+                using (Process copier = Process.Start(gsu))
+                {
+                    Assert.True(copier.WaitForExit(20000));
+                    Assert.Equal(0, copier.ExitCode);
+                }
+                string log = Path.Combine(program, "log.txt");
+                for (int i = 0; i < 50 && !File.ReadAllText(log).Contains("exit 2"); i++)
+                {
+                    Thread.Sleep(100);
+                }
+                Assert.Equal(new[] { "start 1 " + folder + " demo.xml --dev", "exit 1", "start 2 " + folder + " demo.xml --dev", "exit 2" }, File.ReadAllLines(log));
+                Assert.Equal("extra", Text(Path.Combine(program, "lib", "extra.dll")));
+                Assert.False(Directory.Exists(tmp));
+            }
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void UpdateFromAZipFileIsUnpackedForTheUpdater()
+        {
+            using (var run = new ShellRun())
+            {
+                var messages = Messages(run);
+                string zip = Path.Combine(run.HomePath, "GingerUpdates.zip");
+                WriteZip(zip, "version.txt", "3", "WeldaRel.exe", "new program");
+                AnswerFileDialog(zip);
+                Click(run, WeldaRel.Properties.Resources.strHelp, WeldaRel.Properties.Resources.strUpdatesFromFile);
+
+                Assert.Contains(run.Boxes, b => b.EndsWith("Updates"));
+                Assert.Equal("new program", Text(Path.Combine(run.HomePath, "TmpUpdates", "WeldaRel.exe")));
+                AssertUpdaterMissing(messages);
+            }
+        }
+
+        [Fact]
+        public void ConfigurationIsUpdatedFromTheNewestFolderOfItsSource()
+        {
+            string folder = NewFolder();
+            string ftp = FtpFolder(out string ftpPath);
+            string local = Path.Combine(folder, "local.xml");
+            string[] network = { "ConfigSource", ftp + "/configs", "ConfigurationUser", FtpUser, "ConfigurationPass", FtpPass, "ConfigLocalFileName", local };
+            string newer = ConfigCopy(Path.Combine(folder, "new"), "local.xml", network.Concat(new[] { "ConfigurationVersion", "10" }).ToArray());
+            string older = ConfigCopy(Path.Combine(folder, "old"), "local.xml", network.Concat(new[] { "ConfigurationVersion", "2" }).ToArray());
+            foreach (var version in new[] { Tuple.Create("2", older), Tuple.Create("10", newer) })
+            {
+                string zip = Path.Combine(ftpPath, "configs", version.Item1, "config.zip");
+                Directory.CreateDirectory(Path.GetDirectoryName(zip));
+                using (ZipArchive archive = ZipFile.Open(zip, ZipArchiveMode.Create))
+                {
+                    archive.CreateEntryFromFile(version.Item2, "local.xml");
+                }
+            }
+            ConfigCopy(folder, "local.xml", network);
+            string before = File.ReadAllText(local);
+            using (var run = new ShellRun(local))
+            {
+                var messages = Messages(run);
+                Click(run, "Обновления", "Обновить конфигурацию");
+                Assert.Contains(messages, m => m.Message == "Новая конфигурация установлена. Необходимо перезапустить программу");
+                Assert.Equal(File.ReadAllText(newer), File.ReadAllText(local));
+                Assert.Equal(before, File.ReadAllText(local + "_"));
+
+                run.Close();
+                run.Start(local);
+                messages = Messages(run);
+                Assert.EndsWith("версия - 10", run.Form.Text);
+                Click(run, "Обновления", "Обновить конфигурацию");
+                Assert.Contains(messages, m => m.Message == "Обновления отсутствуют");
+            }
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void VersionsCompareByTheirNumbersAndOnlyANewerFolderIsTaken()
+        {
+            Assert.True(GinUtils.IsVersionMore("1.10.0.0", "1.9.0.0"));
+            Assert.Equal(0, GinUtils.CompareVersions("1_2_0_0", "1.2.0.0"));
+            Assert.Equal(0, GinUtils.CompareVersions("1.2", "1.2.0.0"));
+            Assert.True(GinUtils.CompareVersions("1.2.0.0", "1.2.0.1") < 0);
+
+            string folder = NewFolder();
+            string ftp = FtpFolder(out string ftpPath);
+            Directory.CreateDirectory(Path.Combine(ftpPath, Application.ProductVersion.Replace('.', '_')));
+            Directory.CreateDirectory(Path.Combine(ftpPath, "0_9_9_9"));
+            string config = ConfigCopy(folder, "demo.xml", "UpdaterAdress", ftp, "UpdaterUser", FtpUser, "UpdaterPass", FtpPass);
+            using (var run = new ShellRun(config))
+            {
+                var messages = Messages(run);
+                Click(run, WeldaRel.Properties.Resources.strHelp, WeldaRel.Properties.Resources.strCheckUpdates);
+                Assert.Contains(messages, m => m.Message == "Обновления отсутствуют");
+                Assert.False(Directory.Exists(Path.Combine(run.HomePath, "TmpUpdates")));
+            }
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void EncryptedAndBinaryConfigurationsReadBackAsTheProgramsConfiguration()
+        {
+            string folder = NewFolder();
+            string source = Path.Combine(ShellRun.RootPath, "samples", "demo", "demo.xml");
+            string encrypted = Path.Combine(folder, "demo.ecfg");
+            new ConfigUtilsManager().CreateEncryptedDataSet(encrypted, "admin", "s3cret", source);
+            Assert.DoesNotContain("Демонстрационная", File.ReadAllText(encrypted));
+
+            var app = new GingerAppManager(folder, folder, "tester", false);
+            var item = new GingerCore.ConfigSourceItem { SourceType = ConfigSourceType.ext_file, Adress = encrypted, User = "admin", Pass = "s3cret" };
+            Assert.True(app.LoadConfiguration(item, out string error), error);
+            Assert.Equal("Демонстрационная конфигурация", app.ConfigManager.ConfigurationName);
+            int menuItems = app.ConfigManager.ConfigDataSet.Tables["MenuItems"].Rows.Count;
+
+            item.Pass = "wrong";
+            Assert.False(new GingerAppManager(folder, folder, "tester", false).LoadConfiguration(item, out error));
+            Assert.Contains("demo.ecfg", error);
+
+            string binary = Path.Combine(folder, "demo.gcfg");
+            File.WriteAllBytes(binary, DataUtils.GetDataSetBinary(app.ConfigManager.ExportConfigDataSet()));
+            var runtime = new GingerAppManager(folder, folder, "tester", false);
+            Assert.True(runtime.LoadConfiguration(new GingerCore.ConfigSourceItem { SourceType = ConfigSourceType.ext_file, Adress = binary }, out error), error);
+            Assert.Equal(menuItems, runtime.ConfigManager.ConfigDataSet.Tables["MenuItems"].Rows.Count);
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public void MistakesInTheUpdateSettingsGiveTheirMessages()
+        {
+            string folder = NewFolder();
+            string ftp = FtpFolder(out string ftpPath);
+            int major = new Version(Application.ProductVersion).Major;
+            Directory.CreateDirectory(Path.Combine(ftpPath, (major + 1) + "_0_0_0"));
+            string config = ConfigCopy(folder, "demo.xml", "UpdaterAdress", ftp, "UpdaterUser", FtpUser, "UpdaterPass", FtpPass,
+                "900:FtpAdress", ftp, "900:FtpUser", FtpUser, "900:FtpPass", "wrong");
+            using (var run = new ShellRun(config))
+            {
+                var messages = Messages(run);
+
+                // a version folder without the updater file
+                Click(run, WeldaRel.Properties.Resources.strHelp, WeldaRel.Properties.Resources.strCheckUpdates);
+                Assert.Contains(messages, m => m.Level == MessageLevel.Error && m.Message.Contains("550"));
+
+                // a wrong FTP password
+                Click(run, "Обновления", "Опубликовать обновление");
+                Assert.Contains(messages, m => m.Level == MessageLevel.Error && m.Message.StartsWith("Ошибка проверки.") && m.Message.Contains("530"));
+
+                // no server at the address
+                run.App.ConfigManager.UpdaterAdress = "http://127.0.0.1:9/GingerUpdates.zip";
+                messages.Clear();
+                Click(run, "Обновления", "Загрузить обновление");
+                Assert.Single(messages, m => m.Level == MessageLevel.Error);
+            }
+            Directory.Delete(folder, true);
+        }
+    }
+}
