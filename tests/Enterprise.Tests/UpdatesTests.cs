@@ -111,30 +111,62 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// ShellRun.AnswerFileDialog, repeated until the dialog has closed: Mono's open dialog
-        /// can miss an Open click that comes while it is still filling its list.
+        /// Answers the next file dialogs with the files in turn, as ShellRun.AnswerFileDialog does,
+        /// clicking again while a dialog stays open: Mono's open dialog can miss a click that comes
+        /// while it is still filling its list.
         /// </summary>
-        private static void AnswerFileDialog(string fileName)
+        private static void AnswerFileDialogs(params string[] fileNames)
         {
             var timer = new System.Windows.Forms.Timer { Interval = 300 };
-            bool answered = false;
+            var answered = new List<Form>();
             timer.Tick += (s, e) =>
             {
-                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().FullName.Contains("CommonDialog"));
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.GetType().FullName.Contains("CommonDialog"));
                 if (dialog == null)
                 {
-                    if (answered)
-                    {
-                        timer.Stop();
-                        timer.Dispose();
-                    }
                     return;
                 }
-                answered = true;
-                ShellRun.All<ComboBox>(dialog).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
+                if (!answered.Contains(dialog))
+                {
+                    answered.Add(dialog);
+                }
+                if (answered.Count > fileNames.Length)
+                {
+                    timer.Stop();
+                    timer.Dispose();
+                    return;
+                }
+                ShellRun.All<ComboBox>(dialog).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileNames[answered.Count - 1];
                 ShellRun.All<Button>(dialog).First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
             };
             timer.Start();
+        }
+
+        /// <summary>
+        /// Fills the next form of the type as the user does and closes it with OK.
+        /// </summary>
+        private static void AnswerForm<T>(Action<T> fill) where T : Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form == null)
+                {
+                    return;
+                }
+                timer.Stop();
+                timer.Dispose();
+                fill(form);
+                ShellRun.All<Button>(form).Single(b => b.DialogResult == DialogResult.OK).PerformClick();
+            };
+            timer.Start();
+        }
+
+        private static UpdateInfoConfig ReadKey(string fileName)
+        {
+            return new UpdateInfoConfig(CryptoUtils.DecryptStringFromBytes(File.ReadAllBytes(fileName),
+                File.ReadAllBytes(Path.ChangeExtension(fileName, ".key")), File.ReadAllBytes(Path.ChangeExtension(fileName, ".iv"))));
         }
 
         private static string Text(string file)
@@ -154,7 +186,7 @@ namespace Enterprise.Tests
             {
                 string zip = Path.Combine(run.HomePath, "out", "GingerUpdates.zip");
                 Directory.CreateDirectory(Path.GetDirectoryName(zip));
-                AnswerFileDialog(zip);
+                AnswerFileDialogs(zip);
                 Click(run, "Обновления", "Собрать пакет обновления");
 
                 using (ZipArchive archive = ZipFile.OpenRead(zip))
@@ -272,7 +304,7 @@ namespace Enterprise.Tests
                 var messages = Messages(run);
                 string zip = Path.Combine(run.HomePath, "GingerUpdates.zip");
                 WriteZip(zip, "version.txt", "3", "WeldaRel.exe", "new program");
-                AnswerFileDialog(zip);
+                AnswerFileDialogs(zip);
                 Click(run, WeldaRel.Properties.Resources.strHelp, WeldaRel.Properties.Resources.strUpdatesFromFile);
 
                 Assert.Contains(run.Boxes, b => b.EndsWith("Updates"));
@@ -343,30 +375,75 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void EncryptedAndBinaryConfigurationsReadBackAsTheProgramsConfiguration()
+        public void UpdateKeysAreCreatedClonedAndEdited()
         {
-            string folder = NewFolder();
-            string source = Path.Combine(ShellRun.RootPath, "samples", "demo", "demo.xml");
-            string encrypted = Path.Combine(folder, "demo.ecfg");
-            new ConfigUtilsManager().CreateEncryptedDataSet(encrypted, "admin", "s3cret", source);
-            Assert.DoesNotContain("Демонстрационная", File.ReadAllText(encrypted));
+            using (var run = new ShellRun())
+            {
+                string key = Path.Combine(run.HomePath, "client.upd");
+                AnswerForm<FormUpdateInfoConfigEdit>(f => { f.Info.Description = "Аптека 1"; f.Info.BinFtp = "ftp://updates/bin"; });
+                AnswerFileDialogs(key);
+                Click(run, "Обновления", "Новый ключ обновления");
+                Assert.Equal("Аптека 1", ReadKey(key).Description);
+                Assert.Equal("ftp://updates/bin", ReadKey(key).BinFtp);
 
-            var app = new GingerAppManager(folder, folder, "tester", false);
-            var item = new GingerCore.ConfigSourceItem { SourceType = ConfigSourceType.ext_file, Adress = encrypted, User = "admin", Pass = "s3cret" };
-            Assert.True(app.LoadConfiguration(item, out string error), error);
-            Assert.Equal("Демонстрационная конфигурация", app.ConfigManager.ConfigurationName);
-            int menuItems = app.ConfigManager.ConfigDataSet.Tables["MenuItems"].Rows.Count;
+                string copy = Path.Combine(run.HomePath, "copy.upd");
+                AnswerFileDialogs(key, copy);
+                AnswerForm<FormUpdateInfoConfigEdit>(f => f.Info.Description = "Аптека 2");
+                Click(run, "Обновления", "Копировать ключ обновления");
+                Assert.Equal("Аптека 2", ReadKey(copy).Description);
+                Assert.Equal("ftp://updates/bin", ReadKey(copy).BinFtp);
+                Assert.NotEqual(File.ReadAllBytes(Path.ChangeExtension(key, ".key")), File.ReadAllBytes(Path.ChangeExtension(copy, ".key")));
 
-            item.Pass = "wrong";
-            Assert.False(new GingerAppManager(folder, folder, "tester", false).LoadConfiguration(item, out error));
-            Assert.Contains("demo.ecfg", error);
+                byte[] keyBytes = File.ReadAllBytes(Path.ChangeExtension(key, ".key"));
+                AnswerFileDialogs(key);
+                AnswerForm<FormUpdateInfoConfigEdit>(f => f.Info.ConfigFtp = "ftp://updates/config");
+                Click(run, "Обновления", "Изменить ключ обновления");
+                Assert.Equal("ftp://updates/config", ReadKey(key).ConfigFtp);
+                Assert.Equal("Аптека 1", ReadKey(key).Description);
+                Assert.Equal(keyBytes, File.ReadAllBytes(Path.ChangeExtension(key, ".key")));
+            }
+        }
 
-            string binary = Path.Combine(folder, "demo.gcfg");
-            File.WriteAllBytes(binary, DataUtils.GetDataSetBinary(app.ConfigManager.ExportConfigDataSet()));
-            var runtime = new GingerAppManager(folder, folder, "tester", false);
-            Assert.True(runtime.LoadConfiguration(new GingerCore.ConfigSourceItem { SourceType = ConfigSourceType.ext_file, Adress = binary }, out error), error);
-            Assert.Equal(menuItems, runtime.ConfigManager.ConfigDataSet.Tables["MenuItems"].Rows.Count);
-            Directory.Delete(folder, true);
+        [Fact]
+        public void ConfigurationIsEncryptedAndOpensOnlyWithItsAccount()
+        {
+            using (var run = new ShellRun())
+            {
+                string encrypted = Path.Combine(run.HomePath, "demo.ecfg");
+                AnswerFileDialogs(Path.Combine(ShellRun.RootPath, "samples", "demo", "demo.xml"), encrypted);
+                AnswerForm<FormEditConfigUser>(f => { f.UserName = "admin"; f.UserPass = "s3cret"; });
+                Click(run, "Обновления", "Зашифровать конфигурацию");
+                Assert.DoesNotContain("Демонстрационная", File.ReadAllText(encrypted));
+                Assert.Equal("User = admin Pass = s3cret", File.ReadAllText(Path.ChangeExtension(encrypted, ".txt")));
+
+                var source = new GingerCore.ConfigSourceItem { SourceType = ConfigSourceType.ext_file, Adress = encrypted, User = "admin", Pass = "s3cret" };
+                var app = new GingerAppManager(run.HomePath, run.HomePath, "tester", false);
+                Assert.True(app.LoadConfiguration(source, out string error), error);
+                Assert.Equal(run.App.ConfigManager.ConfigDataSet.Tables["MenuItems"].Rows.Count, app.ConfigManager.ConfigDataSet.Tables["MenuItems"].Rows.Count);
+
+                source.Pass = "wrong";
+                Assert.False(new GingerAppManager(run.HomePath, run.HomePath, "tester", false).LoadConfiguration(source, out error));
+                Assert.Contains("demo.ecfg", error);
+            }
+        }
+
+        [Fact]
+        public void RuntimeConfigurationIsConvertedBackToAProjectFile()
+        {
+            using (var run = new ShellRun())
+            {
+                string runtime = Path.Combine(run.HomePath, "demo.gcfg");
+                File.WriteAllBytes(runtime, DataUtils.GetDataSetBinary(DataUtils.CopyDataSet(run.App.ConfigManager.ExportConfigDataSet())));
+                string project = Path.Combine(run.HomePath, "restored.xml");
+                AnswerFileDialogs(runtime, project);
+                Click(run, "Обновления", "Конфигурация .gcfg в .xml");
+
+                var app = new GingerAppManager(run.HomePath, run.HomePath, "tester", false);
+                var source = new GingerCore.ConfigSourceItem { SourceType = ConfigSourceType.file, Adress = project };
+                Assert.True(app.LoadConfiguration(source, out string error), error);
+                Assert.Equal("Демонстрационная конфигурация", app.ConfigManager.ConfigurationName);
+                Assert.Equal(run.App.ConfigManager.ConfigDataSet.Tables["MenuItems"].Rows.Count, app.ConfigManager.ConfigDataSet.Tables["MenuItems"].Rows.Count);
+            }
         }
 
         [Fact]

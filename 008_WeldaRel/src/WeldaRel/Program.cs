@@ -10,7 +10,7 @@ namespace WeldaRel
     {
         /// <summary>
         /// WeldaRel.exe &lt;configuration file&gt; [--dev]: an .xml project file, or a .gcfg/.ecfg
-        /// runtime file.
+        /// runtime file; an .ecfg opens with the account the user is asked for.
         /// </summary>
         [STAThread]
         static int Main(string[] args)
@@ -42,6 +42,15 @@ namespace WeldaRel
                 SourceType = Path.GetExtension(adress).Equals(".xml", StringComparison.OrdinalIgnoreCase) ? ConfigSourceType.file : ConfigSourceType.ext_file,
                 Adress = adress
             };
+            if (Path.GetExtension(adress).Equals(".ecfg", StringComparison.OrdinalIgnoreCase))
+            {
+                if (!InputUtils.SelectLoginPass(out string user, out string pass, "Доступ к конфигурации"))
+                {
+                    return 1;
+                }
+                source.User = user;
+                source.Pass = pass;
+            }
             GingerAppManager app = new GingerAppManager(Application.StartupPath, AppUtils.GetHomePath(source), Environment.UserName, developeMode);
             if (!app.LoadConfiguration(source, out string errorMessage))
             {
