@@ -169,6 +169,14 @@ namespace Enterprise.Tests
                 File.ReadAllBytes(Path.ChangeExtension(fileName, ".key")), File.ReadAllBytes(Path.ChangeExtension(fileName, ".iv"))));
         }
 
+        private static void WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 100 && !condition(); i++)
+            {
+                Thread.Sleep(100);
+            }
+        }
+
         private static string Text(string file)
         {
             return File.ReadAllText(file).Trim();
@@ -277,18 +285,15 @@ namespace Enterprise.Tests
                 AssertUpdaterMissing(messages);
 
                 Process.Start(new ProcessStartInfo("/bin/sh", "\"" + Path.Combine(program, "app.sh") + "\" demo.xml --dev") { UseShellExecute = false, WorkingDirectory = folder }).Dispose();
-                Thread.Sleep(300);
+                string log = Path.Combine(program, "log.txt");
+                WaitFor(() => File.Exists(log));
                 var gsu = new ProcessStartInfo(Path.Combine(ShellRun.RootPath, "bin", "gsu.exe"), " \"app.sh\" \"" + program + "\" \"" + run.HomePath + "\" \"" + tmp + "\"") { UseShellExecute = true };
                 using (Process copier = Process.Start(gsu))
                 {
                     Assert.True(copier.WaitForExit(20000));
                     Assert.Equal(0, copier.ExitCode);
                 }
-                string log = Path.Combine(program, "log.txt");
-                for (int i = 0; i < 50 && !File.ReadAllText(log).Contains("exit 2"); i++)
-                {
-                    Thread.Sleep(100);
-                }
+                WaitFor(() => File.ReadAllText(log).Contains("exit 2"));
                 Assert.Equal(new[] { "start 1 " + folder + " demo.xml --dev", "exit 1", "start 2 " + folder + " demo.xml --dev", "exit 2" }, File.ReadAllLines(log));
                 Assert.Equal("extra", Text(Path.Combine(program, "lib", "extra.dll")));
                 Assert.False(Directory.Exists(tmp));
