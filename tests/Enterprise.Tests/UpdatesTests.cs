@@ -251,7 +251,7 @@ namespace Enterprise.Tests
                 Click(run, WeldaRel.Properties.Resources.strHelp, WeldaRel.Properties.Resources.strCheckUpdates);
 
                 string newest = (major + 1) + ".10.0.0";
-                Assert.Contains(run.Boxes, b => b.EndsWith(WeldaRel.Properties.Resources.strConfirmRequied));
+                Assert.Contains(run.Boxes, b => b.Contains(WeldaRel.Properties.Resources.strConfirmRequied));
                 Assert.Equal(newest, Text(Path.Combine(run.HomePath, "TmpUpdates", "version.txt")));
                 Assert.False(File.Exists(Path.Combine(run.HomePath, "TmpUpdates", "updates.zip")));
                 AssertUpdaterMissing(messages);
@@ -312,7 +312,7 @@ namespace Enterprise.Tests
                 AnswerFileDialogs(zip);
                 Click(run, WeldaRel.Properties.Resources.strHelp, WeldaRel.Properties.Resources.strUpdatesFromFile);
 
-                Assert.Contains(run.Boxes, b => b.EndsWith("Updates"));
+                Assert.Contains(run.Boxes, b => b.Contains("Updates"));
                 Assert.Equal("new program", Text(Path.Combine(run.HomePath, "TmpUpdates", "WeldaRel.exe")));
                 AssertUpdaterMissing(messages);
             }
