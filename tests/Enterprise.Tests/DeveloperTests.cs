@@ -216,7 +216,7 @@ namespace Enterprise.Tests
                     kind.PerformClick();
                     Application.DoEvents();
                 }
-                ConfigItem[] added = config.CollectionWrappersDict.Values.SelectMany(c => config.GetConfigItemsOfType(c.StoredType, true)).Where(i => i.DisplayName.StartsWith("Новый ")).ToArray();
+                ConfigItem[] added = config.CollectionWrappersDict.Values.SelectMany(c => config.GetConfigItemsOfType(c.StoredType, true)).Where(i => kinds.Any(k => i.DisplayName == "Новый " + k.Text)).ToArray();
                 Assert.Equal(kinds.Length, added.Length);
 
                 var command = (ConfigCommand)added.Single(i => i is ConfigCommand);
