@@ -699,7 +699,12 @@ namespace GingerCore
         private static DataField CreateDataField(ConfigDataField configField)
         {
             DataField field;
-            if (configField.IsEntity)
+            Type fieldType = configField.GetExtendedConfigurableType();
+            if (fieldType != null && typeof(DataField).IsAssignableFrom(fieldType))
+            {
+                field = (DataField)Activator.CreateInstance(fieldType);
+            }
+            else if (configField.IsEntity)
             {
                 ConfigEntityInfo entity = configField.GetEntity();
                 field = new DataFieldEntity { EntityID = entity == null ? 0 : entity.ID };
@@ -721,6 +726,10 @@ namespace GingerCore
             field.Visible = configField.Visible;
             field.AllowDismiss = configField.AllowDismiss;
             field.DefinitionType = DataFieldDefineType.Field;
+            if (fieldType != null)
+            {
+                configField.GetExtendedConfigProperties().Apply(field);
+            }
             return field;
         }
 

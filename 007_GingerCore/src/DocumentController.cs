@@ -66,6 +66,12 @@ namespace GingerCore
         [PropertyDescription("Формат заголовка с полями в скобках, например: Накладная № {Number} от {DocDate:dd.MM.yyyy}")]
         public string TitleFormat { get; set; }
 
+        [Configurable(typeof(ConfigDataField))]
+        [ConfigOptional]
+        [PropertyDisplayName("Поля заголовка")]
+        [PropertyDescription("Поля заголовка с подписями, форматом и выбором значения; прочие колонки команды чтения показываются как есть")]
+        public string HeaderDataFields { get; set; }
+
         [Configurable(typeof(ConfigDataTableController))]
         [ConfigOptional]
         [PropertyDisplayName("Дочерние таблицы")]
@@ -210,7 +216,16 @@ namespace GingerCore
         private void CreateValuesController(DataTable table)
         {
             DataFields = new DataFieldSet(AppManager);
-            DataFields.ParseTable(table);
+            List<ConfigDataField> configured = new List<ConfigDataField>();
+            foreach (int id in ParseIDs(HeaderDataFields))
+            {
+                ConfigDataField field = AppManager.ConfigManager.DataFields.Find(id);
+                if (field != null)
+                {
+                    configured.Add(field);
+                }
+            }
+            DataUtils.RetrieveDataFieldSet(DataFields, table, configured, true);
             ValuesController = new ValueControllerSet(DataFields);
             ValuesController.ControllerValueChanged += ValuesController_ControllerValueChanged;
         }

@@ -1734,7 +1734,7 @@ namespace GingerCore
         /// </summary>
         public IReferenceBook GetReferenceBook(int configID)
         {
-            if (_referenceBooks.TryGetValue(configID, out IReferenceBook book))
+            if (_referenceBooks.TryGetValue(configID, out IReferenceBook book) && !(book is GingerReferenceBook && ((GingerReferenceBook)book).Released))
             {
                 return book;
             }
@@ -1765,15 +1765,13 @@ namespace GingerCore
             VisualComponentsManager.ShowMainPageReferenceBrowser(configID);
         }
 
+        /// <summary>
+        /// A list of the book's items of its own (a new instance of the book), which its viewer
+        /// may release; each row's context holds the item under "ReferenceItem".
+        /// </summary>
         public IGingerDataObjectsCollection CreateViewListFromReference(IReferenceBook book)
         {
-            GingerReferenceBook configured = book as GingerReferenceBook;
-            if (configured == null)
-            {
-                SendConfigurationError("Справочник '" + book.GetDisplayName() + "' не строится по контроллеру данных");
-                return null;
-            }
-            return configured.TableController.CreateView();
+            return book == null ? null : GetReferenceBookAlone(book.ConfigID);
         }
 
         /// <summary>
@@ -1899,8 +1897,9 @@ namespace GingerCore
         }
 
         /// <summary>
-        /// Lets the user choose a record of the reference book. The context, when given, narrows
-        /// the book (a new instance is used then).
+        /// Lets the user choose a record of the reference book: in the book's table when the book
+        /// is browsed with a component of its own, else in its list. The context, when given,
+        /// narrows the book (a new instance is used then).
         /// </summary>
         public bool SelectCompaundItem(int referenceID, out CompaundItem item, object initialKeyValue, GingerContext context)
         {
@@ -1914,6 +1913,11 @@ namespace GingerCore
             {
                 book.ExecuteRefresh(context);
             }
+            ConfigReferenceBook config = ConfigManager.ReferenceBooks.Find(referenceID);
+            if (config.ComponentID > 0 && book is GingerReferenceBook)
+            {
+                return SelectCompaundItemInTable((GingerReferenceBook)book, config, initialKeyValue, out item);
+            }
             IReferenceItem selected;
             if (!VisualComponentsManager.SelectReferenceItem(book, out selected, initialKeyValue))
             {
@@ -1921,6 +1925,38 @@ namespace GingerCore
             }
             item = new CompaundItem(selected.KeyValue, selected.DisplayValue);
             return true;
+        }
+
+        private bool SelectCompaundItemInTable(GingerReferenceBook book, ConfigReferenceBook config, object initialKeyValue, out CompaundItem item)
+        {
+            item = null;
+            IGingerDataObjectsCollection list = CreateViewListFromReference(book);
+            if (list == null)
+            {
+                return false;
+            }
+            try
+            {
+                GingerContext selected;
+                int initialRow = ValueUtils.IsNullOrDBNull(initialKeyValue) ? -1 : list.IndexOf(initialKeyValue);
+                if (!VisualComponentsManager.SelectFromDataCollection(list, config, out selected, initialRow, DataBrowserSelectionMode.Single)
+                    || !selected.Contains(book.KeyMember))
+                {
+                    return false;
+                }
+                object key = selected[book.KeyMember];
+                string display;
+                if (!book.KeyValueToDisplayName(key, out display))
+                {
+                    display = ValueUtils.ValueToString(key);
+                }
+                item = new CompaundItem(key, display);
+                return true;
+            }
+            finally
+            {
+                list.Release();
+            }
         }
 
         /// <summary>
@@ -2096,13 +2132,20 @@ namespace GingerCore
         }
 
         /// <summary>
-        /// A new document of the type from the creation dialog, or null when cancelled.
+        /// A new document of the type from the creation dialog (the parameters of its insert
+        /// command), or null when cancelled.
         /// </summary>
         public IGingerDocument DocumentProduceWithDialog(int documentTypeID, GingerContext context)
         {
             IGingerDocument document = CreateDocument(documentTypeID);
             if (document == null)
             {
+                return null;
+            }
+            ConfigCommand insert = (document as IDataSingleController)?.CommandsSet.InsertCommand;
+            if (insert != null && !GetContextForCommandDialog(insert, out context, context))
+            {
+                (document as IDisposable)?.Dispose();
                 return null;
             }
             if (!document.CreateNew(context ?? new GingerContext()))
@@ -2443,15 +2486,25 @@ namespace GingerCore
             return EditReferenceTableDataField(field, value, out result, null);
         }
 
+        /// <summary>
+        /// Chooses a row of the field's table controller; the value is the row's key.
+        /// </summary>
         public bool EditReferenceTableDataField(DataFieldReferenceTable field, object value, out object result, GingerContext context)
         {
             result = value;
-            CompaundItem item;
-            if (field == null || !SelectCompaundItem(field.GetSelectorReferenceID(), out item, value, context))
+            IDataTableController controller = field == null ? null : GetDataController(field.TableControllerID) as IDataTableController;
+            if (controller == null)
+            {
+                SendConfigurationError("Для поля не задана таблица выбора");
+                return false;
+            }
+            string keyField = string.IsNullOrEmpty(field.KeyFieldName) ? controller.KeyFieldName : field.KeyFieldName;
+            DataRow row;
+            if (!VisualComponentsManager.SelectDataRow(controller, field.DisplayFieldName, out row, ValueUtils.IsNullOrDBNull(value) ? null : value) || row == null)
             {
                 return false;
             }
-            result = item.Key;
+            result = row[keyField];
             return true;
         }
 

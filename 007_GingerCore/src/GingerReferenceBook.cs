@@ -175,6 +175,11 @@ namespace GingerCore
         public event EventHandler ObjectsListChanged;
 
         /// <summary>
+        /// True once the book has been released; the application then builds the shared book anew.
+        /// </summary>
+        internal bool Released { get; private set; }
+
+        /// <summary>
         /// Creates the book a reference book configuration describes: a child book when it names
         /// a parent book. Null when the configuration is not usable; the reason is reported.
         /// </summary>
@@ -704,6 +709,7 @@ namespace GingerCore
 
         public virtual void Release()
         {
+            Released = true;
             if (_controller != null)
             {
                 _controller.DataSourceChanged -= Controller_DataSourceChanged;

@@ -38,6 +38,10 @@ namespace GingerCore
 
         bool SelectReferenceItem(IReferenceBook book, out IReferenceItem selectedItem, object initialKeyValue = null);
 
+        bool SelectFromDataCollection(IGingerDataObjectsCollection collection, ConfigItem config, out GingerContext selectedContext, int initialRowIndex = -1, DataBrowserSelectionMode mode = DataBrowserSelectionMode.Single);
+
+        bool SelectDataRow(IDataTableController controller, string searchDataPropertyName, out DataRow row, object initialKeyValue = null);
+
         bool SelectReferenceItemKeysCollection(IReferenceBook book, out string[] selectedItems, string[] initialValues = null);
 
         bool SelectFile(string filter, out string fileName, string initialFileName = null);

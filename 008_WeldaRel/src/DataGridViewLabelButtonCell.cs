@@ -107,7 +107,7 @@ namespace
         {
             //override Paint to draw selecting button
 
-            base.Paint(graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, paintParts);
+            base.Paint(graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, paintParts & ~DataGridViewPaintParts.ContentForeground);
 
             // first paint the borders and background of the cell
             if ((paintParts & DataGridViewPaintParts.Background) == DataGridViewPaintParts.Background)

@@ -10,3 +10,12 @@ INSERT INTO Goods (Name, Unit, Price, VatRate) VALUES ('Туалетная во�
 INSERT INTO Invoices (Number, InvoiceDate, PartnerID, Registered) VALUES ('1', '2026-12-01', 1, 0);
 INSERT INTO InvoiceRows (InvoiceID, GoodsID, Quantity, Price, VatRate) VALUES (1, 1, 10, 45.5, 22);
 INSERT INTO InvoiceRows (InvoiceID, GoodsID, Quantity, Price, VatRate) VALUES (1, 2, 4, 210, 22);
+CREATE TABLE GoodsGroups (ID INTEGER PRIMARY KEY AUTOINCREMENT, ParentID INTEGER NOT NULL DEFAULT 0, Name TEXT NOT NULL);
+CREATE TABLE PartnerContacts (ID INTEGER PRIMARY KEY AUTOINCREMENT, PartnerID INTEGER NOT NULL, Name TEXT NOT NULL, Phone TEXT);
+INSERT INTO GoodsGroups (ParentID, Name) VALUES (0, 'Косметика');
+INSERT INTO GoodsGroups (ParentID, Name) VALUES (1, 'Уход за телом');
+INSERT INTO GoodsGroups (ParentID, Name) VALUES (1, 'Уход за волосами');
+INSERT INTO GoodsGroups (ParentID, Name) VALUES (0, 'Парфюмерия');
+INSERT INTO PartnerContacts (PartnerID, Name, Phone) VALUES (1, 'Смирнова Анна', '+7 495 100-20-30');
+INSERT INTO PartnerContacts (PartnerID, Name, Phone) VALUES (1, 'Козлов Олег', '+7 495 100-20-31');
+INSERT INTO PartnerContacts (PartnerID, Name, Phone) VALUES (2, 'Петров Иван', '+7 487 200-10-10');

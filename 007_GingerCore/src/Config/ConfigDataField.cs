@@ -3,8 +3,10 @@ using System.Data;
 namespace GingerCore.Config
 {
     /// <summary>
-    /// A column of a controller's table: name, caption, value type, visibility and entity. A
-    /// table built from it keeps it in the column (AttachTo), so views can read it back.
+    /// A column of a controller's table: name, caption, value type, visibility and entity, and
+    /// where needed the field class with its [Configurable] properties (format, total, the
+    /// reference book of a compaund field ...). A table built from it keeps it in the column
+    /// (AttachTo), so views can read it back.
     /// </summary>
     public class ConfigDataField : ConfigItem
     {
@@ -39,6 +41,25 @@ namespace GingerCore.Config
         [Configurable(typeof(ConfigEntityInfo)), ConfigOptional, ConfigDisposable(0)]
         [PropertyDisplayName("Сущность")]
         public int EntityID { get; set; }
+
+        [Configurable(InvokeOnChange = nameof(CleanExtendedProperties)), SelectType(typeof(DataField)), ConfigOptional]
+        [PropertyDisplayName("Вид поля")]
+        [PropertyDescription("Класс поля: составное, строка таблицы, вычисляемое ...; пусто - по типу значения")]
+        public string FieldType { get; set; }
+
+        [Configurable(typeof(ConfigComponentPropertiesSet), Access = AccessMode.HideInUi), ContextConfig("[FieldType]"), ConfigOptional]
+        [PropertyDisplayName("Свойства поля")]
+        public string FieldProperties { get; set; }
+
+        protected override string ExtendedTypePropertyName
+        {
+            get { return nameof(FieldType); }
+        }
+
+        protected override string ExtendedPropertiesPropertyName
+        {
+            get { return nameof(FieldProperties); }
+        }
 
         public bool IsEntity
         {

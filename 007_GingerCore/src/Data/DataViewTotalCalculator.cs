@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
 
 namespace GingerCore.Data
@@ -11,7 +12,34 @@ namespace GingerCore.Data
     {
         private readonly List<DataViewTotalItem> _items = new List<DataViewTotalItem>();
 
-        public DataView CalculatedView { get; set; }
+        private DataView _calculatedView;
+
+        /// <summary>
+        /// The rows the totals are taken over; they are taken again whenever the view's rows
+        /// change (a filter, an edit, a reload).
+        /// </summary>
+        public DataView CalculatedView
+        {
+            get { return _calculatedView; }
+            set
+            {
+                if (_calculatedView != null)
+                {
+                    _calculatedView.ListChanged -= CalculatedView_ListChanged;
+                }
+                _calculatedView = value;
+                if (_calculatedView != null)
+                {
+                    _calculatedView.ListChanged += CalculatedView_ListChanged;
+                    Calculate();
+                }
+            }
+        }
+
+        private void CalculatedView_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            Calculate();
+        }
 
         public bool Enable { get; set; } = true;
 

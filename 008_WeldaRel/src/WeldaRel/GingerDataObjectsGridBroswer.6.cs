@@ -468,10 +468,18 @@ namespace WeldaRel
             {
                 key = Grid.DataList.GetKey(Grid.CurrentCellRowIndex);
             }
+            int column = Grid.CurrentCell.ColumnIndex;
             Grid.SortByField(field);
-            if (key != null)
+            // The grid rebuilds its rows on the list change and the current cell goes to the
+            // first column; it comes back to the sorted one, so sorting again reverses it.
+            int row = key == null ? -1 : Grid.DataList.IndexOf(key);
+            if (row < 0 && Grid.RowCount > 0)
             {
-                Grid.GoTo(Grid.DataList.IndexOf(key));
+                row = 0;
+            }
+            if (row >= 0 && column < Grid.ColumnCount && Grid.Columns[column].Visible)
+            {
+                Grid.CurrentCell = Grid[column, row];
             }
         }
 

@@ -115,7 +115,7 @@ namespace WeldaRel.Grids
         {
             base.Paint(graphics, clipBounds, cellBounds, rowIndex,
                 cellState, value, formattedValue, errorText,
-                cellStyle, advancedBorderStyle, paintParts);
+                cellStyle, advancedBorderStyle, paintParts & ~DataGridViewPaintParts.ContentForeground);
 
             // A null value leaves only what the base paint drew.
             if (value == null)

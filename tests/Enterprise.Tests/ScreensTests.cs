@@ -1,0 +1,212 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using GingerCore;
+using WeldaRel;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// The data screens of the sample configuration (menu "Данные"): browsing, editing, trees,
+    /// master/detail, reference books, the invoice journal and document, and the pickers.
+    /// </summary>
+    public class ScreensTests : IDisposable
+    {
+        private readonly List<Exception> _uiErrors = new List<Exception>();
+        private readonly ThreadExceptionEventHandler _uiErrorHandler;
+
+        public ScreensTests()
+        {
+            _uiErrorHandler = (s, e) => _uiErrors.Add(e.Exception);
+            Application.ThreadException += _uiErrorHandler;
+        }
+
+        public void Dispose()
+        {
+            Application.ThreadException -= _uiErrorHandler;
+            Assert.Empty(_uiErrors);
+        }
+
+        #region Helpers
+
+        /// <summary>
+        /// Clicks the items of the main menu along the path, as the user does.
+        /// </summary>
+        private static void Menu(ShellRun run, params string[] path)
+        {
+            ToolStripItemCollection items = run.Find<MenuStrip>().Items;
+            ToolStripMenuItem item = null;
+            foreach (string text in path)
+            {
+                item = items.OfType<ToolStripMenuItem>().Single(i => i.Text == text);
+                items = item.DropDownItems;
+            }
+            item.PerformClick();
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// The first control of the type that is shown in any window.
+        /// </summary>
+        private static T Shown<T>() where T : Control
+        {
+            return Application.OpenForms.Cast<Form>().SelectMany(f => ShellRun.All<T>(f)).FirstOrDefault(c => c.Visible && !c.IsDisposed);
+        }
+
+        private static ToolStripItem Tool(ToolStrip strip, string nameOrText)
+        {
+            return strip.Items.Cast<ToolStripItem>().First(i => i.Name == nameOrText || i.Text == nameOrText);
+        }
+
+        private static ToolStripItem Item(ToolStripDropDownItem parent, string name)
+        {
+            return parent.DropDownItems.Cast<ToolStripItem>().First(i => i.Name == name || i.Text == name);
+        }
+
+        private static ToolStripItem ContextItem(GingerDataObjectsGridBroswer browser, string nameOrText)
+        {
+            return browser.Grid.ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Name == nameOrText || i.Text == nameOrText);
+        }
+
+        private static T Named<T>(Control parent, string name) where T : Control
+        {
+            return ShellRun.All<T>(parent).First(c => c.Name == name);
+        }
+
+        private static string[] Column(GingerDataObjectsGridBroswer browser, string field)
+        {
+            IGingerDataObjectsCollection list = browser.Grid.DataList;
+            return Enumerable.Range(0, list.Count).Select(i => Convert.ToString(list.GetValue(field, i))).ToArray();
+        }
+
+        private static string Current(GingerDataObjectsGridBroswer browser, string field)
+        {
+            return Convert.ToString(browser.Grid.DataList.GetValue(field, browser.Grid.CurrentCellRowIndex));
+        }
+
+        private static void GoToCell(GingerDataObjectsGridBroswer browser, string caption, int row)
+        {
+            int column = browser.Grid.Columns.Cast<DataGridViewColumn>().First(c => c.HeaderText == caption && c.Visible).Index;
+            browser.Grid.CurrentCell = browser.Grid[column, row];
+        }
+
+        private static void Type(Control control, string text)
+        {
+            MethodInfo onKeyPress = typeof(Control).GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic);
+            foreach (char c in text)
+            {
+                onKeyPress.Invoke(control, new object[] { new KeyPressEventArgs(c) });
+            }
+        }
+
+        private static void Key(Control control, Keys key)
+        {
+            MethodInfo onKeyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
+            onKeyDown.Invoke(control, new object[] { new KeyEventArgs(key) });
+        }
+
+        /// <summary>
+        /// Answers the next modal window of the type: the action fills it in and closes it.
+        /// </summary>
+        private static void Answer<TForm>(Action<TForm> answer) where TForm : Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                TForm form = Application.OpenForms.OfType<TForm>().LastOrDefault(f => f.Visible);
+                if (form == null)
+                {
+                    return;
+                }
+                timer.Stop();
+                timer.Dispose();
+                answer(form);
+            };
+            timer.Start();
+        }
+
+        /// <summary>
+        /// Fills the inputs of the value dialog by caption and confirms it.
+        /// </summary>
+        private static void AnswerValues(params object[] captionsAndValues)
+        {
+            Answer<ValueControllersAutoEditorForm>(form =>
+            {
+                for (int i = 0; i < captionsAndValues.Length; i += 2)
+                {
+                    ValueController controller = form.ValuesController.Cast<ValueController>().Single(v => v.Field.Caption == (string)captionsAndValues[i]);
+                    controller.Value = captionsAndValues[i + 1];
+                }
+                Named<Button>(form, "btnOk").PerformClick();
+            });
+        }
+
+        private static long Count(ShellRun run, string sql)
+        {
+            using (var connection = new SQLiteConnection("Data Source=" + Path.Combine(run.HomePath, "Data", "demo.db")))
+            {
+                connection.Open();
+                return Convert.ToInt64(new SQLiteCommand(sql, connection).ExecuteScalar());
+            }
+        }
+
+        #endregion
+
+        [Fact]
+        public void GoodsBrowserSortsFiltersFindsTotalsAndKeepsItsLayout()
+        {
+            using (var run = new ShellRun())
+            {
+                Menu(run, "Данные", "Товары (просмотр)");
+                var browser = Shown<DataObjectsBrowserComponent>();
+                Assert.Equal(new[] { "Мыло туалетное", "Туалетная вода 50 мл", "Шампунь 250 мл" }, Column(browser, "Name"));
+                TotalViewControl totals = ShellRun.All<TotalViewControl>(browser).Single();
+                Assert.Contains(totals.TotalCalculator.GetTotalStrings(), t => t.Contains(715.17m.ToString("N2")));
+
+                GoToCell(browser, "Цена", 0);
+                ContextItem(browser, "menuQuickSort").PerformClick();
+                ContextItem(browser, "menuQuickSort").PerformClick();
+                Assert.Equal(new[] { "1890", "210", "45.5" }, Column(browser, "Price").Select(p => p.Replace(',', '.')));
+
+                var filter = (ToolStripDropDownItem)Tool(browser.ToolStrip, "tsbFilter");
+                Item(filter, "tsmQuickFilter").PerformClick();
+                QuickFilterLineControl quick = ShellRun.All<QuickFilterLineControl>(browser).Single();
+                ShellRun.All<TextBox>(quick).Single().Text = "шамп";
+                Named<Button>(quick, "btnApply").PerformClick();
+                Assert.Equal(new[] { "Шампунь 250 мл" }, Column(browser, "Name"));
+                Assert.Contains(totals.TotalCalculator.GetTotalStrings(), t => t.Contains(210m.ToString("N2")));
+                Named<Button>(quick, "btnClear").PerformClick();
+                Assert.Equal(3, browser.Grid.DataList.Count);
+
+                GoToCell(browser, "Наименование", 0);
+                Type(browser.Grid, "мы");
+                Assert.Equal("Мыло туалетное", Current(browser, "Name"));
+
+                Tool(browser.ToolStrip, "tsbFind").PerformClick();
+                DataObjectsLocatorControl locator = ShellRun.All<DataObjectsLocatorControl>(browser).Single();
+                Named<TextBox>(locator, "tbPattern").Text = "250";
+                Named<Button>(locator, "btnNext").PerformClick();
+                Assert.Equal("Шампунь 250 мл", Current(browser, "Name"));
+
+                Tool(browser.ToolStrip, "tsbColumnsSetup").PerformClick();
+                DataFieldDisplayManagerEditControl columns = ShellRun.All<DataFieldDisplayManagerEditControl>(browser).Single();
+                columns.DisplayManager.Cast<DataFieldDisplayItem>().Single(d => d.Field.FieldName == "Unit").Visible = false;
+                Named<Button>(columns, "btnApply").PerformClick();
+                Assert.DoesNotContain(browser.Grid.Columns.Cast<DataGridViewColumn>(), c => c.HeaderText == "Ед. изм." && c.Visible);
+
+                run.Close();
+                run.Start(Path.Combine(ShellRun.RootPath, "samples", "demo", "demo.xml"));
+                Menu(run, "Данные", "Товары (просмотр)");
+                browser = Shown<DataObjectsBrowserComponent>();
+                Assert.DoesNotContain(browser.Grid.Columns.Cast<DataGridViewColumn>(), c => c.HeaderText == "Ед. изм." && c.Visible);
+                Assert.Contains(browser.Grid.Columns.Cast<DataGridViewColumn>(), c => c.HeaderText == "Цена" && c.Visible);
+            }
+        }
+    }
+}
