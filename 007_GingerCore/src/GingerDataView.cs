@@ -23,6 +23,7 @@ namespace GingerCore
         private ITotalCalculator _totalCalculator;
         private readonly List<object> _selection = new List<object>();
         private bool _released;
+        private bool _settingValue;
 
         public GingerDataView(IDataTableController controller)
         {
@@ -210,6 +211,13 @@ namespace GingerCore
 
         private void Controller_DataChanged(object sender, DataControllerEventArgs e)
         {
+            // A value the browser writes itself (from a cell it is still committing) keeps the
+            // rows where they are: the rows are read again, but the browser is not reset.
+            if (_settingValue)
+            {
+                InvalidateRows();
+                return;
+            }
             RaiseListChanged();
         }
 
@@ -280,7 +288,16 @@ namespace GingerCore
             {
                 return false;
             }
-            return _controller.SetValue(row, field, value);
+            _settingValue = true;
+            try
+            {
+                return _controller.SetValue(row, field, value);
+            }
+            finally
+            {
+                _settingValue = false;
+                InvalidateRows();
+            }
         }
 
         public bool ExecuteRefresh(int index = -1)

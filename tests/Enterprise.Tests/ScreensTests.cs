@@ -208,5 +208,118 @@ namespace Enterprise.Tests
                 Assert.Contains(browser.Grid.Columns.Cast<DataGridViewColumn>(), c => c.HeaderText == "Цена" && c.Visible);
             }
         }
+        [Fact]
+        public void GoodsAreAddedChangedAndDeletedThroughTheDialogsTheGridAndPackEdit()
+        {
+            using (var run = new ShellRun())
+            {
+                Menu(run, "Данные", "Товары (просмотр)");
+                var browser = Shown<DataObjectsBrowserComponent>();
+
+                AnswerValues("Наименование", "Крем для рук", "Ед. изм.", "шт", "Цена", 99m, "НДС, %", 22);
+                Tool(browser.ToolStrip, "tsbAdd").PerformClick();
+                Assert.Equal(1, Count(run, "SELECT COUNT(*) FROM Goods WHERE Name = 'Крем для рук' AND Price = 99"));
+                Assert.Equal("Крем для рук", Current(browser, "Name"));
+
+                AnswerValues("Цена", 120m);
+                Tool(browser.ToolStrip, "tsbEdit").PerformClick();
+                Assert.Equal(1, Count(run, "SELECT COUNT(*) FROM Goods WHERE Name = 'Крем для рук' AND Price = 120"));
+
+                // A required name left empty gives the dialog's message; the dialog stays open.
+                Answer<ValueControllersAutoEditorForm>(form =>
+                {
+                    Named<Button>(form, "btnOk").PerformClick();
+                    Application.DoEvents();
+                    Named<Button>(form, "btnCancel").PerformClick();
+                });
+                Tool(browser.ToolStrip, "tsbAdd").PerformClick();
+                Assert.Contains(run.Boxes, b => b.Contains("Добавление"));
+                Assert.Equal(4, Count(run, "SELECT COUNT(*) FROM Goods"));
+
+                Tool(browser.ToolStrip, "tsbEditableMode").PerformClick();
+                GoToCell(browser, "Ед. изм.", browser.Grid.CurrentCellRowIndex);
+                browser.Grid.BeginEdit(true);
+                browser.Grid.EditingControl.Text = "упак";
+                browser.Grid.EndEdit();
+                Assert.Equal(1, Count(run, "SELECT COUNT(*) FROM Goods WHERE Name = 'Крем для рук' AND Unit = 'упак'"));
+                Tool(browser.ToolStrip, "tsbEditableMode").PerformClick();
+
+                GoToCell(browser, "НДС, %", 0);
+                browser.Grid.SelectAll();
+                Answer<PackEditForm>(form =>
+                {
+                    ShellRun.All<InputValueCtrl>(form).Single().Controller.Value = 10;
+                    Named<Button>(form, "btnOk").PerformClick();
+                });
+                ContextItem(browser, "editCellsToolStripMenuItem").PerformClick();
+                Assert.Equal(4, Count(run, "SELECT COUNT(*) FROM Goods WHERE VatRate = 10"));
+
+                browser.EmbedDialog = true;
+                Tool(browser.ToolStrip, "tsbAdd").PerformClick();
+                LanbeVex.WinPanel panel = ShellRun.All<LanbeVex.WinPanel>(browser.Grid).Single();
+                ValueControllerSet values = ShellRun.All<ValueControllerSetEditor>(panel).Single().ValuesController;
+                values.Cast<ValueController>().Single(v => v.Field.FieldName == "Name").Value = "Гель для душа";
+                values.Cast<ValueController>().Single(v => v.Field.FieldName == "Price").Value = 150m;
+                Named<Button>(panel, "btnOk").PerformClick();
+                Application.DoEvents();
+                Assert.Equal(1, Count(run, "SELECT COUNT(*) FROM Goods WHERE Name = 'Гель для душа'"));
+                Assert.Empty(ShellRun.All<LanbeVex.WinPanel>(browser.Grid));
+
+                GoToCell(browser, "Наименование", browser.Grid.DataList.IndexOf(browser.Grid.DataList.GetKey(browser.Grid.CurrentCellRowIndex)));
+                Tool(browser.ToolStrip, "tsbDelete").PerformClick();
+                Application.DoEvents();
+                Assert.Equal(0, Count(run, "SELECT COUNT(*) FROM Goods WHERE Name = 'Гель для душа'"));
+            }
+        }
+        [Fact]
+        public void GroupsTreeExpandsAndTakesChildsAndContactsFollowThePartnerChosenOnTheLeft()
+        {
+            using (var run = new ShellRun())
+            {
+                Menu(run, "Данные", "Группы товаров");
+                var tree = Shown<TreeDataObjectBrowserComponent>();
+                Assert.Equal(new[] { "Косметика", "Парфюмерия" }, Column(tree, "Name"));
+                tree.Grid.GoTo(0);
+                Key(tree.Grid, Keys.Right);
+                Assert.Equal(new[] { "Косметика", "Уход за волосами", "Уход за телом", "Парфюмерия" }, Column(tree, "Name"));
+                Assert.Equal(1, ((IGingerTreeList)tree.Grid.DataList).GetLevel(1));
+
+                tree.Grid.GoTo(1);
+                AnswerValues("Группа", "Шампуни", "Родительская группа", 3);
+                Tool(tree.ToolStrip, "tsbAdd").PerformClick();
+                Assert.Equal(1, Count(run, "SELECT COUNT(*) FROM GoodsGroups WHERE Name = 'Шампуни' AND ParentID = 3"));
+                tree.Grid.GoTo(1);
+                Key(tree.Grid, Keys.Right);
+                Assert.Equal(new[] { "Косметика", "Уход за волосами", "Шампуни", "Уход за телом", "Парфюмерия" }, Column(tree, "Name"));
+                tree.Grid.GoTo(2);
+                Key(tree.Grid, Keys.Left);
+                Assert.Equal(new[] { "Косметика", "Уход за волосами", "Уход за телом", "Парфюмерия" }, Column(tree, "Name"));
+
+                Menu(run, "Данные", "Контакты контрагентов");
+                var contacts = Shown<ReferenceDataObjectBrowserComponent>();
+                GingerDataObjectsGridBroswer partners = ShellRun.All<GingerDataObjectsGridBroswer>(contacts).Single(b => b.IsParentBrowser);
+                Assert.Equal(new[] { "ИП Петров Иван Сергеевич", "ООО \"Ромашка\"" }, Column(partners, "Name"));
+                partners.Grid.GoTo(0);
+                Key(partners.Grid, Keys.Enter);
+                Assert.Equal(new[] { "Петров Иван" }, Column(contacts, "Name"));
+                partners.Grid.GoTo(1);
+                Key(partners.Grid, Keys.Enter);
+                Assert.Equal(new[] { "Козлов Олег", "Смирнова Анна" }, Column(contacts, "Name"));
+
+                run.Form.Activate();
+                contacts.Grid.Focus();
+                Application.DoEvents();
+                Assert.True(contacts.Grid.Focused);
+                Key(contacts.Grid, Keys.Back);
+                Application.DoEvents();
+                Assert.True(partners.Grid.Focused);
+
+                ToolStripButton groups = (ToolStripButton)Tool(contacts.ToolStrip, "tsbShowGroups");
+                Assert.True(groups.Visible && groups.Checked);
+                groups.PerformClick();
+                Assert.Equal(3, contacts.Grid.DataList.Count);
+                Assert.DoesNotContain(ShellRun.All<GingerDataObjectsGridBroswer>(contacts), b => b.IsParentBrowser && !b.IsDisposed && b.Visible);
+            }
+        }
     }
 }
