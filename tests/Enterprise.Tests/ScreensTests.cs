@@ -321,5 +321,40 @@ namespace Enterprise.Tests
                 Assert.DoesNotContain(ShellRun.All<GingerDataObjectsGridBroswer>(contacts), b => b.IsParentBrowser && !b.IsDisposed && b.Visible);
             }
         }
+        [Fact]
+        public void ReferenceBooksFilterAndSearchTheirItemsAndAPartnerOpensItsCard()
+        {
+            using (var run = new ShellRun())
+            {
+                var popups = new List<string>();
+                run.App.MessagePopupOccured += (s, e) => popups.Add(e.Message);
+
+                Menu(run, "Данные", "Справочник товаров");
+                var picker = Shown<ReferenceItemSelectControl>();
+                ReferenceBookListView list = ShellRun.All<ReferenceBookListView>(picker).Single();
+                Assert.Equal(3, list.VirtualListSize);
+                Tool(Named<ToolStrip>(picker, "toolStrip1"), "tsbFilterModeEnable").PerformClick();
+                Type(list, "шамп");
+                Key(list, Keys.Space);
+                Assert.Equal(1, list.VirtualListSize);
+                Assert.Contains("шамп", Named<Label>(picker, "lblFilterStr").Text);
+                list.LocateIndex(0);
+                Named<Button>(picker, "btnOk").PerformClick();
+                Application.DoEvents();
+                Assert.Contains("Нет документа, принимающего выбранную запись", popups);
+
+                Menu(run, "Данные", "Контрагенты");
+                var partners = Shown<ReferenceDataObjectBrowserComponent>();
+                Assert.Equal(new[] { "ИП Петров Иван Сергеевич", "ООО \"Ромашка\"" }, Column(partners, "Name"));
+                Type(partners.Grid, "ООО");
+                Assert.Equal("ООО \"Ромашка\"", Current(partners, "Name"));
+                Key(partners.Grid, Keys.Enter);
+                Application.DoEvents();
+                var card = Shown<DocumentContainer>();
+                Assert.Equal("Контрагент ООО \"Ромашка\"", card.Document.GetTitleString());
+                card.Document.ValuesController["Address"].Value = "г. Москва, ул. Садовая, д. 2";
+                Assert.Equal(1, Count(run, "SELECT COUNT(*) FROM Partners WHERE Address = 'г. Москва, ул. Садовая, д. 2'"));
+            }
+        }
     }
 }
