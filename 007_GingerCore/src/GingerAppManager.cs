@@ -1553,6 +1553,7 @@ namespace GingerCore
             {
                 return true;
             }
+            values.ResetToDefaultValues();
             foreach (ValueController controller in values)
             {
                 if (context.Contains(controller.Field.FieldName))

@@ -156,6 +156,13 @@ namespace Enterprise.Tests
             }
         }
 
+        private static void EditHeaderValue(DocumentContainer document, string fieldName)
+        {
+            ValueControllerSetGridEditor editor = ShellRun.All<ValueControllerSetGridEditor>(document).Single();
+            MethodInfo edit = typeof(ValueControllerSetGridEditor).GetMethod("EditValueController", BindingFlags.Instance | BindingFlags.NonPublic);
+            edit.Invoke(editor, new object[] { editor.ValuesController[fieldName] });
+        }
+
         #endregion
 
         [Fact]
@@ -354,6 +361,73 @@ namespace Enterprise.Tests
                 Assert.Equal("Контрагент ООО \"Ромашка\"", card.Document.GetTitleString());
                 card.Document.ValuesController["Address"].Value = "г. Москва, ул. Садовая, д. 2";
                 Assert.Equal(1, Count(run, "SELECT COUNT(*) FROM Partners WHERE Address = 'г. Москва, ул. Садовая, д. 2'"));
+            }
+        }
+        [Fact]
+        public void InvoiceIsCreatedFromTheJournalFilledInItsDocumentRegisteredAndDeleted()
+        {
+            using (var run = new ShellRun())
+            {
+                string today = DateTime.Today.ToString("yyyy-MM-dd");
+                Menu(run, "Данные", "Накладные");
+                var journal = Shown<JournalDataObjectBrowserComponent>();
+                int before = journal.Grid.DataList.Count;
+
+                Answer<ValueControllersAutoEditorForm>(form => Named<Button>(form, "btnOk").PerformClick());
+                Tool(journal.ToolStrip, "Добавить").PerformClick();
+                Application.DoEvents();
+                Assert.Equal(1, Count(run, "SELECT COUNT(*) FROM Invoices WHERE Number = '2' AND InvoiceDate = '" + today + "'"));
+                var document = Shown<DocumentContainer>();
+                Assert.Equal("Накладная № 2 от " + today, document.Document.GetTitleString());
+                object id = document.DocumentID;
+
+                Answer<FormDataCollectionSelector>(form =>
+                {
+                    form.Browser.Grid.GoTo(form.Browser.Grid.DataList.IndexOf(2L));
+                    Named<Button>(form, "btnSelect").PerformClick();
+                });
+                EditHeaderValue(document, "PartnerID");
+                Assert.Equal(1, Count(run, "SELECT COUNT(*) FROM Invoices WHERE ID = " + id + " AND PartnerID = 2"));
+                Assert.Equal("ИП Петров Иван Сергеевич", document.Document.ValuesController.GetValue("PartnerName"));
+
+                var rows = ShellRun.All<DocumentChildTableControllerBrowserComponent>(document).Single();
+                Answer<ValueControllersAutoEditorForm>(form =>
+                {
+                    form.ValuesController["GoodsID"].Value = 2L;
+                    form.ValuesController["Quantity"].Value = 3m;
+                    form.ValuesController["Price"].Value = 210m;
+                    Named<Button>(form, "btnOk").PerformClick();
+                });
+                Tool(ShellRun.All<ToolStrip>(rows).First(), "tsbAdd").PerformClick();
+                Assert.Equal(1, Count(run, "SELECT COUNT(*) FROM InvoiceRows WHERE InvoiceID = " + id + " AND GoodsID = 2 AND Quantity = 3"));
+
+                journal.Grid.DataList.ExecuteRefresh();
+                int row = journal.Grid.DataList.IndexOf(id);
+                Assert.Equal(before + 1, journal.Grid.DataList.Count);
+                Assert.Equal("630", Convert.ToString(journal.Grid.DataList.GetValue("Amount", row)));
+
+                Tool(ShellRun.All<ToolStrip>(document).First(t => t.Items.ContainsKey("tsbRegister")), "tsbRegister").PerformClick();
+                Application.DoEvents();
+                Assert.Equal(1, Count(run, "SELECT Registered FROM Invoices WHERE ID = " + id));
+                document = Shown<DocumentContainer>();
+                Assert.True(document.Document.IsReadOnly());
+
+                journal.Grid.DataList.ExecuteRefresh();
+                row = journal.Grid.DataList.IndexOf(id);
+                journal.Grid.GoTo(row);
+                ContextItem(journal, "deleteDocumentMenuItem").PerformClick();
+                Assert.Equal(1, Count(run, "SELECT COUNT(*) FROM Invoices WHERE ID = " + id));
+
+                Answer<ValueControllersAutoEditorForm>(form => Named<Button>(form, "btnOk").PerformClick());
+                Tool(journal.ToolStrip, "Добавить").PerformClick();
+                Application.DoEvents();
+                object second = Shown<DocumentContainer>().DocumentID;
+                journal.Grid.DataList.ExecuteRefresh();
+                journal.Grid.GoTo(journal.Grid.DataList.IndexOf(second));
+                ContextItem(journal, "deleteDocumentMenuItem").PerformClick();
+                Application.DoEvents();
+                Assert.Equal(0, Count(run, "SELECT COUNT(*) FROM Invoices WHERE ID = " + second));
+                Assert.Equal(-1, journal.Grid.DataList.IndexOf(second));
             }
         }
     }
