@@ -105,6 +105,11 @@ namespace Enterprise.Tests
             }
         }
 
+        private static void Invoke(Control control, string method, EventArgs args)
+        {
+            control.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { args.GetType() }, null).Invoke(control, new object[] { args });
+        }
+
         private static void Key(Control control, Keys key)
         {
             MethodInfo onKeyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -428,6 +433,53 @@ namespace Enterprise.Tests
                 Application.DoEvents();
                 Assert.Equal(0, Count(run, "SELECT COUNT(*) FROM Invoices WHERE ID = " + second));
                 Assert.Equal(-1, journal.Grid.DataList.IndexOf(second));
+            }
+        }
+        [Fact]
+        public void PickersReturnTheChosenRowAndTheMarkedRecords()
+        {
+            using (var run = new ShellRun())
+            {
+                Menu(run, "Данные", "Контакты контрагентов");
+                var contacts = Shown<ReferenceDataObjectBrowserComponent>();
+                contacts.Grid.GoTo(Array.IndexOf(Column(contacts, "Name"), "Смирнова Анна"));
+                Key(contacts.Grid, Keys.Enter);
+                Application.DoEvents();
+                var card = Shown<DocumentContainer>();
+                Assert.Equal("Контакт Смирнова Анна", card.Document.GetTitleString());
+
+                Answer<Form>(form =>
+                {
+                    DataRowSelector selector = ShellRun.All<DataRowSelector>(form).Single();
+                    ToolStrip strip = Named<ToolStrip>(selector, "toolStrip1");
+                    ((ToolStripTextBox)Tool(strip, "toolStripTextBox1")).Text = "Петров";
+                    Tool(strip, "tsbFilterApply").PerformClick();
+                    ListView rows = Named<ListView>(selector, "listView1");
+                    Assert.Equal(1, rows.VirtualListSize);
+                    rows.SelectedIndices.Add(0);
+                    Named<Button>(selector, "button1").PerformClick();
+                });
+                EditHeaderValue(card, "PartnerID");
+                Assert.Equal(2, Count(run, "SELECT PartnerID FROM PartnerContacts WHERE Name = 'Смирнова Анна'"));
+
+                IDataTableController goods = (IDataTableController)run.App.GetDataController(104);
+                IGingerDataObjectsCollection list = goods.CreateView();
+                Answer<FormDataCollectionSelector>(form =>
+                {
+                    GingerDataObjectsGridBroswer browser = form.Browser;
+                    int check = browser.Grid.Columns.Cast<DataGridViewColumn>().Single(c => c is DataGridViewCheckBoxColumn).Index;
+                    Invoke(browser.Grid, "OnCellContentClick", new DataGridViewCellEventArgs(check, list.IndexOf(3L)));
+                    Invoke(browser.Grid, "OnCellContentClick", new DataGridViewCellEventArgs(check, list.IndexOf(1L)));
+                    SelectedItemsGridControl marked = ShellRun.All<SelectedItemsGridControl>(browser).Single();
+                    Assert.Equal(2, ShellRun.All<DataGridView>(marked).Single().RowCount);
+                    Named<Button>(form, "btnSelect").PerformClick();
+                });
+                Assert.True(run.App.VisualComponentsManager.SelectFromDataCollection(list, goods.Configuration, out GingerContext current, -1, DataBrowserSelectionMode.Multi));
+                Assert.Equal(new object[] { 3L, 1L }, ((IGingerDataArraySelector)list).GetSelectionArray());
+
+                Answer<FormDataCollectionSelector>(form => Key(form.Browser.Grid, Keys.Escape));
+                Assert.False(run.App.VisualComponentsManager.SelectFromDataCollection(list, goods.Configuration, out current, list.IndexOf(2L), DataBrowserSelectionMode.Single));
+                Assert.True(current.IsEmpty);
             }
         }
     }
