@@ -3,6 +3,7 @@ using GingerCore.Data;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 
 namespace GingerCore
 {
@@ -422,7 +423,9 @@ namespace GingerCore
         }
 
         /// <summary>
-        /// Posts the changed rows of Table through the connector.
+        /// Posts the changed rows of Table through the connector. The connector gets a copy,
+        /// which it may read anew from the source; the copy's rows are then taken into Table by
+        /// key, so the rows that views and editors hold stay the same objects.
         /// </summary>
         public bool SaveData()
         {
@@ -434,12 +437,77 @@ namespace GingerCore
             {
                 return true;
             }
-            if (!_connector.PostTable(CommandsSet, _table, _selectContext))
+            using (DataTable saved = _table.Copy())
             {
-                return false;
+                if (!_connector.PostTable(CommandsSet, saved, _selectContext))
+                {
+                    return false;
+                }
+                TakeSavedRows(saved);
             }
             Raise(DataSourceChanged);
             return true;
+        }
+
+        /// <summary>
+        /// Makes Table hold the saved rows: a row of the same key takes the saved values, a new
+        /// key adds a row and a row whose key is gone is removed. Without a key the rows are
+        /// replaced.
+        /// </summary>
+        private void TakeSavedRows(DataTable saved)
+        {
+            string keyField = KeyFieldName;
+            if (string.IsNullOrEmpty(keyField) || !_table.Columns.Contains(keyField) || !saved.Columns.Contains(keyField))
+            {
+                _table.Clear();
+                foreach (DataRow source in saved.Rows)
+                {
+                    if (source.RowState != DataRowState.Deleted)
+                    {
+                        _table.ImportRow(source);
+                    }
+                }
+                _table.AcceptChanges();
+                return;
+            }
+            _table.AcceptChanges();
+            Dictionary<object, DataRow> rows = new Dictionary<object, DataRow>();
+            foreach (DataRow row in _table.Rows)
+            {
+                object key = DataKey.Normalize(row[keyField]);
+                if (key != null && !rows.ContainsKey(key))
+                {
+                    rows.Add(key, row);
+                }
+            }
+            HashSet<DataRow> kept = new HashSet<DataRow>();
+            foreach (DataRow source in saved.Rows)
+            {
+                if (source.RowState == DataRowState.Deleted)
+                {
+                    continue;
+                }
+                DataRow target;
+                object key = DataKey.Normalize(source[keyField]);
+                if (key != null && rows.TryGetValue(key, out target))
+                {
+                    DataUtils.RefreshRowValues(target, source);
+                }
+                else
+                {
+                    _table.ImportRow(source);
+                    target = _table.Rows[_table.Rows.Count - 1];
+                }
+                kept.Add(target);
+            }
+            foreach (DataRow row in new List<DataRow>(_table.Rows.Cast<DataRow>()))
+            {
+                if (!kept.Contains(row))
+                {
+                    row.Delete();
+                }
+            }
+            _table.AcceptChanges();
         }
 
         public int ChangesCount()

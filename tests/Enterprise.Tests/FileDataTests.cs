@@ -152,7 +152,7 @@ namespace Enterprise.Tests
                     connection.Open();
                     new SQLiteCommand(File.ReadAllText(script), connection).ExecuteNonQuery();
                 }
-                Assert.Equal(new[] { "Goods", "InvoiceRows", "Invoices", "Partners" }, TableNames(copy));
+                Assert.Equal(TableNames(Path.Combine(run.HomePath, "Data", "demo.db")), TableNames(copy));
             }
         }
 

@@ -105,6 +105,14 @@ namespace Enterprise.Tests
             }
         }
 
+        /// <summary>
+        /// Chooses the condition of a filter or colour editor by the method its item stands for.
+        /// </summary>
+        private static void SelectMethod(ComboBox methods, GingerCore.Data.TokenMethod method)
+        {
+            methods.SelectedIndex = methods.Items.Cast<object>().ToList().FindIndex(i => method.Equals(i.GetType().GetProperty("Method").GetValue(i)));
+        }
+
         private static void Invoke(Control control, string method, EventArgs args)
         {
             control.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { args.GetType() }, null).Invoke(control, new object[] { args });
@@ -249,7 +257,7 @@ namespace Enterprise.Tests
                 Assert.Equal(4, Count(run, "SELECT COUNT(*) FROM Goods"));
 
                 Tool(browser.ToolStrip, "tsbEditableMode").PerformClick();
-                GoToCell(browser, "Ед. изм.", browser.Grid.CurrentCellRowIndex);
+                GoToCell(browser, "Ед. изм.", Array.IndexOf(Column(browser, "Name"), "Крем для рук"));
                 browser.Grid.BeginEdit(true);
                 browser.Grid.EditingControl.Text = "упак";
                 browser.Grid.EndEdit();
@@ -480,6 +488,167 @@ namespace Enterprise.Tests
                 Answer<FormDataCollectionSelector>(form => Key(form.Browser.Grid, Keys.Escape));
                 Assert.False(run.App.VisualComponentsManager.SelectFromDataCollection(list, goods.Configuration, out current, list.IndexOf(2L), DataBrowserSelectionMode.Single));
                 Assert.True(current.IsEmpty);
+            }
+        }
+        [Fact]
+        public void ExtendedFiltersAreSavedAndLoadedAndColourConditionsAreKeptPerConfiguration()
+        {
+            using (var run = new ShellRun())
+            {
+                Menu(run, "Данные", "Товары (просмотр)");
+                var browser = Shown<DataObjectsBrowserComponent>();
+                var filter = (ToolStripDropDownItem)Tool(browser.ToolStrip, "tsbFilter");
+
+                Item(filter, "tsmExtendedFilterTop").PerformClick();
+                DataFieldFilterBuilderControl top = ShellRun.All<DataFieldFilterBuilderControl>(browser).Single();
+                ComboBox fields = Named<ComboBox>(top, "cmbField");
+                fields.SelectedIndex = fields.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "Цена");
+                DataFieldFilterTokenEditControl token = ShellRun.All<DataFieldFilterTokenEditControl>(top).Single();
+                ComboBox methods = Named<ComboBox>(token, "cmbMethod");
+                SelectMethod(methods, GingerCore.Data.TokenMethod.GreaterOrEqual);
+                Named<TextBox>(token, "tbValue").Text = "200";
+                Named<Button>(top, "btnAdd").PerformClick();
+                Assert.Equal(new[] { "Туалетная вода 50 мл", "Шампунь 250 мл" }, Column(browser, "Name"));
+
+                Answer<FormDialogInputString>(form =>
+                {
+                    Named<TextBox>(form, "tbValue").Text = "Дорогие";
+                    Named<Button>(form, "btnOk").PerformClick();
+                });
+                Named<Button>(top, "btnSave").PerformClick();
+                Named<Button>(top, "btnClear").PerformClick();
+                Assert.Equal(3, browser.Grid.DataList.Count);
+                Answer<FormDialogSelectValue>(form =>
+                {
+                    form.ComboBox.SelectedItem = "Дорогие";
+                    Named<Button>(form, "btnOk").PerformClick();
+                });
+                Named<Button>(top, "btnLoad").PerformClick();
+                Assert.Equal(2, browser.Grid.DataList.Count);
+
+                Item(filter, "tsmExtendedFilter").PerformClick();
+                Assert.Empty(ShellRun.All<DataFieldFilterBuilderControl>(browser));
+                DataFieldFilterBuilderVertControl right = ShellRun.All<DataFieldFilterBuilderVertControl>(browser).Single();
+                Assert.Equal(2, browser.Grid.DataList.Count);
+                filter.ShowDropDown();
+                Item(filter, "clearFilterToolStripMenuItem").PerformClick();
+                filter.HideDropDown();
+                Assert.Equal(3, browser.Grid.DataList.Count);
+
+                Tool(browser.ToolStrip, "tsbBrush").PerformClick();
+                ConditionEditor colours = ShellRun.All<ConditionEditor>(browser).Single();
+                Tool(Named<ToolStrip>(colours, "toolStrip1"), "tsbAdd").PerformClick();
+                ComboBox field = Named<ComboBox>(colours, "cmbField");
+                field.SelectedIndex = field.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "Цена");
+                ComboBox method = Named<ComboBox>(colours, "cmbMethod");
+                SelectMethod(method, GingerCore.Data.TokenMethod.GreaterOrEqual);
+                Named<TextBox>(colours, "tbValue").Text = "1000";
+                Named<ComboBox>(colours, "cmbStyle").SelectedIndex = (int)StyleFont.Bold;
+                var formatter = (IDataListColorFormatter)browser.Grid.DataList;
+                DataField price = browser.Grid.DataList.DataFields.Find("Price");
+                Assert.True(formatter.CheckColors(price, browser.Grid.DataList.IndexOf(3L), new ColorsValue(), out ColorsValue colors));
+                Assert.False(formatter.CheckColors(price, browser.Grid.DataList.IndexOf(1L), new ColorsValue(), out colors));
+
+                run.Close();
+                run.Start(Path.Combine(ShellRun.RootPath, "samples", "demo", "demo.xml"));
+                Menu(run, "Данные", "Товары (просмотр)");
+                browser = Shown<DataObjectsBrowserComponent>();
+                formatter = (IDataListColorFormatter)browser.Grid.DataList;
+                price = browser.Grid.DataList.DataFields.Find("Price");
+                Assert.True(formatter.CheckColors(price, browser.Grid.DataList.IndexOf(3L), new ColorsValue(), out colors));
+                Assert.Equal(StyleFont.Bold, ((IColorFormatEditable)browser.Grid.DataList).ColorFormatBuilder.Conditions.Single().Style);
+            }
+        }
+        [Fact]
+        public void GoodsTableFindsFiltersColoursSetsItsColumnsAndPackEditsInTheTable()
+        {
+            using (var run = new ShellRun())
+            {
+                Menu(run, "Данные", "Товары (таблица)");
+                var table = Shown<TableControllerBrowser>();
+                GridViewBase view = ShellRun.All<GridViewBase>(table).Single();
+                DataGridView grid = ShellRun.All<WeldaRel.Grids.GingerDataGridView>(view).First();
+                ToolStrip tools = ShellRun.All<ToolStrip>(table).First(t => t.Items.ContainsKey("tsbFind"));
+                Assert.Equal(3, grid.RowCount);
+
+                Tool(tools, "tsbFind").PerformClick();
+                FormSearchData search = Application.OpenForms.OfType<FormSearchData>().Single();
+                Named<TextBox>(search, "tbText").Text = "вода";
+                Named<Button>(search, "btnFind").PerformClick();
+                Assert.Equal("Туалетная вода 50 мл", view.GetDataView()[grid.CurrentCell.RowIndex]["Name"]);
+                search.Close();
+
+                Tool(tools, "tsbFilter").PerformClick();
+                DataFieldFilterBuilderControl filter = ShellRun.All<DataFieldFilterBuilderControl>(view).Single();
+                ComboBox fields = Named<ComboBox>(filter, "cmbField");
+                fields.SelectedIndex = fields.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "Цена");
+                DataFieldFilterTokenEditControl token = ShellRun.All<DataFieldFilterTokenEditControl>(filter).Single();
+                SelectMethod(Named<ComboBox>(token, "cmbMethod"), GingerCore.Data.TokenMethod.Less);
+                Named<TextBox>(token, "tbValue").Text = "1000";
+                Named<Button>(filter, "btnAdd").PerformClick();
+                Assert.Equal(2, view.GetDataView().Count);
+                Answer<FormDialogInputString>(form =>
+                {
+                    Named<TextBox>(form, "tbValue").Text = "Недорогие";
+                    Named<Button>(form, "btnOk").PerformClick();
+                });
+                Named<Button>(filter, "btnSave").PerformClick();
+                Named<Button>(filter, "btnClear").PerformClick();
+                Assert.Equal(3, view.GetDataView().Count);
+                Answer<FormDialogSelectValue>(form =>
+                {
+                    form.ComboBox.SelectedItem = "Недорогие";
+                    Named<Button>(form, "btnOk").PerformClick();
+                });
+                Named<Button>(filter, "btnLoad").PerformClick();
+                Assert.Equal(2, view.GetDataView().Count);
+                Tool(tools, "tsbFilter").PerformClick();
+                Assert.Equal(3, view.GetDataView().Count);
+
+                Answer<Form>(form =>
+                {
+                    ConditionEditor colours = ShellRun.All<ConditionEditor>(form).Single();
+                    Tool(Named<ToolStrip>(colours, "toolStrip1"), "tsbAdd").PerformClick();
+                    ComboBox field = Named<ComboBox>(colours, "cmbField");
+                    field.SelectedIndex = field.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "Цена");
+                    SelectMethod(Named<ComboBox>(colours, "cmbMethod"), GingerCore.Data.TokenMethod.GreaterOrEqual);
+                    Named<TextBox>(colours, "tbValue").Text = "1000";
+                    Named<ComboBox>(colours, "cmbStyle").SelectedIndex = (int)StyleFont.Bold;
+                    form.Close();
+                });
+                Tool(tools, "tsbColorFormatting").PerformClick();
+                Assert.Equal("Price", view.Conditions.Single().FieldName);
+
+                Answer<FormSettingsFieldSetEdit>(form =>
+                {
+                    DataGridView columns = Named<DataGridView>(form, "gridFields");
+                    DataGridViewRow unit = columns.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells["colCaption"].Value) == "Ед. изм.");
+                    unit.Cells["colVisible"].Value = false;
+                    Named<Button>(form, "btnOk").PerformClick();
+                });
+                Tool(tools, "tsbPreferences").PerformClick();
+                Assert.False(grid.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == "Ед. изм.").Visible);
+
+                grid.CurrentCell = grid[grid.Columns.Cast<DataGridViewColumn>().First(c => c.HeaderText == "НДС, %").Index, 0];
+                grid.SelectAll();
+                Answer<PackEditForm>(form =>
+                {
+                    ShellRun.All<InputValueCtrl>(form).Single().Controller.Value = 20;
+                    Named<Button>(form, "btnOk").PerformClick();
+                });
+                var editUtils = (ToolStripDropDownItem)Tool(tools, "tsbEditUtils");
+                editUtils.ShowDropDown();
+                Item(editUtils, "packEditToolStripMenuItem").PerformClick();
+                editUtils.HideDropDown();
+                Assert.Equal(3, Count(run, "SELECT COUNT(*) FROM Goods WHERE VatRate = 20"));
+
+                run.Close();
+                run.Start(Path.Combine(ShellRun.RootPath, "samples", "demo", "demo.xml"));
+                Menu(run, "Данные", "Товары (таблица)");
+                view = ShellRun.All<GridViewBase>(Shown<TableControllerBrowser>()).Single();
+                grid = ShellRun.All<WeldaRel.Grids.GingerDataGridView>(view).First();
+                Assert.Equal(StyleFont.Bold, view.Conditions.Single().Style);
+                Assert.False(grid.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == "Ед. изм.").Visible);
             }
         }
     }
