@@ -638,6 +638,7 @@ namespace Enterprise.Tests
                 });
                 var editUtils = (ToolStripDropDownItem)Tool(tools, "tsbEditUtils");
                 editUtils.ShowDropDown();
+                Assert.True(Item(editUtils, "packEditToolStripMenuItem").Enabled, "selected rows: " + grid.SelectedRows.Count + ", current " + grid.CurrentCell?.ColumnIndex + " ro " + grid.CurrentCell?.OwningColumn.ReadOnly);
                 Item(editUtils, "packEditToolStripMenuItem").PerformClick();
                 editUtils.HideDropDown();
                 Assert.Equal(3, Count(run, "SELECT COUNT(*) FROM Goods WHERE VatRate = 20"));

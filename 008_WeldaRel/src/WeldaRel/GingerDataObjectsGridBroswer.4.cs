@@ -337,9 +337,8 @@ namespace WeldaRel
 
         protected void SetTableControllerAsRowsCollection(IDataTableController controller)
         {
-            // The row view is built before the manager check, and the DataTableControllers lookup
-            // result is discarded; only the ID and category are kept for
-            // GetUserFriendlyCollectionName.
+            // The row view is built before the manager check; the controller's configuration gives
+            // the caption and the configured menus.
             GingerCore.GingerDataRowsView v = new GingerCore.GingerDataRowsView(controller);
             if (this.AppManager == null)
             {
@@ -347,7 +346,7 @@ namespace WeldaRel
             }
             _ownerConfigID = ((IGingerComponent)controller).ConfigID;
             _listCategory = GingerObjectCategory.DataTableController;
-            AppManager.ConfigManager.DataTableControllers.Find(_ownerConfigID);
+            _configList = AppManager.ConfigManager.DataTableControllers.Find(_ownerConfigID);
             this.SetDataList(v);
             this.Grid.AllowUserToOrderColumns = true;
         }
@@ -367,7 +366,7 @@ namespace WeldaRel
             }
             _listCategory = GingerObjectCategory.DataTableController;
             _ownerConfigID = ((IGingerComponent)controller).ConfigID;
-            AppManager.ConfigManager.DataTableControllers.Find(_ownerConfigID);
+            _configList = AppManager.ConfigManager.DataTableControllers.Find(_ownerConfigID);
             this.SetDataList(v);
             this.Grid.AllowUserToOrderColumns = true;
         }
