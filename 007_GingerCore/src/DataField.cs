@@ -455,6 +455,10 @@ namespace GingerCore
                     return serialObject.ToDisplayString();
                 }
             }
+            if (ValueType == GingerValueType.Bool && !(value is bool) && ReflectionUtils.IsNumericDataType(value.GetType()))
+            {
+                value = Convert.ToDecimal(value) != 0;
+            }
             if (value is bool)
             {
                 return (bool)value ? "Да" : "Нет";

@@ -12,6 +12,8 @@ namespace GingerCore
     [ConfigDescription("Поле со ссылкой на строку таблицы контроллера")]
     public class DataFieldReferenceTable : DataField
     {
+        private ReferenceTableFormatter _formatter;
+
         public DataFieldReferenceTable()
         {
             ValueType = GingerValueType.Text;
@@ -43,21 +45,24 @@ namespace GingerCore
             return controller == null ? null : controller.Table;
         }
 
-        public override string GetDisplayValue(object value)
+        /// <summary>
+        /// A field with a display column shows a key by the text of its row, read once from the
+        /// table; grids ask the formatter for it.
+        /// </summary>
+        protected override IGingerFormatter GetFormatter()
         {
-            if (ValueUtils.IsNullOrDBNull(value) || value is CompaundItem || IsFormatable)
+            if (TableControllerID <= 0 || string.IsNullOrEmpty(DisplayFieldName))
             {
-                return base.GetDisplayValue(value);
+                return base.GetFormatter();
             }
-            DataRow row = FindRow(GetReferenceTable(), value);
-            if (row == null || string.IsNullOrEmpty(DisplayFieldName) || row.Table.Columns.IndexOf(DisplayFieldName) < 0)
+            if (_formatter == null)
             {
-                return base.GetDisplayValue(value);
+                _formatter = new ReferenceTableFormatter(this);
             }
-            return ValueUtils.ValueToString(row[DisplayFieldName]);
+            return _formatter;
         }
 
-        private DataRow FindRow(DataTable table, object value)
+        internal DataRow FindRow(DataTable table, object value)
         {
             if (table == null)
             {

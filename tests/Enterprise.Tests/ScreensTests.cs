@@ -52,11 +52,11 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// The first control of the type that is shown in any window.
+        /// The screen of exactly this type shown in the main window.
         /// </summary>
-        private static T Shown<T>() where T : Control
+        private static T Shown<T>(ShellRun run) where T : Control
         {
-            return Application.OpenForms.Cast<Form>().SelectMany(f => ShellRun.All<T>(f)).FirstOrDefault(c => c.Visible && !c.IsDisposed);
+            return ShellRun.All<T>(run.Form).FirstOrDefault(c => c.GetType() == typeof(T) && c.Visible && !c.IsDisposed);
         }
 
         private static ToolStripItem Tool(ToolStrip strip, string nameOrText)
@@ -184,7 +184,7 @@ namespace Enterprise.Tests
             using (var run = new ShellRun())
             {
                 Menu(run, "Данные", "Товары (просмотр)");
-                var browser = Shown<DataObjectsBrowserComponent>();
+                var browser = Shown<DataObjectsBrowserComponent>(run);
                 Assert.Equal(new[] { "Мыло туалетное", "Туалетная вода 50 мл", "Шампунь 250 мл" }, Column(browser, "Name"));
                 TotalViewControl totals = ShellRun.All<TotalViewControl>(browser).Single();
                 Assert.Contains(totals.TotalCalculator.GetTotalStrings(), t => t.Contains(715.17m.ToString("N2")));
@@ -223,7 +223,7 @@ namespace Enterprise.Tests
                 run.Close();
                 run.Start(Path.Combine(ShellRun.RootPath, "samples", "demo", "demo.xml"));
                 Menu(run, "Данные", "Товары (просмотр)");
-                browser = Shown<DataObjectsBrowserComponent>();
+                browser = Shown<DataObjectsBrowserComponent>(run);
                 Assert.DoesNotContain(browser.Grid.Columns.Cast<DataGridViewColumn>(), c => c.HeaderText == "Ед. изм." && c.Visible);
                 Assert.Contains(browser.Grid.Columns.Cast<DataGridViewColumn>(), c => c.HeaderText == "Цена" && c.Visible);
             }
@@ -234,7 +234,7 @@ namespace Enterprise.Tests
             using (var run = new ShellRun())
             {
                 Menu(run, "Данные", "Товары (просмотр)");
-                var browser = Shown<DataObjectsBrowserComponent>();
+                var browser = Shown<DataObjectsBrowserComponent>(run);
 
                 AnswerValues("Наименование", "Крем для рук", "Ед. изм.", "шт", "Цена", 99m, "НДС, %", 22);
                 Tool(browser.ToolStrip, "tsbAdd").PerformClick();
@@ -297,7 +297,7 @@ namespace Enterprise.Tests
             using (var run = new ShellRun())
             {
                 Menu(run, "Данные", "Группы товаров");
-                var tree = Shown<TreeDataObjectBrowserComponent>();
+                var tree = Shown<TreeDataObjectBrowserComponent>(run);
                 Assert.Equal(new[] { "Косметика", "Парфюмерия" }, Column(tree, "Name"));
                 tree.Grid.GoTo(0);
                 Key(tree.Grid, Keys.Right);
@@ -316,7 +316,7 @@ namespace Enterprise.Tests
                 Assert.Equal(new[] { "Косметика", "Уход за волосами", "Уход за телом", "Парфюмерия" }, Column(tree, "Name"));
 
                 Menu(run, "Данные", "Контакты контрагентов");
-                var contacts = Shown<ReferenceDataObjectBrowserComponent>();
+                var contacts = Shown<ReferenceDataObjectBrowserComponent>(run);
                 GingerDataObjectsGridBroswer partners = ShellRun.All<GingerDataObjectsGridBroswer>(contacts).Single(b => b.IsParentBrowser);
                 Assert.Equal(new[] { "ИП Петров Иван Сергеевич", "ООО \"Ромашка\"" }, Column(partners, "Name"));
                 partners.Grid.GoTo(0);
@@ -350,7 +350,7 @@ namespace Enterprise.Tests
                 run.App.MessagePopupOccured += (s, e) => popups.Add(e.Message);
 
                 Menu(run, "Данные", "Справочник товаров");
-                var picker = Shown<ReferenceItemSelectControl>();
+                var picker = Shown<ReferenceItemSelectControl>(run);
                 ReferenceBookListView list = ShellRun.All<ReferenceBookListView>(picker).Single();
                 Assert.Equal(3, list.VirtualListSize);
                 Tool(Named<ToolStrip>(picker, "toolStrip1"), "tsbFilterModeEnable").PerformClick();
@@ -364,13 +364,13 @@ namespace Enterprise.Tests
                 Assert.Contains("Нет документа, принимающего выбранную запись", popups);
 
                 Menu(run, "Данные", "Контрагенты");
-                var partners = Shown<ReferenceDataObjectBrowserComponent>();
+                var partners = Shown<ReferenceDataObjectBrowserComponent>(run);
                 Assert.Equal(new[] { "ИП Петров Иван Сергеевич", "ООО \"Ромашка\"" }, Column(partners, "Name"));
                 Type(partners.Grid, "ООО");
                 Assert.Equal("ООО \"Ромашка\"", Current(partners, "Name"));
                 Key(partners.Grid, Keys.Enter);
                 Application.DoEvents();
-                var card = Shown<DocumentContainer>();
+                var card = Shown<DocumentContainer>(run);
                 Assert.Equal("Контрагент ООО \"Ромашка\"", card.Document.GetTitleString());
                 card.Document.ValuesController["Address"].Value = "г. Москва, ул. Садовая, д. 2";
                 Assert.Equal(1, Count(run, "SELECT COUNT(*) FROM Partners WHERE Address = 'г. Москва, ул. Садовая, д. 2'"));
@@ -383,14 +383,14 @@ namespace Enterprise.Tests
             {
                 string today = DateTime.Today.ToString("yyyy-MM-dd");
                 Menu(run, "Данные", "Накладные");
-                var journal = Shown<JournalDataObjectBrowserComponent>();
+                var journal = Shown<JournalDataObjectBrowserComponent>(run);
                 int before = journal.Grid.DataList.Count;
 
                 Answer<ValueControllersAutoEditorForm>(form => Named<Button>(form, "btnOk").PerformClick());
                 Tool(journal.ToolStrip, "Добавить").PerformClick();
                 Application.DoEvents();
                 Assert.Equal(1, Count(run, "SELECT COUNT(*) FROM Invoices WHERE Number = '2' AND InvoiceDate = '" + today + "'"));
-                var document = Shown<DocumentContainer>();
+                var document = Shown<DocumentContainer>(run);
                 Assert.Equal("Накладная № 2 от " + today, document.Document.GetTitleString());
                 object id = document.DocumentID;
 
@@ -413,6 +413,7 @@ namespace Enterprise.Tests
                 });
                 Tool(ShellRun.All<ToolStrip>(rows).First(), "tsbAdd").PerformClick();
                 Assert.Equal(1, Count(run, "SELECT COUNT(*) FROM InvoiceRows WHERE InvoiceID = " + id + " AND GoodsID = 2 AND Quantity = 3"));
+                Assert.Equal("Шампунь 250 мл", rows.TableController.DataFields.Find("GoodsID").GetDisplayValue(2L));
 
                 journal.Grid.DataList.ExecuteRefresh();
                 int row = journal.Grid.DataList.IndexOf(id);
@@ -422,8 +423,9 @@ namespace Enterprise.Tests
                 Tool(ShellRun.All<ToolStrip>(document).First(t => t.Items.ContainsKey("tsbRegister")), "tsbRegister").PerformClick();
                 Application.DoEvents();
                 Assert.Equal(1, Count(run, "SELECT Registered FROM Invoices WHERE ID = " + id));
-                document = Shown<DocumentContainer>();
+                document = Shown<DocumentContainer>(run);
                 Assert.True(document.Document.IsReadOnly());
+                Assert.Equal("Да", document.Document.ValuesController["Registered"].DisplayValue);
 
                 journal.Grid.DataList.ExecuteRefresh();
                 row = journal.Grid.DataList.IndexOf(id);
@@ -434,7 +436,7 @@ namespace Enterprise.Tests
                 Answer<ValueControllersAutoEditorForm>(form => Named<Button>(form, "btnOk").PerformClick());
                 Tool(journal.ToolStrip, "Добавить").PerformClick();
                 Application.DoEvents();
-                object second = Shown<DocumentContainer>().DocumentID;
+                object second = Shown<DocumentContainer>(run).DocumentID;
                 journal.Grid.DataList.ExecuteRefresh();
                 journal.Grid.GoTo(journal.Grid.DataList.IndexOf(second));
                 ContextItem(journal, "deleteDocumentMenuItem").PerformClick();
@@ -449,11 +451,11 @@ namespace Enterprise.Tests
             using (var run = new ShellRun())
             {
                 Menu(run, "Данные", "Контакты контрагентов");
-                var contacts = Shown<ReferenceDataObjectBrowserComponent>();
+                var contacts = Shown<ReferenceDataObjectBrowserComponent>(run);
                 contacts.Grid.GoTo(Array.IndexOf(Column(contacts, "Name"), "Смирнова Анна"));
                 Key(contacts.Grid, Keys.Enter);
                 Application.DoEvents();
-                var card = Shown<DocumentContainer>();
+                var card = Shown<DocumentContainer>(run);
                 Assert.Equal("Контакт Смирнова Анна", card.Document.GetTitleString());
 
                 Answer<Form>(form =>
@@ -496,7 +498,7 @@ namespace Enterprise.Tests
             using (var run = new ShellRun())
             {
                 Menu(run, "Данные", "Товары (просмотр)");
-                var browser = Shown<DataObjectsBrowserComponent>();
+                var browser = Shown<DataObjectsBrowserComponent>(run);
                 var filter = (ToolStripDropDownItem)Tool(browser.ToolStrip, "tsbFilter");
 
                 Item(filter, "tsmExtendedFilterTop").PerformClick();
@@ -552,7 +554,7 @@ namespace Enterprise.Tests
                 run.Close();
                 run.Start(Path.Combine(ShellRun.RootPath, "samples", "demo", "demo.xml"));
                 Menu(run, "Данные", "Товары (просмотр)");
-                browser = Shown<DataObjectsBrowserComponent>();
+                browser = Shown<DataObjectsBrowserComponent>(run);
                 formatter = (IDataListColorFormatter)browser.Grid.DataList;
                 price = browser.Grid.DataList.DataFields.Find("Price");
                 Assert.True(formatter.CheckColors(price, browser.Grid.DataList.IndexOf(3L), new ColorsValue(), out colors));
@@ -565,7 +567,7 @@ namespace Enterprise.Tests
             using (var run = new ShellRun())
             {
                 Menu(run, "Данные", "Товары (таблица)");
-                var table = Shown<TableControllerBrowser>();
+                var table = Shown<TableControllerBrowser>(run);
                 GridViewBase view = ShellRun.All<GridViewBase>(table).Single();
                 DataGridView grid = ShellRun.All<WeldaRel.Grids.GingerDataGridView>(view).First();
                 ToolStrip tools = ShellRun.All<ToolStrip>(table).First(t => t.Items.ContainsKey("tsbFind"));
@@ -638,7 +640,7 @@ namespace Enterprise.Tests
                 });
                 var editUtils = (ToolStripDropDownItem)Tool(tools, "tsbEditUtils");
                 editUtils.ShowDropDown();
-                Assert.True(Item(editUtils, "packEditToolStripMenuItem").Enabled, "selected rows: " + grid.SelectedRows.Count + ", current " + grid.CurrentCell?.ColumnIndex + " ro " + grid.CurrentCell?.OwningColumn.ReadOnly);
+                Assert.True(Item(editUtils, "packEditToolStripMenuItem").Enabled);
                 Item(editUtils, "packEditToolStripMenuItem").PerformClick();
                 editUtils.HideDropDown();
                 Assert.Equal(3, Count(run, "SELECT COUNT(*) FROM Goods WHERE VatRate = 20"));
@@ -646,7 +648,7 @@ namespace Enterprise.Tests
                 run.Close();
                 run.Start(Path.Combine(ShellRun.RootPath, "samples", "demo", "demo.xml"));
                 Menu(run, "Данные", "Товары (таблица)");
-                view = ShellRun.All<GridViewBase>(Shown<TableControllerBrowser>()).Single();
+                view = ShellRun.All<GridViewBase>(Shown<TableControllerBrowser>(run)).Single();
                 grid = ShellRun.All<WeldaRel.Grids.GingerDataGridView>(view).First();
                 Assert.Equal(StyleFont.Bold, view.Conditions.Single().Style);
                 Assert.False(grid.Columns.Cast<DataGridViewColumn>().Single(c => c.HeaderText == "Ед. изм.").Visible);
