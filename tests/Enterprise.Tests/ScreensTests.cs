@@ -443,6 +443,16 @@ namespace Enterprise.Tests
                 Application.DoEvents();
                 Assert.Equal(0, Count(run, "SELECT COUNT(*) FROM Invoices WHERE ID = " + second));
                 Assert.Equal(-1, journal.Grid.DataList.IndexOf(second));
+
+                Answer<FormDialogInputNumber>(form =>
+                {
+                    Assert.Equal("30", form.Value);
+                    form.Value = "1";
+                    Named<Button>(form, "btnOk").PerformClick();
+                });
+                Tool(journal.ToolStrip, "Период").PerformClick();
+                Assert.Equal(Count(run, "SELECT COUNT(*) FROM Invoices WHERE InvoiceDate = '" + today + "'"), journal.Grid.DataList.Count);
+                Assert.All(Column(journal, "InvoiceDate"), d => Assert.Equal(today, d));
             }
         }
         [Fact]
