@@ -710,6 +710,9 @@ namespace WeldaRel
             e.ValueTri = tree.IsExpanded(e.ValueInteger) ? YesNoCancel.Yes : YesNoCancel.No;
         }
 
+        /// <summary>
+        /// The click comes while the grid handles the mouse; the rows are rebuilt once it is done.
+        /// </summary>
         private void GridView_ExpandRowClick(object sender, IntegerEventArgs e)
         {
             IGingerTreeList tree = ((Grids.GingerDataObjectsGridView)sender).DataList as IGingerTreeList;
@@ -717,13 +720,25 @@ namespace WeldaRel
             {
                 return;
             }
-            if (tree.IsExpanded(e.Value))
+            int row = e.Value;
+            Action toggle = () =>
             {
-                tree.SetCollapsed(e.Value);
+                if (tree.IsExpanded(row))
+                {
+                    tree.SetCollapsed(row);
+                }
+                else
+                {
+                    tree.SetExpanded(row);
+                }
+            };
+            if (IsHandleCreated)
+            {
+                BeginInvoke(toggle);
             }
             else
             {
-                tree.SetExpanded(e.Value);
+                toggle();
             }
         }
 

@@ -66,6 +66,7 @@ namespace WeldaRel.Grids
             
             RowHeadersVisible = false;
             ColumnHeadersVisible = false;
+            EditMode = DataGridViewEditMode.EditProgrammatically;
         }
 
         /// <summary>
