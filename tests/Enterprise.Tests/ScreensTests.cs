@@ -546,6 +546,16 @@ namespace Enterprise.Tests
                 Item(filter, "clearFilterToolStripMenuItem").PerformClick();
                 filter.HideDropDown();
                 Assert.Equal(3, browser.Grid.DataList.Count);
+                Item(filter, "tsmExtendedFilter").PerformClick();
+                right = ShellRun.All<DataFieldFilterBuilderVertControl>(browser).Single();
+                ComboBox rightFields = Named<ComboBox>(right, "comboBoxFieldSelect");
+                rightFields.SelectedIndex = rightFields.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "Наименование");
+                Named<TextBox>(right, "tbText").Text = "мыло";
+                Named<Button>(right, "btnAddFilterCondition").PerformClick();
+                Assert.Equal(new[] { "Мыло туалетное" }, Column(browser, "Name"));
+                filter.ShowDropDown();
+                Item(filter, "clearFilterToolStripMenuItem").PerformClick();
+                filter.HideDropDown();
 
                 Tool(browser.ToolStrip, "tsbBrush").PerformClick();
                 ConditionEditor colours = ShellRun.All<ConditionEditor>(browser).Single();
