@@ -162,9 +162,7 @@ namespace WeldaRel
         {
             //override Paint to draw adding/dismissing buttons
 
-            // Mono's base paint reads the cell's own style, which the Style getter creates
-            _ = Style;
-            base.Paint(graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, paintParts);
+            base.Paint(graphics, clipBounds, cellBounds, rowIndex, cellState, value, formattedValue, errorText, cellStyle, advancedBorderStyle, paintParts & ~DataGridViewPaintParts.ContentForeground);
 
             // first paint the borders and background of the cell
 

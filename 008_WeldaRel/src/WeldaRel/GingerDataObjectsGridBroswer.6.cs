@@ -468,10 +468,18 @@ namespace WeldaRel
             {
                 key = Grid.DataList.GetKey(Grid.CurrentCellRowIndex);
             }
+            int column = Grid.CurrentCell.ColumnIndex;
             Grid.SortByField(field);
-            if (key != null)
+            // The grid rebuilds its rows on the list change and the current cell goes to the
+            // first column; it comes back to the sorted one, so sorting again reverses it.
+            int row = key == null ? -1 : Grid.DataList.IndexOf(key);
+            if (row < 0 && Grid.RowCount > 0)
             {
-                Grid.GoTo(Grid.DataList.IndexOf(key));
+                row = 0;
+            }
+            if (row >= 0 && column < Grid.ColumnCount && Grid.Columns[column].Visible)
+            {
+                Grid.CurrentCell = Grid[column, row];
             }
         }
 
@@ -702,6 +710,9 @@ namespace WeldaRel
             e.ValueTri = tree.IsExpanded(e.ValueInteger) ? YesNoCancel.Yes : YesNoCancel.No;
         }
 
+        /// <summary>
+        /// The click comes while the grid handles the mouse; the rows are rebuilt once it is done.
+        /// </summary>
         private void GridView_ExpandRowClick(object sender, IntegerEventArgs e)
         {
             IGingerTreeList tree = ((Grids.GingerDataObjectsGridView)sender).DataList as IGingerTreeList;
@@ -709,13 +720,25 @@ namespace WeldaRel
             {
                 return;
             }
-            if (tree.IsExpanded(e.Value))
+            int row = e.Value;
+            Action toggle = () =>
             {
-                tree.SetCollapsed(e.Value);
+                if (tree.IsExpanded(row))
+                {
+                    tree.SetCollapsed(row);
+                }
+                else
+                {
+                    tree.SetExpanded(row);
+                }
+            };
+            if (IsHandleCreated)
+            {
+                BeginInvoke(toggle);
             }
             else
             {
-                tree.SetExpanded(e.Value);
+                toggle();
             }
         }
 
