@@ -639,7 +639,6 @@ namespace GingerCore
         {
             DataField clone = (DataField)MemberwiseClone();
             clone.FieldSet = null;
-            clone.Column = null;
             return clone;
         }
 
