@@ -11,7 +11,7 @@ using System.Text;
 
 namespace edoupd820.VER503
 {
-    public class UpdGenerator503 : GingerCore.GingerComponentBase, GingerCore.IGingerExecutableComponent
+    public class UpdGenerator503 : GingerCore.GingerComponentBase, GingerCore.IGingerExecutableComponent, GingerCore.IGingerDocumentExecutableComponent
     {
         [ConfigurableAttribute(typeof(ConfigCommand))]
         [ConfigCommandMethodAttribute(CommandMethod.Scalar)]

@@ -1,0 +1,24 @@
+namespace edoupd820.VER503_26.ON_NSCHFDOPPR {
+    using System.Xml.Serialization;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public class СумНДСТип {
+        
+        private object itemField;
+        
+        [System.Xml.Serialization.XmlElementAttribute("БезНДС", typeof(СумНДСТипБезНДС))]
+        [System.Xml.Serialization.XmlElementAttribute("СумНал", typeof(decimal))]
+        public object Item {
+            get {
+                return this.itemField;
+            }
+            set {
+                this.itemField = value;
+            }
+        }
+    }
+}

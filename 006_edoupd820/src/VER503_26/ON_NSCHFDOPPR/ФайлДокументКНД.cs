@@ -1,0 +1,13 @@
+namespace edoupd820.VER503_26.ON_NSCHFDOPPR {
+    using System.Xml.Serialization;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+    public enum ФайлДокументКНД {
+        
+        [System.Xml.Serialization.XmlEnumAttribute("1115131")]
+        Item1115131,
+    }
+}

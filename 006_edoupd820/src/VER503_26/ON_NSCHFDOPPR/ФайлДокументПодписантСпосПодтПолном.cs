@@ -1,0 +1,28 @@
+namespace edoupd820.VER503_26.ON_NSCHFDOPPR {
+    using System.Xml.Serialization;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+    public enum ФайлДокументПодписантСпосПодтПолном {
+        
+        [System.Xml.Serialization.XmlEnumAttribute("1")]
+        Item1,
+        
+        [System.Xml.Serialization.XmlEnumAttribute("2")]
+        Item2,
+        
+        [System.Xml.Serialization.XmlEnumAttribute("3")]
+        Item3,
+        
+        [System.Xml.Serialization.XmlEnumAttribute("4")]
+        Item4,
+        
+        [System.Xml.Serialization.XmlEnumAttribute("5")]
+        Item5,
+        
+        [System.Xml.Serialization.XmlEnumAttribute("6")]
+        Item6,
+    }
+}

@@ -1,0 +1,19 @@
+namespace edoupd820.VER503_26.ON_NSCHFDOPPR {
+    using System.Xml.Serialization;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+    public enum ФайлДокументПодписантТипПодпис {
+        
+        [System.Xml.Serialization.XmlEnumAttribute("1")]
+        Item1,
+        
+        [System.Xml.Serialization.XmlEnumAttribute("2")]
+        Item2,
+        
+        [System.Xml.Serialization.XmlEnumAttribute("3")]
+        Item3,
+    }
+}
