@@ -1125,6 +1125,11 @@ namespace edoupd820.VER503
         public void Execute()
         {
             this.FillSenderProperies();
+            if (string.IsNullOrWhiteSpace(this.SenderINN) || string.IsNullOrWhiteSpace(this.SenderEdoID))
+            {
+                base.AppManager.SendMessage("Не заполнены реквизиты продавца (ИНН, идентификатор ЭДО): УПД не сформирован", base.GetDisplayName(), MessageLevel.Warning);
+                return;
+            }
             GingerContext contextPoluchat = base.AppManager.ExecuteContext(this.CommandGetRecipientContext, this.ExecuteContext);
             if (!string.IsNullOrWhiteSpace(this.RecipientBankXML))
             {
@@ -1230,6 +1235,11 @@ namespace edoupd820.VER503
             }
 
             edoupd820.VER503_26.ON_NSCHFDOPPR.Файл document = this.CreateFile(contextPoluchat);
+            if (document.Документ.ТаблСчФакт.СведТов == null || document.Документ.ТаблСчФакт.СведТов.Length == 0)
+            {
+                base.AppManager.SendMessage("В документе нет строк с товарами: УПД не сформирован", base.GetDisplayName(), MessageLevel.Warning);
+                return;
+            }
             string folder;
             // Nothing is written if the folder choice is cancelled. The folder is remembered only
             // after a successful write, but it is opened even when serialization failed.
