@@ -205,11 +205,6 @@ namespace Enterprise.Tests
             return Directory.GetFiles(_folder, "ON_NSCHFDOPPR_*.xml");
         }
 
-        private static IEnumerable<XElement> Elements(XContainer container, string name)
-        {
-            return container.Descendants(name);
-        }
-
         private static decimal Number(XElement element, string attribute)
         {
             return decimal.Parse((string)element.Attribute(attribute), CultureInfo.InvariantCulture);
@@ -255,19 +250,19 @@ namespace Enterprise.Tests
                 Assert.Equal("7701234567", (string)buyer.Element("ИдСв").Element("СвЮЛУч").Attribute("ИННЮЛ"));
                 Assert.Equal("101000", (string)buyer.Element("Адрес").Element("АдрРФ").Attribute("Индекс"));
 
-                XElement[] rows = Elements(upd, "СведТов").ToArray();
+                XElement[] rows = upd.Descendants("СведТов").ToArray();
                 Assert.Equal(new[] { "Мыло туалетное", "Туалетная вода 50 мл", "Шампунь 250 мл" }, rows.Select(r => (string)r.Attribute("НаимТов")));
                 Assert.All(rows, r => Assert.Equal("22%", (string)r.Attribute("НалСт")));
                 Assert.Equal(new[] { 20.02m, 415.80m, 924.00m }, rows.Select(r => decimal.Parse(r.Element("СумНал").Element("СумНал").Value, CultureInfo.InvariantCulture)));
-                Assert.Equal(new[] { "0104607100010015215Ab3Cd4Ef5Gh6", "0104607100010015215Jk7Lm8Np9Qr0", "0104607100010039215XyZ7wVu6tS5" }, Elements(upd, "КИЗ").Select(e => e.Value));
-                Assert.Equal("046071000000012345", Elements(upd, "НомУпак").Single().Value);
+                Assert.Equal(new[] { "0104607100010015215Ab3Cd4Ef5Gh6", "0104607100010015215Jk7Lm8Np9Qr0", "0104607100010039215XyZ7wVu6tS5" }, upd.Descendants("КИЗ").Select(e => e.Value));
+                Assert.Equal("046071000000012345", upd.Descendants("НомУпак").Single().Value);
 
-                XElement total = Elements(upd, "ВсегоОпл").Single();
+                XElement total = upd.Descendants("ВсегоОпл").Single();
                 Assert.Equal(6181m, Number(total, "СтТовБезНДСВсего"));
                 Assert.Equal(7540.82m, Number(total, "СтТовУчНалВсего"));
                 Assert.Equal("1359.82", total.Element("СумНалВсего").Element("СумНал").Value);
                 Assert.Equal("23", total.Element("КолНеттоВс").Value);
-                Assert.Equal("15/26", (string)Elements(upd, "ОснПер").Single().Attribute("РеквНомерДок"));
+                Assert.Equal("15/26", (string)upd.Descendants("ОснПер").Single().Attribute("РеквНомерДок"));
             }
         }
 
