@@ -135,7 +135,7 @@ namespace chznak
         /// Same signing steps as Sign, but with the certificate kept by SetSelectedSerificate, so
         /// the user is not asked again.
         /// </summary>
-        public string SignBySelectedSerificate( string txt, bool detached)
+        public string SignBySelectedSerificate( string txt, bool detached = false)
         {
             if (_selectedSertificate == null)
             {

@@ -14,7 +14,7 @@ namespace GingerCore
     {
         bool Close(IVisualGingerElement component);
 
-        bool Show(IVisualGingerElement component, VisualElementLocation location);
+        bool Show(IVisualGingerElement component, VisualElementLocation location = VisualElementLocation.Main);
 
         bool ShowOrActivate(int configID, VisualElementLocation location);
 

@@ -6,7 +6,9 @@ namespace GingerCore
     /// <summary>
     /// Reads values of unknown type (cells, context values, scalar results) as a given type.
     /// Null and DBNull give the default; a compound item is read by its key. Every method is
-    /// also an extension on object: ValueUtils.ValueAsInteger(v, 0) is v.ValueAsInteger().
+    /// also an extension on object: ValueUtils.ValueAsInteger(v, 0) is v.ValueAsInteger()
+    /// (ValueAsInteger's extension form is in ValueUtilsExtensions, so that files importing
+    /// ValueUtils statically can call it unqualified).
     /// </summary>
     public static class ValueUtils
     {
@@ -20,7 +22,7 @@ namespace GingerCore
             return IsNullOrDBNull(value) || ValueToString(value).Length == 0;
         }
 
-        public static int ValueAsInteger(this object value, int defaultValue = 0)
+        public static int ValueAsInteger(object value, int defaultValue = 0)
         {
             long result = ValueAsLong(value, defaultValue);
             if (result > int.MaxValue || result < int.MinValue)

@@ -203,7 +203,7 @@ namespace WeldaRel
                 {
                     MainForm.ShowControlBottom(c, component.Caption, testImage, component.Closeable);
                 }
-                else if (location == VisualElementLocation.Separate)
+                else if (location == VisualElementLocation.Separate || location == VisualElementLocation.Dialog)
                 {
                     // Show in separate form
                     FormHelper f = new FormHelper();
