@@ -754,6 +754,13 @@ namespace GingerCore
         /// </summary>
         private bool RunComponent(int componentID, object owner, object context, string methodName)
         {
+            // A method of a service (its commands: CZService.CreateToken, ...) is called on the
+            // program's one instance of the service.
+            if (!string.IsNullOrEmpty(methodName) && ConfigManager.Components.Find(componentID) == null && ConfigManager.Services.Find(componentID) != null)
+            {
+                IGingerService service = GetService(componentID);
+                return service != null && InvokeMethod(service, methodName, ToGingerContext(context));
+            }
             IGingerComponent component = CreateComponent(componentID);
             if (component == null)
             {

@@ -1,0 +1,182 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using chznak;
+using chznak.winforms;
+using GingerCore;
+using WeldaRel;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// The marking system client (menu "Честный знак") against the API stand-in that
+    /// .ci/servers/czapi.sh starts, signing with the test certificate it puts into the store.
+    /// </summary>
+    public class ChznakTests : IDisposable
+    {
+        private const int ServiceID = 800;
+        private const string OurInn = "7708123450";
+
+        private readonly List<Exception> _uiErrors = new List<Exception>();
+        private readonly ThreadExceptionEventHandler _uiErrorHandler;
+
+        public ChznakTests()
+        {
+            _uiErrorHandler = (s, e) => _uiErrors.Add(e.Exception);
+            Application.ThreadException += _uiErrorHandler;
+        }
+
+        public void Dispose()
+        {
+            Application.ThreadException -= _uiErrorHandler;
+            foreach (Form form in Application.OpenForms.OfType<FormHelper>().ToArray())
+            {
+                form.Close();
+            }
+            Assert.Empty(_uiErrors);
+        }
+
+        #region Helpers
+
+        private static string ApiUrl()
+        {
+            string url = Environment.GetEnvironmentVariable("CZ_API_URL");
+            Assert.False(string.IsNullOrEmpty(url), "CZ_API_URL is not set: the stand-in of the marking system API is not running (.ci/servers/czapi.sh)");
+            return url;
+        }
+
+        /// <summary>
+        /// The sample's service, pointed at the stand-in the test command started.
+        /// </summary>
+        private static CZService Service(ShellRun run, string url = null)
+        {
+            var service = (CZService)run.App.GetService(ServiceID);
+            url = url ?? ApiUrl();
+            service.StendUrl = service.StendAdress = service.StendV4Adress = url;
+            service.TrueAPIStend = service.TrueAPIStendV4 = service.NkatalogUrl = url;
+            return service;
+        }
+
+        private static void Menu(ShellRun run, params string[] path)
+        {
+            ToolStripItemCollection items = run.Find<MenuStrip>().Items;
+            ToolStripMenuItem item = null;
+            foreach (string text in path)
+            {
+                item = items.OfType<ToolStripMenuItem>().Single(i => i.Text == text);
+                items = item.DropDownItems;
+            }
+            item.PerformClick();
+            Application.DoEvents();
+        }
+
+        private static List<string> Messages(ShellRun run)
+        {
+            var messages = new List<string>();
+            run.App.MessageOccured += (s, e) => messages.Add(e.Message);
+            return messages;
+        }
+
+        /// <summary>
+        /// Answers the next dialog of the type: fill sets its inputs, then it is confirmed with OK.
+        /// </summary>
+        private static void Answer<T>(Action<T> fill) where T : Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                T form = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible);
+                if (form == null)
+                {
+                    return;
+                }
+                timer.Stop();
+                timer.Dispose();
+                fill(form);
+                ShellRun.All<Button>(form).First(b => b.DialogResult == DialogResult.OK || b.Name == "btnOk" || b.Text == "OK").PerformClick();
+            };
+            timer.Start();
+        }
+
+        /// <summary>
+        /// The certificate picker: the test certificate of the store is chosen.
+        /// </summary>
+        private static void AnswerCertificate()
+        {
+            Answer<FormDialogSelectValue>(f => f.ComboBox.SelectedItem = f.ComboBox.Items.Cast<object>().First(i => i.ToString().StartsWith("Тестовый подписант")));
+        }
+
+        private static void AnswerText(string text)
+        {
+            Answer<Form>(f =>
+            {
+                if (f is InputCodeForm || f is FormDialogInputString)
+                {
+                    ShellRun.All<TextBox>(f).First().Text = text;
+                }
+            });
+        }
+
+        /// <summary>
+        /// The control of the type shown last in a window of its own.
+        /// </summary>
+        private static T Window<T>() where T : Control
+        {
+            return Application.OpenForms.Cast<Form>().Where(f => f.Visible).SelectMany(f => ShellRun.All<T>(f)).LastOrDefault();
+        }
+
+        private static void MakeTokens(ShellRun run)
+        {
+            AnswerCertificate();
+            Menu(run, "Честный знак", "Получить токены");
+        }
+
+        #endregion
+
+        [Fact]
+        public void TokensComeForTheSignedChallengeAndTheListsContentCodesAndReceiptsAreShown()
+        {
+            ApiUrl();
+            using (var run = new ShellRun())
+            {
+                CZService service = Service(run);
+                List<string> messages = Messages(run);
+                MakeTokens(run);
+
+                Assert.False(string.IsNullOrEmpty(service.Token));
+                Assert.False(string.IsNullOrEmpty(service.TokenTA));
+                Assert.Equal(service.Token, File.ReadAllText(Path.Combine(run.HomePath, OurInn + ".token")));
+                Assert.Equal(service.TokenTA, File.ReadAllText(Path.Combine(run.HomePath, OurInn + ".tokenTA")));
+                Assert.Contains(messages, m => m.StartsWith("Новый токен TrueApi успешнр создан"));
+
+                Menu(run, "Честный знак", "Входящие документы");
+                CZObjectListViewer list = Window<CZObjectListViewer>();
+                CZDoc[] docs = ShellRun.All<ListView>(list).Single().Items.Cast<ListViewItem>().Select(i => (CZDoc)i.Tag).ToArray();
+                Assert.Equal(2, docs.Length);
+                Assert.All(docs, d => Assert.Equal("ООО \"Участник 3450\"", d.receiverName));
+                CZDoc upd = docs.Single(d => d.type == "UNIVERSAL_TRANSFER_DOCUMENT");
+
+                ShipmentDocument shipment = service.LoadShipmentDocumentUpd(upd);
+                Assert.Equal(OurInn, shipment.trade_participant_inn_receiver);
+                Assert.True(shipment.Incoming);
+                Assert.Equal(2, shipment.products_list.Count);
+                Assert.Equal(service.GetDocumentCIS(upd), shipment.GetCIS());
+                Assert.Equal(5, shipment.GetCIS().Length);
+
+                string code = shipment.GetCIS()[0];
+                CZCisInfo info = service.GetCisInfos(new[] { code }).Single();
+                Assert.True(info.Requested);
+                Assert.Equal(code.Substring(2, 14), info.gtin);
+                Assert.Equal("INTRODUCED", info.status);
+                Assert.StartsWith("10130010/", info.GTD);
+
+                Assert.NotEmpty(service.GetReceipts(DateTime.Now.AddDays(-30), DateTime.Now.AddDays(1)));
+                Assert.Equal("ООО \"Участник 4567\"", service.GetFirmName("7701234567"));
+            }
+        }
+    }
+}
