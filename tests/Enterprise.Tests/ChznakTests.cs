@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Data;
+using System.Data.SQLite;
 using System.Linq;
+using System.Xml.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using chznak;
@@ -21,6 +24,8 @@ namespace Enterprise.Tests
         private const int ServiceID = 800;
         private const string OurInn = "7708123450";
 
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "cz-" + Guid.NewGuid().ToString("N"));
+
         private readonly List<Exception> _uiErrors = new List<Exception>();
         private readonly ThreadExceptionEventHandler _uiErrorHandler;
 
@@ -28,6 +33,7 @@ namespace Enterprise.Tests
         {
             _uiErrorHandler = (s, e) => _uiErrors.Add(e.Exception);
             Application.ThreadException += _uiErrorHandler;
+            Directory.CreateDirectory(_folder);
         }
 
         public void Dispose()
@@ -37,6 +43,7 @@ namespace Enterprise.Tests
             {
                 form.Close();
             }
+            Directory.Delete(_folder, true);
             Assert.Empty(_uiErrors);
         }
 
@@ -135,6 +142,66 @@ namespace Enterprise.Tests
             Menu(run, "Честный знак", "Получить токены");
         }
 
+        private static SQLiteConnection Database(ShellRun run)
+        {
+            var connection = new SQLiteConnection("Data Source=" + Path.Combine(run.HomePath, "Data", "demo.db"));
+            connection.Open();
+            return connection;
+        }
+
+        private static DataTable Query(ShellRun run, string sql, params object[] values)
+        {
+            using (SQLiteConnection connection = Database(run))
+            using (var command = new SQLiteCommand(sql, connection))
+            {
+                for (int i = 0; i < values.Length; i++)
+                {
+                    command.Parameters.AddWithValue("@p" + i, values[i]);
+                }
+                var table = new DataTable();
+                using (SQLiteDataReader reader = command.ExecuteReader())
+                {
+                    table.Load(reader);
+                }
+                return table;
+            }
+        }
+
+        /// <summary>
+        /// The UPD 5.03 of the sample's invoice 1 (part 006, component "УПД 5.03"), written into
+        /// the folder.
+        /// </summary>
+        private static string Upd(ShellRun run, string folder)
+        {
+            const int updComponentID = 501;
+            var upd = (IGingerDocumentExecutableComponent)run.App.CreateComponent(updComponentID);
+            upd.SetDocument(run.App.GetDocument(500, 1L));
+            run.App.Settings.SaveStringProperty(updComponentID, "OutFolder", folder);
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && ShellRun.All<TreeView>(f).Any());
+                if (dialog == null)
+                {
+                    return;
+                }
+                timer.Stop();
+                timer.Dispose();
+                ShellRun.All<Button>(dialog).First(b => b.Text == "OK").PerformClick();
+            };
+            timer.Start();
+            upd.Execute();
+            Assert.True(upd.ExecuteResult);
+            return Directory.GetFiles(folder, "ON_NSCHFDOPPR_*.xml").Single();
+        }
+
+        private static IGingerDocumentExecutableComponent DocumentComponent(ShellRun run, int componentID, int documentTypeID, object id)
+        {
+            var component = (IGingerDocumentExecutableComponent)run.App.CreateComponent(componentID);
+            component.SetDocument(run.App.GetDocument(documentTypeID, id));
+            return component;
+        }
+
         #endregion
 
         [Fact]
@@ -176,6 +243,58 @@ namespace Enterprise.Tests
 
                 Assert.NotEmpty(service.GetReceipts(DateTime.Now.AddDays(-30), DateTime.Now.AddDays(1)));
                 Assert.Equal("ООО \"Участник 4567\"", service.GetFirmName("7701234567"));
+            }
+        }
+        [Fact]
+        public void FilesIncomesCodeInfoIntroductionAndTheMarkingSystemDocumentGoToTheDatabase()
+        {
+            ApiUrl();
+            using (var run = new ShellRun())
+            {
+                CZService service = Service(run);
+                List<string> messages = Messages(run);
+                string upd = Upd(run, _folder);
+                string fileID = Path.GetFileNameWithoutExtension(upd);
+
+                ShellRun.AnswerFileDialog(upd);
+                Menu(run, "Честный знак", "Загрузить файл УПД");
+                DataRow file = Query(run, "SELECT * FROM CZFiles").Rows.Cast<DataRow>().Single();
+                Assert.Equal(fileID, file["FileID"]);
+                Assert.Contains("<Файл ", (string)file["Content"]);
+
+                ShellRun.AnswerFileDialog(upd);
+                Menu(run, "Честный знак", "Приход из XML");
+                DataRow income = Query(run, "SELECT * FROM CZIncomes").Rows.Cast<DataRow>().Single();
+                Assert.Equal(fileID, income["FileID"]);
+                Assert.Equal(OurInn, income["PartnerINN"]);
+                Assert.Equal("01.12.2026", income["DocDate"]);
+                Assert.Equal(fileID, (string)XDocument.Parse((string)income["Content"]).Root.Attribute("ИдФайл"));
+
+                MakeTokens(run);
+                Menu(run, "Честный знак", "Сведения о кодах");
+                DataTable info = Query(run, "SELECT * FROM CZCodeInfo ORDER BY Code");
+                Assert.Equal(10, info.Rows.Count);
+                Assert.All(info.Rows.Cast<DataRow>(), r => Assert.Equal("INTRODUCED", r["Status"]));
+                Assert.All(info.Rows.Cast<DataRow>(), r => Assert.Equal("04607100010015", r["GTIN"]));
+                Assert.Contains("Код 046071000000012345 не найден в ЧЗ", messages);
+
+                string introduction = Path.Combine(_folder, "vvod.xml");
+                ShellRun.AnswerFileDialog(introduction);
+                IGingerDocumentExecutableComponent introduce = DocumentComponent(run, 803, 500, 1L);
+                introduce.Execute();
+                Assert.True(introduce.ExecuteResult);
+                XDocument vvod = XDocument.Load(introduction);
+                Assert.Equal(OurInn, vvod.Root.Element("trade_participant_inn").Value);
+                Assert.Equal(11, vvod.Root.Element("products_list").Elements("product").Count());
+
+                IGingerDocumentExecutableComponent apply = DocumentComponent(run, 802, 500, 1L);
+                Answer<FormDialogSelectObject>(f => f.ListView.Items[0].Selected = true);
+                apply.Execute();
+                Assert.True(apply.ExecuteResult);
+                DataRow doc = Query(run, "SELECT * FROM CZInvoiceDocs").Rows.Cast<DataRow>().Single();
+                Assert.Equal(1L, doc["InvoiceID"]);
+                Assert.Equal(36, ((string)doc["CZNumber"]).Length);
+                Assert.StartsWith("<", (string)doc["Content"]);
             }
         }
     }
