@@ -171,11 +171,11 @@ namespace Enterprise.Tests
         /// The UPD 5.03 of the sample's invoice 1 (part 006, component "УПД 5.03"), written into
         /// the folder.
         /// </summary>
-        private static string Upd(ShellRun run, string folder)
+        private static string Upd(ShellRun run, string folder, long invoiceID = 1)
         {
             const int updComponentID = 501;
             var upd = (IGingerDocumentExecutableComponent)run.App.CreateComponent(updComponentID);
-            upd.SetDocument(run.App.GetDocument(500, 1L));
+            upd.SetDocument(run.App.GetDocument(500, invoiceID));
             run.App.Settings.SaveStringProperty(updComponentID, "OutFolder", folder);
             var timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += (s, e) =>
@@ -193,6 +193,42 @@ namespace Enterprise.Tests
             upd.Execute();
             Assert.True(upd.ExecuteResult);
             return Directory.GetFiles(folder, "ON_NSCHFDOPPR_*.xml").Single();
+        }
+
+        private static long Insert(ShellRun run, string sql, params object[] values)
+        {
+            using (SQLiteConnection connection = Database(run))
+            using (var command = new SQLiteCommand(sql, connection))
+            {
+                for (int i = 0; i < values.Length; i++)
+                {
+                    command.Parameters.AddWithValue("@p" + i, values[i]);
+                }
+                command.ExecuteNonQuery();
+                return connection.LastInsertRowId;
+            }
+        }
+
+        /// <summary>
+        /// An invoice of today to partner 1 with marked goods: two pieces of goods 1 with codes A
+        /// and B, one of goods 3 with code C.
+        /// </summary>
+        private static long MarkedInvoice(ShellRun run)
+        {
+            long id = Insert(run, "INSERT INTO Invoices (Number, InvoiceDate, PartnerID, Registered) VALUES ('М-1', date('now', 'localtime'), 1, 0)");
+            Insert(run, "INSERT INTO InvoiceRows (InvoiceID, GoodsID, Quantity, Price, VatRate, Codes) VALUES (@p0, 1, 2, 45.5, 22, @p1)", id, A + " " + B);
+            Insert(run, "INSERT INTO InvoiceRows (InvoiceID, GoodsID, Quantity, Price, VatRate, Codes) VALUES (@p0, 3, 1, 1890, 22, @p1)", id, C);
+            return id;
+        }
+
+        private const string A = "0104607100010015215Aa1Bb2Cc3Dd4";
+        private const string B = "0104607100010015215Ee5Ff6Gg7Hh8";
+        private const string C = "0104607100010039215Ii9Jj0Kk1Ll2";
+
+        private static void RunMenuItem(ShellRun run, int menuItemID, object owner)
+        {
+            run.App.ConfigMenuExec(run.App.ConfigManager.MenuItems.Find(menuItemID), owner);
+            Application.DoEvents();
         }
 
         private static IGingerDocumentExecutableComponent DocumentComponent(ShellRun run, int componentID, int documentTypeID, object id)
@@ -295,6 +331,40 @@ namespace Enterprise.Tests
                 Assert.Equal(1L, doc["InvoiceID"]);
                 Assert.Equal(36, ((string)doc["CZNumber"]).Length);
                 Assert.StartsWith("<", (string)doc["Content"]);
+            }
+        }
+        [Fact]
+        public void AnIncomeIsAcceptedFromItsUpdAndAShipmentIsMadeFromTheInvoiceRows()
+        {
+            using (var run = new ShellRun())
+            {
+                long invoice = MarkedInvoice(run);
+                string upd = Upd(run, _folder, invoice);
+                long incomeID = Insert(run, "INSERT INTO CZIncomes (FileID, DocDate, PartnerINN, Content) VALUES (@p0, date('now'), @p1, @p2)",
+                    Path.GetFileNameWithoutExtension(upd), OurInn, XDocument.Load(upd).ToString());
+
+                var income = (GingerShipmentDocumentDBIncome)run.App.GetDocument(800, incomeID);
+                Assert.Equal(new[] { A, B, C }, income.Shipment.GetCIS());
+                RunMenuItem(run, 833, income);
+                DataTable rows = Query(run, "SELECT r.GoodsID, r.Quantity, (SELECT group_concat(Code, ' ') FROM CZIncomeRowCodes c WHERE c.RowID = r.ID) AS Codes FROM CZIncomeRows r WHERE r.IncomeID = @p0 ORDER BY r.ID", incomeID);
+                Assert.Equal(new object[] { 1L, 3L }, rows.Rows.Cast<DataRow>().Select(r => r["GoodsID"]));
+                Assert.Equal(new object[] { A + " " + B, C }, rows.Rows.Cast<DataRow>().Select(r => r["Codes"]));
+
+                income.SaveAcceptedCIS(new[] { A, C });
+                Assert.Equal(new[] { true, false, true }, income.Shipment.GetKI(true).Select(k => k.Checked));
+                RunMenuItem(run, 832, income);
+                Assert.Equal(new object[] { A, B, C }, Query(run, "SELECT Code FROM CZAcceptedCodes WHERE IncomeID = @p0 ORDER BY ID", incomeID).Rows.Cast<DataRow>().Select(r => r[0]));
+
+                var outgoing = (GingerShipmentDocumentDBOutgoing)run.App.GetDocument(801, invoice);
+                Assert.Equal(new[] { "04607100010015", "04607100010039" }, outgoing.Shipment.products_list.Select(p => p.GTIN));
+                Assert.Empty(outgoing.Shipment.GetCIS());
+                outgoing.SaveAcceptedCIS(new[] { C, A, B });
+                outgoing.LoadData();
+                Assert.Equal(new[] { A, B, C }, outgoing.Shipment.GetCIS());
+                XDocument xml = XDocument.Parse(outgoing.Shipment.ToShipmentXML().OuterXml);
+                Assert.Equal(OurInn, xml.Root.Element("trade_participant_inn_sender").Value);
+                Assert.Equal("7701234567", xml.Root.Element("trade_participant_inn_receiver").Value);
+                Assert.Equal(new[] { A, B, C }, xml.Descendants("ki").Select(k => k.Value));
             }
         }
     }
