@@ -50,11 +50,14 @@ namespace GingerCore
                 return false;
             }
             _config.GetExtendedConfigProperties().Apply(this);
-            if (TableControllerID == 0)
+            _controller = AppManager.GetDataController(TableControllerID, new GingerContext(), null, false) as IDataTableController;
+            if (_controller == null)
             {
                 AppManager.SendConfigurationError("Не задана таблица представления", _config.DisplayName);
                 return false;
             }
+            _view = _controller.CreateView();
+            _view.ObjectsListChanged += View_ObjectsListChanged;
             return true;
         }
 
@@ -70,18 +73,17 @@ namespace GingerCore
             return command == null ? 0 : command.ID;
         }
 
+        /// <summary>
+        /// The controller selects again with the values.
+        /// </summary>
         public void SetSelectContext(GingerContext context)
         {
-            ReleaseView();
-            _controller = AppManager.GetDataController(TableControllerID, context, Document, true) as IDataTableController;
             if (_controller == null)
             {
-                AppManager.SendConfigurationError("Таблица " + TableControllerID + " не является таблицей данных", GetDisplayName());
                 return;
             }
-            _view = _controller.CreateView();
-            _view.ObjectsListChanged += View_ObjectsListChanged;
-            RaiseListChanged();
+            _controller.SelectContext.Join(context, true);
+            _view.ExecuteRefresh(-1);
         }
 
         public void SetSelectContext(IGingerValuesContext context)
@@ -108,7 +110,7 @@ namespace GingerCore
             RaiseListChanged();
         }
 
-        private void ReleaseView()
+        public void Release()
         {
             if (_view != null)
             {
@@ -116,11 +118,8 @@ namespace GingerCore
                 _view.Release();
                 _view = null;
             }
-        }
-
-        public void Release()
-        {
-            ReleaseView();
+            _controller?.Release();
+            _controller = null;
         }
 
         public void Dispose()

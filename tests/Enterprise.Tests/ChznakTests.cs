@@ -117,15 +117,9 @@ namespace Enterprise.Tests
             Answer<FormDialogSelectValue>(f => f.ComboBox.SelectedItem = f.ComboBox.Items.Cast<object>().First(i => i.ToString().StartsWith("Тестовый подписант")));
         }
 
-        private static void AnswerText(string text)
+        private static void AnswerCode(string code)
         {
-            Answer<Form>(f =>
-            {
-                if (f is InputCodeForm || f is FormDialogInputString)
-                {
-                    ShellRun.All<TextBox>(f).First().Text = text;
-                }
-            });
+            Answer<InputCodeForm>(f => ShellRun.All<TextBox>(f).First().Text = code);
         }
 
         /// <summary>
@@ -228,6 +222,21 @@ namespace Enterprise.Tests
         private static void RunMenuItem(ShellRun run, int menuItemID, object owner)
         {
             run.App.ConfigMenuExec(run.App.ConfigManager.MenuItems.Find(menuItemID), owner);
+            Application.DoEvents();
+        }
+
+        private static T Child<T>(ShellRun run, int componentID, IGingerDocument document) where T : Control, IGingerDocumentVisualComponent
+        {
+            var child = (T)run.App.CreateComponent(componentID);
+            child.SetDocument(document);
+            new Form { Controls = { child } }.Show();
+            Application.DoEvents();
+            return child;
+        }
+
+        private static void Click(Control control, string text)
+        {
+            ShellRun.All<ToolStrip>(control).SelectMany(t => t.Items.Cast<ToolStripItem>()).First(i => i.Text == text).PerformClick();
             Application.DoEvents();
         }
 
@@ -365,6 +374,96 @@ namespace Enterprise.Tests
                 Assert.Equal(OurInn, xml.Root.Element("trade_participant_inn_sender").Value);
                 Assert.Equal("7701234567", xml.Root.Element("trade_participant_inn_receiver").Value);
                 Assert.Equal(new[] { A, B, C }, xml.Descendants("ki").Select(k => k.Value));
+            }
+        }
+        [Fact]
+        public void CodesAreScannedIntoInvoiceRowsCheckedInTheMarkingSystemAndScannedForTheShipment()
+        {
+            ApiUrl();
+            using (var run = new ShellRun())
+            {
+                Service(run);
+                long invoice = MarkedInvoice(run);
+                long[] rowIDs = Query(run, "SELECT ID FROM InvoiceRows WHERE InvoiceID = @p0 ORDER BY ID", invoice).Rows.Cast<DataRow>().Select(r => (long)r[0]).ToArray();
+
+                var byRow = (CisByRowHelperComponent)run.App.CreateComponent(813);
+                run.App.ShowVisualElement(byRow);
+                byRow.SetParameterValue("RowID", rowIDs[0]);
+                byRow.Reload();
+                byRow.TextBoxInput.Text = A;
+                ShellRun.All<Button>(byRow).Single().PerformClick();
+                Assert.Equal(1, byRow.Grid.RowCount);
+
+                var rows = (IDataTableController)run.App.GetDataController(103, new GingerContext("InvoiceID", invoice), null, true);
+                var browser = (GingerDataObjectsGridBroswer)run.App.VisualComponentsManager.ViewDataCollection(rows.CreateView(), rows.Configuration);
+                browser.Grid.CurrentCell = browser.Grid[browser.Grid.FirstDisplayedScrollingColumnIndex, 1];
+                browser.ShowHelperControl(814);
+                var byTableRow = ShellRun.All<CisByRowTableHelperComponent>(browser).Single();
+                byTableRow.TextBoxInput.Text = C;
+                ShellRun.All<Button>(byTableRow).Single().PerformClick();
+                Assert.Equal(new object[] { A, C }, Query(run, "SELECT Code FROM MarkingCodes m JOIN InvoiceRows r ON r.ID = m.InvoiceRowID WHERE r.InvoiceID = @p0 ORDER BY m.ID", invoice).Rows.Cast<DataRow>().Select(r => r[0]));
+
+                MakeTokens(run);
+                var checker = Child<CZOnlineCISChecker>(run, 806, run.App.GetDocument(500, invoice));
+                Click(checker, "Проверить ТД");
+                Click(checker, "Записать ТД");
+                DataTable gtd = Query(run, "SELECT Code, GTD FROM CZCodeInfo ORDER BY Code");
+                Assert.Equal(new object[] { A, C }, gtd.Rows.Cast<DataRow>().Select(r => r["Code"]));
+                Assert.All(gtd.Rows.Cast<DataRow>(), r => Assert.StartsWith("10130010/", (string)r["GTD"]));
+
+                var outgoing = (GingerShipmentDocumentDBOutgoing)run.App.GetDocument(801, invoice);
+                var scan = Child<ChildOutgoCheckList>(run, 810, outgoing);
+                AnswerCode(B);
+                Assert.True(scan.ExecuteAddDialog(false));
+                Click(scan, "Сохранить");
+                Assert.Equal(new object[] { B }, Query(run, "SELECT Code FROM CZShipmentCodes WHERE InvoiceID = @p0", invoice).Rows.Cast<DataRow>().Select(r => r[0]));
+            }
+        }
+
+        [Fact]
+        public void AnUpdBecomesAnIncomeWhoseCodesAreCheckedAndWhoseRowsAreLinkedToTheUpdGoods()
+        {
+            using (var run = new ShellRun())
+            {
+                string upd = Upd(run, _folder, MarkedInvoice(run));
+                long supplier = Insert(run, "INSERT INTO Partners (Name, INN) VALUES ('ООО \"Лаванда\" (склад)', @p0)", OurInn);
+
+                var import = (ImportShipmentDocumentComponent)run.App.CreateComponent(812);
+                run.App.ShowVisualElement(import);
+                import.LoadContent(XDocument.Load(upd).ToString());
+                ShellRun.All<Button>(import).Single(b => b.Name == "btnOk").PerformClick();
+                Application.DoEvents();
+                DataRow income = Query(run, "SELECT * FROM CZIncomes").Rows.Cast<DataRow>().Single();
+                long incomeID = (long)income["ID"];
+                Assert.Equal(supplier, income["PartnerID"]);
+                Assert.Equal(Path.GetFileNameWithoutExtension(upd), income["FileID"]);
+                Assert.Equal(3L, Query(run, "SELECT COUNT(*) FROM CZIncomeRowCodes").Rows[0][0]);
+
+                var document = (GingerShipmentDocumentDBIncome)run.App.GetDocument(800, incomeID);
+                var check = Child<ChildCheckList>(run, 807, document);
+                AnswerCode(B);
+                Assert.True(check.ExecuteAddDialog(false));
+                Click(check, "Сохранить");
+                Assert.Equal(new object[] { B }, Query(run, "SELECT Code FROM CZAcceptedCodes WHERE IncomeID = @p0", incomeID).Rows.Cast<DataRow>().Select(r => r[0]));
+
+                var goods = Child<ChildShipmentDocumentRowsLinker>(run, 808, document);
+                Assert.Equal(2, ShellRun.All<DataGridView>(goods).Single().RowCount);
+
+                Insert(run, "UPDATE CZIncomeRows SET NativeName = NULL, GTD = NULL");
+                Insert(run, "DELETE FROM CZIncomeRowCodes");
+                var linker = Child<InvoiceToShipmentLinkerComponent>(run, 809, document);
+                DataGridView linkerGrid = ShellRun.All<DataGridView>(linker).First();
+                linkerGrid.CurrentCell = linkerGrid[linkerGrid.FirstDisplayedScrollingColumnIndex, 0];
+                Answer<FormDialogSelectObject>(f => f.ListView.Items[0].Selected = true);
+                linkerGrid.ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == "Сопоставить").PerformClick();
+                DataRow linked = Query(run, "SELECT * FROM CZIncomeRows ORDER BY ID").Rows[0];
+                Assert.Equal("Мыло туалетное", linked["NativeName"]);
+                Assert.Equal(new object[] { A, B }, Query(run, "SELECT Code FROM CZIncomeRowCodes WHERE RowID = @p0 ORDER BY ID", linked["ID"]).Rows.Cast<DataRow>().Select(r => r[0]));
+
+                Insert(run, "UPDATE CZIncomeRows SET GoodsID = CASE WHEN NativeName LIKE 'Мыло%' THEN 1 ELSE 3 END");
+                var byGtin = Child<GingerShipmentDocumentRowsBrowserComponent>(run, 811, run.App.GetDocument(802, incomeID));
+                Assert.Equal(2, byGtin.Shipment.products_list.Count);
+                Assert.Equal(2, ShellRun.All<DataGridView>(byGtin).First().RowCount);
             }
         }
     }
