@@ -1455,7 +1455,9 @@ namespace GingerCore
         }
 
         /// <summary>
-        /// The first row the command selects, as a context; empty when it selects nothing.
+        /// The first row the command selects, as a context; empty when it selects nothing. The
+        /// row's values are also written into the given context (a detect command "returns" the
+        /// found key there).
         /// </summary>
         public GingerContext ExecuteContext(int commandID, GingerContext context)
         {
@@ -1464,7 +1466,9 @@ namespace GingerCore
             {
                 return new GingerContext();
             }
-            return new GingerContext(table.Rows[0]);
+            GingerContext row = new GingerContext(table.Rows[0]);
+            context?.Join(row, true);
+            return row;
         }
 
         /// <summary>

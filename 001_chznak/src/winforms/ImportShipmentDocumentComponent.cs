@@ -436,7 +436,7 @@ namespace chznak.winforms
                 // The partner counts as found only if the command writes ContextPartnerID back
                 // into the context. The display name is refreshed only when FieldPartnerName is
                 // also returned.
-                if ((context = AppManager.ExecuteContext(DetectPartnerIDCommand, context)).Contains(ContextPartnerID))
+                if (AppManager.ExecuteContext(DetectPartnerIDCommand, context).Contains(ContextPartnerID))
                 {
                     _partnerID = ValueAsInteger(context[ContextPartnerID]);
                     if (context.Contains(FieldPartnerName))
@@ -485,7 +485,7 @@ namespace chznak.winforms
             }
 
             GingerContext context = new GingerContext(ContextOurINN, _shipDoc.trade_participant_inn_receiver);
-            if ((context = AppManager.ExecuteContext(DetectOurIDCommand, context)).Contains(ContextOurID))
+            if (AppManager.ExecuteContext(DetectOurIDCommand, context).Contains(ContextOurID))
                 _ourID = ValueAsInteger(context[ContextOurID]);
             else
                 _ourID = -1;
