@@ -287,7 +287,32 @@ namespace Enterprise.Tests
                 Assert.StartsWith("10130010/", info.GTD);
 
                 Assert.NotEmpty(service.GetReceipts(DateTime.Now.AddDays(-30), DateTime.Now.AddDays(1)));
-                Assert.Equal("ООО \"Участник 4567\"", service.GetFirmName("7701234567"));
+
+                AnswerCode(code);
+                Menu(run, "Честный знак", "Информация о товаре");
+                CZObjectPropertiesViewer product = Window<CZObjectPropertiesViewer>();
+                Assert.Contains(ShellRun.All<ListView>(product).Single().Items.Cast<ListViewItem>(), i => i.SubItems.Count > 1 && i.SubItems[1].Text == code.Substring(2, 14));
+
+                string shipmentFile = Path.Combine(_folder, "shipment.xml");
+                Answer<InputNewShipmentForm>(f =>
+                {
+                    ShellRun.All<TextBox>(f).Single(t => t.Name == "txtInn").Text = "7701234567";
+                    ShellRun.All<TextBox>(f).Single(t => t.Name == "txtNumber").Text = "15";
+                });
+                Menu(run, "Честный знак", "Новая отгрузка");
+                ShipmentDocumentEditCtrl2 editor = Window<ShipmentDocumentEditCtrl2>();
+                Assert.Contains(ShellRun.All<Label>(editor), l => l.Text.Contains("ООО \"Участник 4567\""));
+                AnswerCode(code);
+                Assert.True(ShellRun.All<CheckList>(editor).Single().ExecuteAddDialog(false));
+                ShellRun.AnswerFileDialog(shipmentFile);
+                Click(editor, "Сохранить");
+                XDocument saved = XDocument.Load(shipmentFile);
+                Assert.Equal("7701234567", saved.Root.Element("trade_participant_inn_receiver").Value);
+                Assert.Equal(code, saved.Descendants("ki").Single().Value);
+
+                ShellRun.AnswerFileDialog(shipmentFile);
+                Menu(run, "Честный знак", "Открыть отгрузку");
+                Assert.Equal(code, Window<ShipmentDocumentEditCtrl2>().GetKI().Single().CIS);
             }
         }
         [Fact]
@@ -464,6 +489,38 @@ namespace Enterprise.Tests
                 var byGtin = Child<GingerShipmentDocumentRowsBrowserComponent>(run, 811, run.App.GetDocument(802, incomeID));
                 Assert.Equal(2, byGtin.Shipment.products_list.Count);
                 Assert.Equal(2, ShellRun.All<DataGridView>(byGtin).First().RowCount);
+            }
+        }
+        [Fact]
+        public void AnUnknownCodeAMissingTokenAndAnUnreachableServerAreReported()
+        {
+            string url = ApiUrl();
+            using (var run = new ShellRun())
+            {
+                CZService service = Service(run);
+                List<string> messages = Messages(run);
+                Menu(run, "Честный знак", "Входящие документы");
+                Assert.Contains(messages, m => m.Contains("(401) Unauthorized"));
+                Assert.Null(Window<CZObjectListViewer>());
+
+                MakeTokens(run);
+                CZCisInfo unknown = service.GetCisInfos(new[] { "123" }).Single();
+                Assert.False(unknown.Requested);
+                Assert.Equal("Код идентификации 123 не найден", unknown.errorMessage);
+                AnswerCode("123");
+                Menu(run, "Честный знак", "Информация о товаре");
+                Assert.Contains(messages, m => m.Contains("(404) Not Found"));
+
+                string token = service.Token;
+                Service(run, "http://127.0.0.1:1");
+                messages.Clear();
+                Menu(run, "Честный знак", "Исходящие документы");
+                Assert.Contains(messages, m => m.Contains("ConnectFailure") || m.Contains("refused"));
+                AnswerCertificate();
+                Menu(run, "Честный знак", "Получить токены");
+                Assert.Equal(2, messages.Count(m => m.Contains("ConnectFailure") || m.Contains("refused")));
+                Assert.Empty(service.Token);
+                Assert.Equal(token, File.ReadAllText(Path.Combine(run.HomePath, OurInn + ".token")));
             }
         }
     }
