@@ -225,8 +225,16 @@ namespace GingerCore
             return attribute == null ? string.Empty : attribute.Description ?? string.Empty;
         }
 
+        /// <summary>
+        /// The name given by PropertyDisplayName (or DisplayName), else the property's name.
+        /// </summary>
         public static string PropertyDisplayName(PropertyInfo property)
         {
+            PropertyDisplayNameAttribute own = property.GetCustomAttribute<PropertyDisplayNameAttribute>(true);
+            if (own != null && !string.IsNullOrEmpty(own.DisplayName))
+            {
+                return own.DisplayName;
+            }
             DisplayNameAttribute attribute = property.GetCustomAttribute<DisplayNameAttribute>(true);
             if (attribute != null && !string.IsNullOrEmpty(attribute.DisplayName))
             {
@@ -237,6 +245,11 @@ namespace GingerCore
 
         internal static string PropertyDescription(PropertyInfo property)
         {
+            PropertyDescriptionAttribute own = property.GetCustomAttribute<PropertyDescriptionAttribute>(true);
+            if (own != null && !string.IsNullOrEmpty(own.Description))
+            {
+                return own.Description;
+            }
             DescriptionAttribute attribute = property.GetCustomAttribute<DescriptionAttribute>(true);
             return attribute == null ? string.Empty : attribute.Description ?? string.Empty;
         }

@@ -27,6 +27,7 @@ namespace Enterprise.Tests
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "cz-" + Guid.NewGuid().ToString("N"));
 
         private readonly List<Exception> _uiErrors = new List<Exception>();
+        private readonly List<System.Windows.Forms.Timer> _timers = new List<System.Windows.Forms.Timer>();
         private readonly ThreadExceptionEventHandler _uiErrorHandler;
 
         public ChznakTests()
@@ -39,6 +40,10 @@ namespace Enterprise.Tests
         public void Dispose()
         {
             Application.ThreadException -= _uiErrorHandler;
+            foreach (System.Windows.Forms.Timer timer in _timers)
+            {
+                timer.Dispose();
+            }
             foreach (Form form in Application.OpenForms.OfType<FormHelper>().ToArray())
             {
                 form.Close();
@@ -57,11 +62,16 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// The sample's service, pointed at the stand-in the test command started.
+        /// The sample's service, pointed at the stand-in the test command started, with our INN
+        /// set as "Настройка сервиса" sets it.
         /// </summary>
         private static CZService Service(ShellRun run, string url = null)
         {
             var service = (CZService)run.App.GetService(ServiceID);
+            if (string.IsNullOrEmpty(service.OurInn))
+            {
+                service.InputOurINN = service.OurInn = OurInn;
+            }
             url = url ?? ApiUrl();
             service.StendUrl = service.StendAdress = service.StendV4Adress = url;
             service.TrueAPIStend = service.TrueAPIStendV4 = service.NkatalogUrl = url;
@@ -91,9 +101,10 @@ namespace Enterprise.Tests
         /// <summary>
         /// Answers the next dialog of the type: fill sets its inputs, then it is confirmed with OK.
         /// </summary>
-        private static void Answer<T>(Action<T> fill) where T : Form
+        private void Answer<T>(Action<T> fill) where T : Form
         {
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            _timers.Add(timer);
             timer.Tick += (s, e) =>
             {
                 T form = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible);
@@ -112,12 +123,12 @@ namespace Enterprise.Tests
         /// <summary>
         /// The certificate picker: the test certificate of the store is chosen.
         /// </summary>
-        private static void AnswerCertificate()
+        private void AnswerCertificate()
         {
             Answer<FormDialogSelectValue>(f => f.ComboBox.SelectedItem = f.ComboBox.Items.Cast<object>().First(i => i.ToString().StartsWith("Тестовый подписант")));
         }
 
-        private static void AnswerCode(string code)
+        private void AnswerCode(string code)
         {
             Answer<InputCodeForm>(f => ShellRun.All<TextBox>(f).First().Text = code);
         }
@@ -130,7 +141,7 @@ namespace Enterprise.Tests
             return Application.OpenForms.Cast<Form>().Where(f => f.Visible).SelectMany(f => ShellRun.All<T>(f)).LastOrDefault();
         }
 
-        private static void MakeTokens(ShellRun run)
+        private void MakeTokens(ShellRun run)
         {
             AnswerCertificate();
             Menu(run, "Честный знак", "Получить токены");
@@ -174,7 +185,7 @@ namespace Enterprise.Tests
             var timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
-                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && ShellRun.All<TreeView>(f).Any());
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f != run.Form && ShellRun.All<TreeView>(f).Any());
                 if (dialog == null)
                 {
                     return;
@@ -185,6 +196,7 @@ namespace Enterprise.Tests
             };
             timer.Start();
             upd.Execute();
+            timer.Dispose();
             Assert.True(upd.ExecuteResult);
             return Directory.GetFiles(folder, "ON_NSCHFDOPPR_*.xml").Single();
         }
@@ -255,7 +267,13 @@ namespace Enterprise.Tests
             ApiUrl();
             using (var run = new ShellRun())
             {
-                CZService service = Service(run);
+                var service = (CZService)run.App.GetService(ServiceID);
+                Assert.Empty(service.OurInn ?? string.Empty);
+                Answer<ValueControllersAutoEditorForm>(f => f.ValuesController.Cast<ValueController>().Single(v => v.Field.Caption == "Наш ИНН").Value = OurInn);
+                Menu(run, "Честный знак", "Настройка сервиса");
+                Assert.Equal(OurInn, service.OurInn);
+                Assert.Equal(OurInn, run.App.Settings.ReadStringProperty(ServiceID, "OUR_INN", string.Empty));
+                Service(run);
                 List<string> messages = Messages(run);
                 MakeTokens(run);
 
