@@ -138,7 +138,7 @@ namespace Enterprise.Tests
             var timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
-                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && ShellRun.All<TreeView>(f).Any());
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !(f is GingerMainForm) && ShellRun.All<TreeView>(f).Any());
                 if (dialog == null)
                 {
                     return;
