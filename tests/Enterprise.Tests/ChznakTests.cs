@@ -407,6 +407,8 @@ namespace Enterprise.Tests
                 RunMenuItem(run, 832, income);
                 Assert.Equal(new object[] { A, B, C }, Query(run, "SELECT Code FROM CZAcceptedCodes WHERE IncomeID = @p0 ORDER BY ID", incomeID).Rows.Cast<DataRow>().Select(r => r[0]));
 
+                var sample = (GingerShipmentDocumentDBOutgoing)run.App.GetDocument(801, 1L);
+                Assert.Equal(new[] { "04607100010015", "" }, sample.Shipment.products_list.Select(p => p.GTIN));
                 var outgoing = (GingerShipmentDocumentDBOutgoing)run.App.GetDocument(801, invoice);
                 Assert.Equal(new[] { "04607100010015", "04607100010039" }, outgoing.Shipment.products_list.Select(p => p.GTIN));
                 Assert.Empty(outgoing.Shipment.GetCIS());
