@@ -28,6 +28,7 @@ namespace Enterprise.Tests
 
         private readonly List<Exception> _uiErrors = new List<Exception>();
         private readonly List<System.Windows.Forms.Timer> _timers = new List<System.Windows.Forms.Timer>();
+        private readonly List<Form> _forms = new List<Form>();
         private readonly ThreadExceptionEventHandler _uiErrorHandler;
 
         public ChznakTests()
@@ -44,7 +45,7 @@ namespace Enterprise.Tests
             {
                 timer.Dispose();
             }
-            foreach (Form form in Application.OpenForms.OfType<FormHelper>().ToArray())
+            foreach (Form form in Application.OpenForms.OfType<FormHelper>().Concat(_forms).ToArray())
             {
                 form.Close();
             }
@@ -237,11 +238,16 @@ namespace Enterprise.Tests
             Application.DoEvents();
         }
 
-        private static T Child<T>(ShellRun run, int componentID, IGingerDocument document) where T : Control, IGingerDocumentVisualComponent
+        /// <summary>
+        /// A child component of the document, shown in a window as the document's tab shows it.
+        /// </summary>
+        private T Child<T>(ShellRun run, int componentID, IGingerDocument document) where T : Control, IGingerDocumentVisualComponent
         {
             var child = (T)run.App.CreateComponent(componentID);
             child.SetDocument(document);
-            new Form { Controls = { child } }.Show();
+            var form = new Form { Controls = { child } };
+            _forms.Add(form);
+            form.Show();
             Application.DoEvents();
             return child;
         }
@@ -333,6 +339,7 @@ namespace Enterprise.Tests
                 Assert.Equal(code, Window<ShipmentDocumentEditCtrl2>().GetKI().Single().CIS);
             }
         }
+
         [Fact]
         public void FilesIncomesCodeInfoIntroductionAndTheMarkingSystemDocumentGoToTheDatabase()
         {
@@ -385,6 +392,7 @@ namespace Enterprise.Tests
                 Assert.StartsWith("<", (string)doc["Content"]);
             }
         }
+
         [Fact]
         public void AnIncomeIsAcceptedFromItsUpdAndAShipmentIsMadeFromTheInvoiceRows()
         {
@@ -421,6 +429,7 @@ namespace Enterprise.Tests
                 Assert.Equal(new[] { A, B, C }, xml.Descendants("ki").Select(k => k.Value));
             }
         }
+
         [Fact]
         public void CodesAreScannedIntoInvoiceRowsCheckedInTheMarkingSystemAndScannedForTheShipment()
         {
@@ -511,6 +520,7 @@ namespace Enterprise.Tests
                 Assert.Equal(2, ShellRun.All<DataGridView>(byGtin).First().RowCount);
             }
         }
+
         [Fact]
         public void AnUnknownCodeAMissingTokenAndAnUnreachableServerAreReported()
         {
