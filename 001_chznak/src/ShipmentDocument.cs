@@ -219,9 +219,12 @@ namespace chznak
             parent.AppendChild(element);
         }
 
+        /// <summary>
+        /// A date as the UPD and this XML write it (dd.MM.yyyy), or as ISO (yyyy-MM-dd).
+        /// </summary>
         internal static bool TryParseDate(string text, out DateTime value)
         {
-            return DateTime.TryParseExact(text, DateFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out value);
+            return DateTime.TryParseExact(text, new[] { DateFormat, "yyyy-MM-dd" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out value);
         }
     }
 }
