@@ -28,9 +28,10 @@ CNF
     # Mono reads PKCS#12 files only with these older algorithms.
     openssl pkcs12 -export -inkey "$CI_STATE/czapi/key.pem" -in "$CI_STATE/czapi/cert.pem" -out "$CI_STATE/czapi/cert.pfx" \
         -passout pass:czapi -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1
+    # certmgr deletes by the hash its list shows: the one this start adds is kept for stop.
+    certmgr -list -c My | awk '/Unique Hash:/ { print $3 }' | sort >"$CI_STATE/czapi/before"
     certmgr -add -c -p czapi My "$CI_STATE/czapi/cert.pfx" >/dev/null
-    # certmgr deletes by the hash its list shows
-    certmgr -list -c My | awk '/Subject Name:.*CN=Тестовый подписант/ { found = 1 } found && /Unique Hash:/ { print $3; found = 0 }' >"$CI_STATE/czapi/hashes"
+    certmgr -list -c My | awk '/Unique Hash:/ { print $3 }' | sort | comm -13 "$CI_STATE/czapi/before" - >"$CI_STATE/czapi/hashes"
     /usr/bin/python3 "$(pwd)/stubs/czapi/czapi.py" "$CZ_API_PORT" >"$CI_STATE/czapi.log" 2>&1 &
     echo $! >"$CI_STATE/czapi.pid"
     /usr/bin/python3 - "$CZ_API_PORT" <<'PY'
