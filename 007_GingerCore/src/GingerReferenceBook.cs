@@ -625,7 +625,7 @@ namespace GingerCore
             return Load(true);
         }
 
-        public ValueControllerSet GetValuesControllerAdd(GingerContext context)
+        public virtual ValueControllerSet GetValuesControllerAdd(GingerContext context)
         {
             if (!AllowAdd)
             {

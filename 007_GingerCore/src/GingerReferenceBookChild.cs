@@ -51,6 +51,19 @@ namespace GingerCore
             return !ValueUtils.IsNullOrDBNull(value) && value.ToString().Equals(_parentKey);
         }
 
+        /// <summary>
+        /// Defaults that hold a parent item (the parent browser's row) become that item's key under
+        /// ParentKeyDataPropertyName.
+        /// </summary>
+        public override ValueControllerSet GetValuesControllerAdd(GingerContext context)
+        {
+            if (context?[REFERENCE_ITEM_CONTEXT_NAME] is IReferenceItem parentItem && parentItem.ReferenceBook != this)
+            {
+                context = new GingerContext(ParentKeyDataPropertyName, parentItem.KeyValue);
+            }
+            return base.GetValuesControllerAdd(context);
+        }
+
         public IReferenceBook GetParent()
         {
             if (_parent == null && AppManager != null)

@@ -300,6 +300,10 @@ namespace Enterprise.Tests
                 var tree = Shown<TreeDataObjectBrowserComponent>(run);
                 Assert.Equal(new[] { "Косметика", "Парфюмерия" }, Column(tree, "Name"));
                 tree.Grid.GoTo(0);
+                // A click into the current row starts no edit over it.
+                System.Drawing.Rectangle cell = tree.Grid.GetCellDisplayRectangle(0, 0, false);
+                Invoke(tree.Grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0));
+                Assert.False(tree.Grid.IsCurrentCellInEditMode);
                 Key(tree.Grid, Keys.Right);
                 Assert.Equal(new[] { "Косметика", "Уход за волосами", "Уход за телом", "Парфюмерия" }, Column(tree, "Name"));
                 Assert.Equal(1, ((IGingerTreeList)tree.Grid.DataList).GetLevel(1));
@@ -325,6 +329,13 @@ namespace Enterprise.Tests
                 partners.Grid.GoTo(1);
                 Key(partners.Grid, Keys.Enter);
                 Assert.Equal(new[] { "Козлов Олег", "Смирнова Анна" }, Column(contacts, "Name"));
+                Answer<ValueControllersAutoEditorForm>(form =>
+                {
+                    form.ValuesController["Name"].Value = "Новиков Пётр";
+                    Named<Button>(form, form.ValuesController["PartnerID"].Value == null ? "btnCancel" : "btnOk").PerformClick();
+                });
+                Tool(contacts.ToolStrip, "tsbAdd").PerformClick();
+                Assert.Equal(1, Count(run, "SELECT COUNT(*) FROM PartnerContacts WHERE Name = 'Новиков Пётр' AND PartnerID = 1"));
 
                 run.Form.Activate();
                 contacts.Grid.Focus();
@@ -337,7 +348,7 @@ namespace Enterprise.Tests
                 ToolStripButton groups = (ToolStripButton)Tool(contacts.ToolStrip, "tsbShowGroups");
                 Assert.True(groups.Visible && groups.Checked);
                 groups.PerformClick();
-                Assert.Equal(3, contacts.Grid.DataList.Count);
+                Assert.Equal(4, contacts.Grid.DataList.Count);
                 Assert.DoesNotContain(ShellRun.All<GingerDataObjectsGridBroswer>(contacts), b => b.IsParentBrowser && !b.IsDisposed && b.Visible);
             }
         }
@@ -453,6 +464,32 @@ namespace Enterprise.Tests
                 Tool(journal.ToolStrip, "Период").PerformClick();
                 Assert.Equal(Count(run, "SELECT COUNT(*) FROM Invoices WHERE InvoiceDate = '" + today + "'"), journal.Grid.DataList.Count);
                 Assert.All(Column(journal, "InvoiceDate"), d => Assert.Equal(today, d));
+            }
+        }
+        [Fact]
+        public void GoodsChosenInTheBottomPickerBecomeRowsOfTheOpenInvoice()
+        {
+            using (var run = new ShellRun())
+            {
+                Answer<ValueControllersAutoEditorForm>(form => Named<Button>(form, "btnOk").PerformClick());
+                Menu(run, "Данные", "Новая накладная");
+                Application.DoEvents();
+                var document = Shown<DocumentContainer>(run);
+                var rows = ShellRun.All<DocumentChildTableControllerBrowserComponent>(document).Single();
+                Tool(ShellRun.All<ToolStrip>(rows).First(), "Подбор").PerformClick();
+                Application.DoEvents();
+                var picker = Shown<ReferenceItemSelectControl>(run);
+                ReferenceBookListView list = ShellRun.All<ReferenceBookListView>(picker).Single();
+
+                foreach (string goods in new[] { "Шампунь 250 мл", "Мыло туалетное" })
+                {
+                    list.LocateIndex(Enumerable.Range(0, list.VirtualListSize).Single(i => list.Items[i].Text == goods));
+                    AnswerValues("Количество", 2m);
+                    Named<Button>(picker, "btnOk").PerformClick();
+                    Application.DoEvents();
+                }
+                Assert.Equal(2, Count(run, "SELECT COUNT(*) FROM InvoiceRows WHERE InvoiceID = " + document.DocumentID + " AND Quantity = 2 AND GoodsID IN (1, 2)"));
+                Assert.DoesNotContain(run.Boxes, b => b.Contains("Нет документа"));
             }
         }
         [Fact]

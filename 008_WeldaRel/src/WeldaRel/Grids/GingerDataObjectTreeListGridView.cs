@@ -62,6 +62,8 @@ namespace WeldaRel.Grids
             __singleExpandableColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
             // Flat lists never expand, so no space is kept for the button.
             __singleExpandableColumn.HideExpandButton = !IsTreeList;
+            // Mono begins an edit on a click into the current cell whatever the EditMode.
+            __singleExpandableColumn.ReadOnly = true;
             Columns.Add(__singleExpandableColumn);
             
             RowHeadersVisible = false;
