@@ -493,6 +493,31 @@ namespace Enterprise.Tests
             }
         }
         [Fact]
+        public void SqlWindowRunsAStatementAndReportsNoSuccessForAFailingOne()
+        {
+            using (var run = new ShellRun())
+            {
+                var messages = new List<string>();
+                run.App.MessageOccured += (s, e) => messages.Add(e.Message);
+                Answer<FormDialogSelectValue>(form =>
+                {
+                    form.ComboBox.SelectedItem = form.ComboBox.Items.Cast<GingerCore.Config.ConfigDataConnector>().Single(c => c.ID == 1);
+                    Named<Button>(form, "btnOk").PerformClick();
+                });
+                Menu(run, WeldaRel.Properties.Resources.strHelp, WeldaRel.Properties.Resources.strQueryDB);
+                var editor = Shown<WeldaRel.Config.CodeEditorSQL>(run);
+                ToolStripItem execute = Tool(ShellRun.All<ToolStrip>(editor).First(), "tsbExecute");
+
+                editor.CommandText = "SELEC 1";
+                execute.PerformClick();
+                Assert.DoesNotContain("Команда выполнена успешно", messages);
+                editor.CommandText = "UPDATE Goods SET Price = 46 WHERE ID = 1";
+                execute.PerformClick();
+                Assert.Contains("Команда выполнена успешно", messages);
+                Assert.Equal(1, Count(run, "SELECT COUNT(*) FROM Goods WHERE ID = 1 AND Price = 46"));
+            }
+        }
+        [Fact]
         public void PickersReturnTheChosenRowAndTheMarkedRecords()
         {
             using (var run = new ShellRun())

@@ -247,7 +247,7 @@ namespace WeldaRel.Config
         {
             // Execution goes through a reflected ExecuteSQLText(string) so connectors without it
             // are reported rather than failing at compile time; any exception from the call is
-            // reported and gives false.
+            // reported and gives false, as does a false the connector returns.
             MethodInfo methodInfo = Connector.GetType().GetMethod("ExecuteSQLText", new Type[] { typeof(string) });
             if (methodInfo == null)
             {
@@ -257,7 +257,10 @@ namespace WeldaRel.Config
 
             try
             {
-                methodInfo.Invoke(Connector, new object[] { CommandText });
+                if (false.Equals(methodInfo.Invoke(Connector, new object[] { CommandText })))
+                {
+                    return false;
+                }
             }
             catch (Exception ex)
             {

@@ -39,6 +39,7 @@ namespace WeldaRel.Config
             this.rtbCode.WordWrap = false;
             this.rtbCode.TextChanged += new System.EventHandler(this.rtbCode_TextChanged);
             this.rtbCode.HandleCreated += new System.EventHandler(this.rtbCode_HandleCreated);
+            this.rtbCode.MouseDown += new System.Windows.Forms.MouseEventHandler(this.rtbCode_MouseDown);
             this.rtbCode.VScroll += new System.EventHandler(this.rtbCode_VScroll);
             this.rtbCode.Resize += new System.EventHandler(this.rtbCode_Resize);
             // 

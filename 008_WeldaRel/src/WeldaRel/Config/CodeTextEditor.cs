@@ -193,6 +193,15 @@ namespace WeldaRel.Config
             timerColor.Start();
         }
 
+        /// <summary>
+        /// Mono gives the focus to a clicked control only inside a window that holds the focus
+        /// already, which the main window does not after a dialog has closed.
+        /// </summary>
+        private void rtbCode_MouseDown(object sender, MouseEventArgs e)
+        {
+            rtbCode.Focus();
+        }
+
         private void rtbCode_VScroll(object sender, EventArgs e)
         {
             pnlLineNumbers.Invalidate();
