@@ -2629,6 +2629,13 @@ namespace GingerCore
             }
             try
             {
+                // An .xml file is a DataSet; the SQLite reader would take any file it can open.
+                if (fileName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase))
+                {
+                    dataSet = new DataSet(Path.GetFileNameWithoutExtension(fileName));
+                    dataSet.ReadXml(fileName);
+                    return true;
+                }
                 foreach (IDataSetReader reader in readers.Where(r => r.CanRead(fileName)))
                 {
                     reader.SourceString = fileName;
@@ -2638,14 +2645,8 @@ namespace GingerCore
                         return true;
                     }
                 }
-                if (!fileName.EndsWith(".xml", StringComparison.OrdinalIgnoreCase))
-                {
-                    SendMessage("Нет средства чтения файла", Path.GetFileName(fileName), MessageLevel.Warning);
-                    return false;
-                }
-                dataSet = new DataSet(Path.GetFileNameWithoutExtension(fileName));
-                dataSet.ReadXml(fileName);
-                return true;
+                SendMessage("Нет средства чтения файла", Path.GetFileName(fileName), MessageLevel.Warning);
+                return false;
             }
             catch (Exception ex)
             {

@@ -117,6 +117,11 @@ namespace Enterprise.Tests
                 Assert.True(run.App.LoadDatasetFromFile(out read));
                 Assert.Equal(3, read.Tables["Goods"].Rows.Count);
                 Assert.Equal(2, read.Tables["InvoiceRows"].Rows.Count);
+                string xml = Path.Combine(run.HomePath, "goods.xml");
+                read.Tables["Goods"].WriteXml(xml, XmlWriteMode.WriteSchema);
+                ShellRun.AnswerFileDialog(xml);
+                Assert.True(run.App.LoadDatasetFromFile(out read));
+                Assert.Equal(3, read.Tables["Goods"].Rows.Count);
             }
         }
 
