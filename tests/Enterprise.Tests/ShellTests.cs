@@ -50,6 +50,13 @@ namespace Enterprise.Tests
         }
     
         [Fact]
+        public void TheHomeFolderThatTheWorkingFolderItemOpensIsTheConfigurationsFolderOfTheUser()
+        {
+            string home = AppUtils.GetHomePath(new ConfigSourceItem { DisplayName = "demo" });
+            Assert.Equal(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "demo"), home);
+        }
+
+        [Fact]
         public void WelcomeListsRootItemsAndItsItemsRunThroughTheMenuActions()
         {
             using (var run = new ShellRun())

@@ -13,7 +13,7 @@ namespace WeldaRel
         {
             if (string.IsNullOrEmpty(item.HomePath))
             {
-                return Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + item.DisplayName;
+                return System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), item.DisplayName);
             }
             else
             {
