@@ -603,10 +603,14 @@ namespace GingerCore
         }
 
         /// <summary>
-        /// The command that writes the field from the list, or null.
+        /// The command that writes the field from the list: its editor's, or its own; null for none.
         /// </summary>
         public ConfigCommand GetIneditCommandConfig()
         {
+            if (Editor != null)
+            {
+                return Editor.CommandConfig;
+            }
             if (IneditCommandID <= 0 || FieldSet == null || FieldSet.AppManager == null)
             {
                 return null;

@@ -47,6 +47,27 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void AFieldWithAnInplaceEditorIsWrittenByTheEditorsCommand()
+        {
+            using (var run = new ShellRun())
+            {
+                var messages = new List<MessageEventArgs>();
+                run.App.MessageOccured += (s, e) => messages.Add(e);
+                var values = new GingerContext();
+                values.Add("EditorType", "DataConnectorMSSQL.InplaceEditorProcRecIdVal, DataConnectorMSSQL");
+                values.Add("EditorProperties", "CommandID=400");
+                ConfigItem inEdit = run.App.ConfigManager.NewItem(typeof(ConfigInEditItem), values);
+                var field = new DataField { FieldName = "Name", Editor = run.App.GetInplaceEditor(inEdit.ID) };
+
+                // Without a server the controller stops at its select command, set up as far as SetValue needs.
+                var controller = new DataTableControllerSQLProc();
+                Assert.False(controller.SetAppManager(run.App, run.App.ConfigManager.DataTableControllers.Find(401)));
+                Assert.False(controller.SetValue(new DataTable().NewRow(), field, "Мыло"));
+                Assert.Contains(messages, m => m.Message == "Refresh command reequied for use Товары SQL Server: выборка as inplace edit command");
+            }
+        }
+
+        [Fact]
         public void CreateAndAlterScriptsOfADataSetTable()
         {
             var table = new DataTable("Goods");
