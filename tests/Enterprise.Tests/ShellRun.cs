@@ -47,12 +47,13 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// Starts the program as Program.Main does: an .xml project file, or a .gcfg/.ecfg
-        /// runtime file.
+        /// Starts the program as Program.Main does: an .xml project file, a .gcfg/.ecfg
+        /// runtime file, or a connection string.
         /// </summary>
         public void Start(string configFile, bool developeMode = false)
         {
-            var source = new ConfigSourceItem { DisplayName = Path.GetFileNameWithoutExtension(configFile), SourceType = Path.GetExtension(configFile) == ".xml" ? ConfigSourceType.file : ConfigSourceType.ext_file, Adress = configFile, HomePath = HomePath };
+            bool database = configFile.Contains("=");
+            var source = new ConfigSourceItem { DisplayName = database ? new System.Data.SqlClient.SqlConnectionStringBuilder(configFile).InitialCatalog : Path.GetFileNameWithoutExtension(configFile), SourceType = database ? ConfigSourceType.database : Path.GetExtension(configFile) == ".xml" ? ConfigSourceType.file : ConfigSourceType.ext_file, Adress = configFile, HomePath = HomePath };
             App = new GingerAppManager(Path.Combine(RootPath, "bin"), HomePath, "tester", developeMode);
             if (!App.LoadConfiguration(source, out string error))
             {

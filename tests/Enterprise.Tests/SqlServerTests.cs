@@ -68,6 +68,17 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void AConfigurationOnAnUnreachableServerStopsTheStartWithTheConnectionMessage()
+        {
+            using (var run = new ShellRun())
+            {
+                run.Close();
+                var stop = Assert.Throws<System.InvalidOperationException>(() => run.Start("Data Source=127.0.0.1,1433;Initial Catalog=DemoConfig;User ID=demo;Password=demo;Connect Timeout=2", true));
+                Assert.StartsWith("Нет подключения к базе конфигурации: ", stop.Message);
+            }
+        }
+
+        [Fact]
         public void CreateAndAlterScriptsOfADataSetTable()
         {
             var table = new DataTable("Goods");

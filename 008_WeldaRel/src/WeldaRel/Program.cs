@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.IO;
 using System.Windows.Forms;
 using GingerCore;
@@ -9,8 +10,9 @@ namespace WeldaRel
     static class Program
     {
         /// <summary>
-        /// WeldaRel.exe &lt;configuration file&gt; [--dev]: an .xml project file, or a .gcfg/.ecfg
-        /// runtime file; an .ecfg opens with the account the user is asked for.
+        /// WeldaRel.exe &lt;configuration file&gt; [--dev]: an .xml project file, a .gcfg/.ecfg
+        /// runtime file, or the connection string of an SQL Server database holding the
+        /// configuration; an .ecfg opens with the account the user is asked for.
         /// </summary>
         [STAThread]
         static int Main(string[] args)
@@ -33,13 +35,14 @@ namespace WeldaRel
             }
             if (string.IsNullOrEmpty(adress))
             {
-                return Fail("Укажите файл конфигурации: WeldaRel.exe <файл> [--dev]");
+                return Fail("Укажите файл конфигурации: WeldaRel.exe <файл | строка подключения> [--dev]");
             }
 
+            bool database = adress.Contains("=");
             ConfigSourceItem source = new ConfigSourceItem
             {
-                DisplayName = Path.GetFileNameWithoutExtension(adress),
-                SourceType = Path.GetExtension(adress).Equals(".xml", StringComparison.OrdinalIgnoreCase) ? ConfigSourceType.file : ConfigSourceType.ext_file,
+                DisplayName = database ? new SqlConnectionStringBuilder(adress).InitialCatalog : Path.GetFileNameWithoutExtension(adress),
+                SourceType = database ? ConfigSourceType.database : Path.GetExtension(adress).Equals(".xml", StringComparison.OrdinalIgnoreCase) ? ConfigSourceType.file : ConfigSourceType.ext_file,
                 Adress = adress
             };
             if (Path.GetExtension(adress).Equals(".ecfg", StringComparison.OrdinalIgnoreCase))
