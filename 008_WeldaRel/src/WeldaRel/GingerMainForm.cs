@@ -585,6 +585,10 @@ namespace WeldaRel
             if (InputUtils.SelectItem( Ids, "Выберите коннектор", string.Empty, out result, "DataBase") == true)
             {
                 IDataSchemaInvoker connector = result as IDataSchemaInvoker;
+                if ((connector as IDataConnector)?.TestConnection() == false)
+                {
+                    return;
+                }
                 string fileName;
                 if (connector != null && AppManager.SelectFile("XML files|*.xml", out fileName) == true)
                 {
@@ -630,6 +634,10 @@ namespace WeldaRel
             if ( InputUtils.SelectItem(Ids, "Выберите коннектор", string.Empty, out result, "DataBase") == true)
             {
                 IDataSchemaInvoker connector = result as IDataSchemaInvoker;
+                if ((connector as IDataConnector)?.TestConnection() == false)
+                {
+                    return;
+                }
                 if (connector != null)
                 {
                     DataSet set = connector.CreateInformationSchema();
