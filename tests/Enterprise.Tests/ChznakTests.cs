@@ -553,5 +553,21 @@ namespace Enterprise.Tests
                 Assert.Equal(token, File.ReadAllText(Path.Combine(run.HomePath, OurInn + ".token")));
             }
         }
+
+        [Fact]
+        public void TheReceiptsListShowsTheReceiptsOwnColumns()
+        {
+            ApiUrl();
+            using (var run = new ShellRun())
+            {
+                Service(run);
+                MakeTokens(run);
+                Menu(run, "Честный знак", "Чеки");
+                ListView list = ShellRun.All<ListView>(Window<CZObjectListViewer>()).Single();
+                Assert.Equal("Идентификатор", list.Columns[0].Text);
+                Assert.NotEmpty(list.Items);
+                Assert.All(list.Items.Cast<ListViewItem>(), i => Assert.Equal(((CZReceipt)i.Tag).did, i.Text));
+            }
+        }
     }
 }

@@ -8,8 +8,8 @@ namespace chznak.winforms
 {
     /// <summary>
     /// Objects of the marking system in a list, one column per shown property (those marked
-    /// [PropertyVisible(true)], else those with a display name). A double click or Enter on a
-    /// row is a selection; the toolbar takes the caller's buttons.
+    /// [PropertyVisible(true)] where the type marks its own, else those with a display name). A
+    /// double click or Enter on a row is a selection; the toolbar takes the caller's buttons.
     /// </summary>
     public partial class CZObjectListViewer : UserControl, IVisualGingerElement
     {
@@ -105,7 +105,7 @@ namespace chznak.winforms
                     named.Add(property);
                 }
             }
-            return (visible.Count > 0 ? visible : named).ToArray();
+            return (visible.Exists(p => p.DeclaringType != typeof(CZObject)) ? visible : named).ToArray();
         }
 
         private static string FormatValue(PropertyInfo property, object value)
