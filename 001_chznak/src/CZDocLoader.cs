@@ -50,9 +50,11 @@ namespace chznak
                     result.transfer_date = date.Value;
                 }
                 XmlNode seller = invoice.SelectSingleNode("СвПрод/ИдСв");
+                XmlNode buyer = invoice.SelectSingleNode("СвПокуп/ИдСв");
                 result.trade_participant_inn_sender = ReadInn(seller);
-                result.PartnerName = ReadName(seller);
-                result.trade_participant_inn_receiver = ReadInn(invoice.SelectSingleNode("СвПокуп/ИдСв"));
+                result.SenderName = ReadName(seller);
+                result.PartnerName = ReadName(buyer);
+                result.trade_participant_inn_receiver = ReadInn(buyer);
             }
             XmlNodeList rows = document.SelectNodes("/Файл/Документ/ТаблСчФакт/СведТов");
             foreach (XmlElement row in rows)

@@ -31,7 +31,12 @@ namespace chznak
 
         public bool to_not_participant { get; set; }
 
+        /// <summary>
+        /// The name of the other side: the receiver's, the sender's once the document is incoming.
+        /// </summary>
         public string PartnerName { get; set; }
+
+        public string SenderName { get; set; }
 
         public ShipmentDocumentType SDType { get; set; }
 
@@ -54,6 +59,7 @@ namespace chznak
         public void SetIncoming()
         {
             Incoming = true;
+            PartnerName = SenderName;
         }
 
         public static ShipmentDocument Load(string fileName)

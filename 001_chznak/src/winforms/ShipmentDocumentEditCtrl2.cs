@@ -39,9 +39,9 @@ namespace chznak.winforms
         public void SetShipmentDocument(ShipmentDocument document)
         {
             _document = document;
-            lblSender.Text = "Отправитель: " + document.trade_participant_inn_sender;
-            lblReceiver.Text = "Получатель: " + document.trade_participant_inn_receiver
-                + (string.IsNullOrEmpty(document.PartnerName) ? string.Empty : " " + document.PartnerName)
+            string partner = string.IsNullOrEmpty(document.PartnerName) ? string.Empty : " " + document.PartnerName;
+            lblSender.Text = "Отправитель: " + document.trade_participant_inn_sender + (document.Incoming ? partner : string.Empty);
+            lblReceiver.Text = "Получатель: " + document.trade_participant_inn_receiver + (document.Incoming ? string.Empty : partner)
                 + (document.to_not_participant ? " (не участник оборота)" : string.Empty);
             lblDocument.Text = "Документ № " + document.move_document_number + " от "
                 + document.move_document_date.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture)
