@@ -1375,13 +1375,29 @@ namespace GingerCore
         {
             ConfigCommand command;
             IDataConnector connector;
-            return TryGetCommand(commandID, out command, out connector) && connector.ExecuteCommand(command, context ?? new GingerContext());
+            return TryGetCommand(commandID, out command, out connector) && ExecuteCommand(command, context);
         }
 
+        /// <summary>
+        /// An ID the command hands back into the context (SQLite gives Int64) reaches it as the
+        /// int the program's IDs are.
+        /// </summary>
         public bool ExecuteCommand(ConfigCommand command, GingerContext context)
         {
             IDataConnector connector;
-            return TryGetConnector(command, out connector) && connector.ExecuteCommand(command, context ?? new GingerContext());
+            context = context ?? new GingerContext();
+            if (!TryGetConnector(command, out connector) || !connector.ExecuteCommand(command, context))
+            {
+                return false;
+            }
+            foreach (ConfigParameter parameter in command.GetOutputParameters())
+            {
+                if (context[parameter.ContextName] is long id && id >= int.MinValue && id <= int.MaxValue)
+                {
+                    context.Add(parameter.ContextName, (int)id);
+                }
+            }
+            return true;
         }
 
         /// <summary>

@@ -362,7 +362,7 @@ namespace Enterprise.Tests
                 DataRow income = Query(run, "SELECT * FROM CZIncomes").Rows.Cast<DataRow>().Single();
                 Assert.Equal(fileID, income["FileID"]);
                 Assert.Equal(OurInn, income["PartnerINN"]);
-                Assert.Equal("01.12.2026", income["DocDate"]);
+                Assert.Equal("2026-12-01", income["DocDate"]);
                 Assert.Equal(fileID, (string)XDocument.Parse((string)income["Content"]).Root.Attribute("ИдФайл"));
 
                 MakeTokens(run);
@@ -567,6 +567,22 @@ namespace Enterprise.Tests
                 Assert.Equal("Идентификатор", list.Columns[0].Text);
                 Assert.NotEmpty(list.Items);
                 Assert.All(list.Items.Cast<ListViewItem>(), i => Assert.Equal(((CZReceipt)i.Tag).did, i.Text));
+            }
+        }
+
+        [Fact]
+        public void AnIncomeFromXmlOpensAndIsListedInTheJournalForItsDate()
+        {
+            using (var run = new ShellRun())
+            {
+                ShellRun.AnswerFileDialog(Upd(run, _folder, MarkedInvoice(run)));
+                Menu(run, "Честный знак", "Приход из XML");
+                DataRow income = Query(run, "SELECT * FROM CZIncomes").Rows.Cast<DataRow>().Single();
+                Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd"), income["DocDate"]);
+                Assert.Equal(income["ID"], Convert.ToInt64(Window<DocumentContainer>()?.DocumentID));
+
+                Menu(run, "Честный знак", "Поступления маркированного товара");
+                Assert.Equal(0, Window<JournalDataObjectBrowserComponent>().Grid.DataList.IndexOf(income["ID"]));
             }
         }
     }
