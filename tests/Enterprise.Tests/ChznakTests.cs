@@ -585,5 +585,26 @@ namespace Enterprise.Tests
                 Assert.Equal(0, Window<JournalDataObjectBrowserComponent>().Grid.DataList.IndexOf(income["ID"]));
             }
         }
+
+        [Fact]
+        public void LinkingAnIncomeRowToItsUpdGoodsAgainLeavesEachCodeOnce()
+        {
+            using (var run = new ShellRun())
+            {
+                string upd = Upd(run, _folder, MarkedInvoice(run));
+                long incomeID = Insert(run, "INSERT INTO CZIncomes (FileID, DocDate, PartnerINN, Content) VALUES (@p0, date('now'), @p1, @p2)",
+                    Path.GetFileNameWithoutExtension(upd), OurInn, XDocument.Load(upd).ToString());
+                var income = (GingerShipmentDocumentDBIncome)run.App.GetDocument(800, incomeID);
+                RunMenuItem(run, 833, income);
+
+                var linker = Child<InvoiceToShipmentLinkerComponent>(run, 809, income);
+                DataGridView grid = ShellRun.All<DataGridView>(linker).First();
+                grid.CurrentCell = grid[grid.FirstDisplayedScrollingColumnIndex, 0];
+                Answer<FormDialogSelectObject>(f => f.ListView.Items[0].Selected = true);
+                grid.ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == "Сопоставить (весь список)").PerformClick();
+                Assert.Equal("Мыло туалетное", Query(run, "SELECT NativeName FROM CZIncomeRows ORDER BY ID").Rows[0][0]);
+                Assert.Equal(new object[] { A, B }, Query(run, "SELECT Code FROM CZIncomeRowCodes WHERE RowID = (SELECT MIN(ID) FROM CZIncomeRows) ORDER BY ID").Rows.Cast<DataRow>().Select(r => r[0]));
+            }
+        }
     }
 }
