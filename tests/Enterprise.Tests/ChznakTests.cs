@@ -362,7 +362,7 @@ namespace Enterprise.Tests
                 DataRow income = Query(run, "SELECT * FROM CZIncomes").Rows.Cast<DataRow>().Single();
                 Assert.Equal(fileID, income["FileID"]);
                 Assert.Equal(OurInn, income["PartnerINN"]);
-                Assert.Equal("01.12.2026", income["DocDate"]);
+                Assert.Equal("2026-12-01", income["DocDate"]);
                 Assert.Equal(fileID, (string)XDocument.Parse((string)income["Content"]).Root.Attribute("ИдФайл"));
 
                 MakeTokens(run);
@@ -551,6 +551,59 @@ namespace Enterprise.Tests
                 Assert.Equal(2, messages.Count(m => m.Contains("ConnectFailure") || m.Contains("refused")));
                 Assert.Empty(service.Token);
                 Assert.Equal(token, File.ReadAllText(Path.Combine(run.HomePath, OurInn + ".token")));
+            }
+        }
+
+        [Fact]
+        public void TheReceiptsListShowsTheReceiptsOwnColumns()
+        {
+            ApiUrl();
+            using (var run = new ShellRun())
+            {
+                Service(run);
+                MakeTokens(run);
+                Menu(run, "Честный знак", "Чеки");
+                ListView list = ShellRun.All<ListView>(Window<CZObjectListViewer>()).Single();
+                Assert.Equal("Идентификатор", list.Columns[0].Text);
+                Assert.NotEmpty(list.Items);
+                Assert.All(list.Items.Cast<ListViewItem>(), i => Assert.Equal(((CZReceipt)i.Tag).did, i.Text));
+            }
+        }
+
+        [Fact]
+        public void AnIncomeFromXmlOpensAndIsListedInTheJournalForItsDate()
+        {
+            using (var run = new ShellRun())
+            {
+                ShellRun.AnswerFileDialog(Upd(run, _folder, MarkedInvoice(run)));
+                Menu(run, "Честный знак", "Приход из XML");
+                DataRow income = Query(run, "SELECT * FROM CZIncomes").Rows.Cast<DataRow>().Single();
+                Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd"), income["DocDate"]);
+                Assert.Equal(income["ID"], Convert.ToInt64(Window<DocumentContainer>()?.DocumentID));
+
+                Menu(run, "Честный знак", "Поступления маркированного товара");
+                Assert.Equal(0, Window<JournalDataObjectBrowserComponent>().Grid.DataList.IndexOf(income["ID"]));
+            }
+        }
+
+        [Fact]
+        public void LinkingAnIncomeRowToItsUpdGoodsAgainLeavesEachCodeOnce()
+        {
+            using (var run = new ShellRun())
+            {
+                string upd = Upd(run, _folder, MarkedInvoice(run));
+                long incomeID = Insert(run, "INSERT INTO CZIncomes (FileID, DocDate, PartnerINN, Content) VALUES (@p0, date('now'), @p1, @p2)",
+                    Path.GetFileNameWithoutExtension(upd), OurInn, XDocument.Load(upd).ToString());
+                var income = (GingerShipmentDocumentDBIncome)run.App.GetDocument(800, incomeID);
+                RunMenuItem(run, 833, income);
+
+                var linker = Child<InvoiceToShipmentLinkerComponent>(run, 809, income);
+                DataGridView grid = ShellRun.All<DataGridView>(linker).First();
+                grid.CurrentCell = grid[grid.FirstDisplayedScrollingColumnIndex, 0];
+                Answer<FormDialogSelectObject>(f => f.ListView.Items[0].Selected = true);
+                grid.ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == "Сопоставить (весь список)").PerformClick();
+                Assert.Equal("Мыло туалетное", Query(run, "SELECT NativeName FROM CZIncomeRows ORDER BY ID").Rows[0][0]);
+                Assert.Equal(new object[] { A, B }, Query(run, "SELECT Code FROM CZIncomeRowCodes WHERE RowID = (SELECT MIN(ID) FROM CZIncomeRows) ORDER BY ID").Rows.Cast<DataRow>().Select(r => r[0]));
             }
         }
     }
