@@ -76,6 +76,11 @@ namespace GingerCore
         [PropertyDefaultValue(true)]
         public bool AutoSave { get; set; }
 
+        [Configurable(typeof(ConfigGingerComponent)), ConfigOptional]
+        [PropertyDisplayName("Помощники таблицы")]
+        [PropertyDescription("Компоненты, которые браузер таблицы открывает кнопками своей панели")]
+        public string TableHelpers { get; set; }
+
         public ConfigCommand SelectCommandConfig
         {
             get { return FindCommand(CommandSelectID); }

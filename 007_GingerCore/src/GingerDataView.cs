@@ -460,6 +460,14 @@ namespace GingerCore
             get { return _controller as DataTableController; }
         }
 
+        /// <summary>
+        /// The helpers of the controller's configuration, which the browser offers on its toolbar.
+        /// </summary>
+        public string TableHelpers
+        {
+            get { return TableController == null ? string.Empty : TableController.TableHelpers ?? string.Empty; }
+        }
+
         public bool AllowImport
         {
             get { return _controller.AllowAdd; }

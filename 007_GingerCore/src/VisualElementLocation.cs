@@ -3,7 +3,7 @@ namespace GingerCore
     /// <summary>
     /// Where a visual element is shown. The main form maps only the lowercase names, so each
     /// capitalised name is an alias of its lowercase value. Tab means a tab of the main area,
-    /// Operations the right panel, and info (helpers) a separate window.
+    /// Operations and DataBrowserChild the right panel, and info (helpers) a separate window.
     /// </summary>
     public enum VisualElementLocation
     {
@@ -21,7 +21,7 @@ namespace GingerCore
         info = Separate,
         Dialog = 5,
         Top = 6,
-        DataBrowserChild = 7,
+        DataBrowserChild = right,
         all = 8
     }
 }

@@ -451,8 +451,12 @@ namespace Enterprise.Tests
                 var rows = (IDataTableController)run.App.GetDataController(103, new GingerContext("InvoiceID", invoice), null, true);
                 var browser = (GingerDataObjectsGridBroswer)run.App.VisualComponentsManager.ViewDataCollection(rows.CreateView(), rows.Configuration);
                 browser.Grid.CurrentCell = browser.Grid[browser.Grid.FirstDisplayedScrollingColumnIndex, 1];
-                browser.ShowHelperControl(814);
+                Click(browser, "Коды выбранной строки");
                 var byTableRow = ShellRun.All<CisByRowTableHelperComponent>(browser).Single();
+                Assert.Equal(0, byTableRow.Grid.RowCount);
+                browser.Grid.Focus();
+                browser.Grid.GoTo(0);
+                Assert.Equal(1, byTableRow.Grid.RowCount);
                 byTableRow.TextBoxInput.Text = C;
                 ShellRun.All<Button>(byTableRow).Single().PerformClick();
                 Assert.Equal(new object[] { A, C }, Query(run, "SELECT Code FROM MarkingCodes m JOIN InvoiceRows r ON r.ID = m.InvoiceRowID WHERE r.InvoiceID = @p0 ORDER BY m.ID", invoice).Rows.Cast<DataRow>().Select(r => r[0]));
