@@ -115,6 +115,7 @@ namespace chznak
             if (this._rowEntity != null)
             {
                 var v = AppManager.GlobalContextValueGet(this._rowEntity);
+                this._currentParentRowID = v;
                 Requery(ValueUtils.ValueAsInteger(v, -1));
             }
             else
@@ -194,6 +195,7 @@ namespace chznak
             if (_rowEntity != null)
             {
                 var id = this.AppManager.GlobalContextValueGet(_rowEntity);
+                this._currentParentRowID = id;
                 Requery(ValueUtils.ValueAsInteger(id, -1));
             }
             else

@@ -522,6 +522,10 @@ namespace GingerCore
             }
             if (component is IVisualGingerElement element)
             {
+                if (component is IHelper helper)
+                {
+                    Helpers.Add(helper);
+                }
                 return ShowVisualElement(element, location);
             }
             if (component is IGingerExecutableComponent executable)

@@ -47,12 +47,20 @@ namespace GingerCore
             {
                 return null;
             }
+            Add(helper);
+            return helper;
+        }
+
+        /// <summary>
+        /// A helper shown elsewhere (a tab opened from a menu) also follows the program's values.
+        /// </summary>
+        internal void Add(IHelper helper)
+        {
             _helpers.Add(helper);
             if (helper is Control control)
             {
                 control.Disposed += Helper_Disposed;
             }
-            return helper;
         }
 
         private void Helper_Disposed(object sender, EventArgs e)

@@ -440,10 +440,14 @@ namespace Enterprise.Tests
                 long invoice = MarkedInvoice(run);
                 long[] rowIDs = Query(run, "SELECT ID FROM InvoiceRows WHERE InvoiceID = @p0 ORDER BY ID", invoice).Rows.Cast<DataRow>().Select(r => (long)r[0]).ToArray();
 
-                var byRow = (CisByRowHelperComponent)run.App.CreateComponent(813);
-                run.App.ShowVisualElement(byRow);
-                byRow.SetParameterValue("RowID", rowIDs[0]);
-                byRow.Reload();
+                RunMenuItem(run, 827, null);
+                var byRow = run.Find<CisByRowHelperComponent>();
+                run.App.OpenDocument(100, invoice);
+                Application.DoEvents();
+                var invoiceRows = run.Find<DocumentChildTableControllerBrowserComponent>();
+                Click(invoiceRows, "Отправлять в контекст");
+                ShellRun.All<WeldaRel.Grids.GingerDataGridView>(invoiceRows).Single().GoTo(1);
+                run.Form.ActivateControl((Control)byRow);
                 byRow.TextBoxInput.Text = A;
                 ShellRun.All<Button>(byRow).Single().PerformClick();
                 Assert.Equal(1, byRow.Grid.RowCount);
@@ -453,13 +457,15 @@ namespace Enterprise.Tests
                 browser.Grid.CurrentCell = browser.Grid[browser.Grid.FirstDisplayedScrollingColumnIndex, 1];
                 Click(browser, "Коды выбранной строки");
                 var byTableRow = ShellRun.All<CisByRowTableHelperComponent>(browser).Single();
-                Assert.Equal(0, byTableRow.Grid.RowCount);
+                Assert.Equal(1, byTableRow.Grid.RowCount);
                 browser.Grid.Focus();
                 browser.Grid.GoTo(0);
-                Assert.Equal(1, byTableRow.Grid.RowCount);
+                Assert.Equal(0, byTableRow.Grid.RowCount);
                 byTableRow.TextBoxInput.Text = C;
                 ShellRun.All<Button>(byTableRow).Single().PerformClick();
-                Assert.Equal(new object[] { A, C }, Query(run, "SELECT Code FROM MarkingCodes m JOIN InvoiceRows r ON r.ID = m.InvoiceRowID WHERE r.InvoiceID = @p0 ORDER BY m.ID", invoice).Rows.Cast<DataRow>().Select(r => r[0]));
+                DataTable codes = Query(run, "SELECT m.Code, m.InvoiceRowID FROM MarkingCodes m JOIN InvoiceRows r ON r.ID = m.InvoiceRowID WHERE r.InvoiceID = @p0 ORDER BY m.ID", invoice);
+                Assert.Equal(new object[] { A, C }, codes.Rows.Cast<DataRow>().Select(r => r["Code"]));
+                Assert.Equal(new object[] { rowIDs[1], rowIDs[0] }, codes.Rows.Cast<DataRow>().Select(r => r["InvoiceRowID"]));
 
                 MakeTokens(run);
                 var checker = Child<CZOnlineCISChecker>(run, 806, run.App.GetDocument(500, invoice));
