@@ -287,11 +287,13 @@ namespace GingerCore
 
         /// <summary>
         /// Table takes the columns of the select command; when the source cannot tell them (an
-        /// XML table not written yet), the configured fields.
+        /// XML table not written yet, which is not asked for, as its connector reports the missing
+        /// file), the configured fields.
         /// </summary>
         private bool CreateTable(ConfigCommand select)
         {
-            _table = _connector.SelectTableEmpty(select);
+            bool unwritten = select.Syntax == CommandSyntaxType.FilePath && _connector.GetNativeInfoColumns(select).Length == 0;
+            _table = unwritten ? null : _connector.SelectTableEmpty(select);
             if (_table == null || _table.Columns.Count == 0)
             {
                 _table = DataUtils.CreateTable(_config);

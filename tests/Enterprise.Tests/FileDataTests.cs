@@ -83,8 +83,11 @@ namespace Enterprise.Tests
         {
             using (var run = new ShellRun())
             {
+                var messages = new List<string>();
+                run.App.MessageOccured += (s, e) => messages.Add(e.Message);
                 var controller = (IDataTableController)run.App.GetDataController(3, null, null, true);
                 Assert.Empty(controller.Table.Rows);
+                Assert.Empty(messages);
                 Assert.True(controller.Add(Context("ID", 1, "Text", "Позвонить поставщику")));
                 Assert.True(File.Exists(Path.Combine(run.HomePath, "Data", "Notes.xml")));
 
