@@ -1,12 +1,21 @@
 #!/bin/sh
 # The marking system's API stand-in (stubs/czapi/czapi.py, 001) on 127.0.0.1 port $CZ_API_PORT
-# (18480 unless set; the sample configuration's CZService points there), and a test signing
-# certificate of the sample's INN put into Mono's CurrentUser\My store with its private key;
-# stopped by its PID, the certificate taken out of the store again. Sourced with "start" by .ci/test
-# (a sourced script gets no arguments under dash, so anything but "stop" starts); run with "stop".
+# (unless set 18480, where the sample configuration's CZService points, or a free port when 18480
+# is taken), and a test signing certificate of the sample's INN put into Mono's CurrentUser\My
+# store with its private key (its SHA-1 thumbprint in $CZ_CERT_THUMBPRINT, as the store may hold
+# other certificates of the name); stopped by its PID, the certificate taken out of the store
+# again. Sourced with "start" by .ci/test (a sourced script gets no arguments under dash, so
+# anything but "stop" starts); run with "stop".
 
 czapi_start() {
-    export CZ_API_PORT="${CZ_API_PORT:-18480}"
+    export CZ_API_PORT="${CZ_API_PORT:-$(/usr/bin/python3 -c 'import socket
+s = socket.socket()
+try:
+    s.bind(("127.0.0.1", 18480))
+except OSError:
+    s.bind(("127.0.0.1", 0))
+print(s.getsockname()[1])
+s.close()')}"
     export CZ_API_URL="http://127.0.0.1:$CZ_API_PORT"
     mkdir -p "$CI_STATE/czapi"
     cat >"$CI_STATE/czapi/cert.cnf" <<'CNF'
@@ -25,6 +34,7 @@ INNLE = 7708123450
 CNF
     openssl req -x509 -newkey rsa:2048 -nodes -days 30 -config "$CI_STATE/czapi/cert.cnf" \
         -keyout "$CI_STATE/czapi/key.pem" -out "$CI_STATE/czapi/cert.pem" 2>/dev/null
+    export CZ_CERT_THUMBPRINT="$(openssl x509 -in "$CI_STATE/czapi/cert.pem" -noout -fingerprint -sha1 | sed 's/.*=//; s/://g')"
     # Mono reads PKCS#12 files only with these older algorithms.
     openssl pkcs12 -export -inkey "$CI_STATE/czapi/key.pem" -in "$CI_STATE/czapi/cert.pem" -out "$CI_STATE/czapi/cert.pfx" \
         -passout pass:czapi -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1

@@ -122,11 +122,13 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// The certificate picker: the test certificate of the store is chosen.
+        /// The certificate picker: the test certificate that the test command put into the store
+        /// is chosen.
         /// </summary>
         private void AnswerCertificate()
         {
-            Answer<FormDialogSelectValue>(f => f.ComboBox.SelectedItem = f.ComboBox.Items.Cast<object>().First(i => i.ToString().StartsWith("Тестовый подписант")));
+            string thumbprint = Environment.GetEnvironmentVariable("CZ_CERT_THUMBPRINT");
+            Answer<FormDialogSelectValue>(f => f.ComboBox.SelectedItem = f.ComboBox.Items.Cast<CertificatHolder>().First(i => string.Equals(i.Certificat.Thumbprint, thumbprint, StringComparison.OrdinalIgnoreCase)));
         }
 
         private void AnswerCode(string code)
