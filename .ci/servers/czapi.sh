@@ -1,21 +1,13 @@
 #!/bin/sh
 # The marking system's API stand-in (stubs/czapi/czapi.py, 001) on 127.0.0.1 port $CZ_API_PORT
-# (unless set 18480, where the sample configuration's CZService points, or a free port when 18480
-# is taken), and a test signing certificate of the sample's INN put into Mono's CurrentUser\My
-# store with its private key (its SHA-1 thumbprint in $CZ_CERT_THUMBPRINT, as the store may hold
-# other certificates of the name); stopped by its PID, the certificate taken out of the store
-# again. Sourced with "start" by .ci/test (a sourced script gets no arguments under dash, so
-# anything but "stop" starts); run with "stop".
+# (18480 unless set; the sample configuration's CZService points there), and a test signing
+# certificate of the sample's INN put into Mono's CurrentUser\My store with its private key (its
+# SHA-1 thumbprint in $CZ_CERT_THUMBPRINT, as the store may hold other certificates of the name);
+# stopped by its PID, the certificate taken out of the store again. Sourced with "start" by .ci/test
+# (a sourced script gets no arguments under dash, so anything but "stop" starts); run with "stop".
 
 czapi_start() {
-    export CZ_API_PORT="${CZ_API_PORT:-$(/usr/bin/python3 -c 'import socket
-s = socket.socket()
-try:
-    s.bind(("127.0.0.1", 18480))
-except OSError:
-    s.bind(("127.0.0.1", 0))
-print(s.getsockname()[1])
-s.close()')}"
+    export CZ_API_PORT="${CZ_API_PORT:-18480}"
     export CZ_API_URL="http://127.0.0.1:$CZ_API_PORT"
     mkdir -p "$CI_STATE/czapi"
     cat >"$CI_STATE/czapi/cert.cnf" <<'CNF'
