@@ -23,9 +23,7 @@ namespace chznak
 
     private bool IsCapsLock()
     {
-      // The low bit of GetKeyState for VK_CAPITAL (0x14) is the toggle state; this check treats
-      // any nonzero value as on.
-      return ((ushort)GetKeyState(0x14) & 0xffff) != 0;
+      return Control.IsKeyLocked(Keys.CapsLock);
     }
 
     private bool ValidateInput()

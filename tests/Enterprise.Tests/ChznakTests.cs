@@ -618,5 +618,49 @@ namespace Enterprise.Tests
                 Assert.Equal(new object[] { A, B }, Query(run, "SELECT Code FROM CZIncomeRowCodes WHERE RowID = (SELECT MIN(ID) FROM CZIncomeRows) ORDER BY ID").Rows.Cast<DataRow>().Select(r => r[0]));
             }
         }
+
+        [Fact]
+        public void ACodeScannedInTheShipmentsScanningTabIsStoredAndShown()
+        {
+            using (var run = new ShellRun())
+            {
+                run.App.OpenDocument(801, 1L);
+                Application.DoEvents();
+                var document = Window<DocumentContainer>();
+                ToolStripItem scan = ShellRun.All<ToolStrip>(document).SelectMany(t => t.Items.OfType<ToolStripDropDownItem>()).Where(i => i.Text == "Ввод")
+                    .SelectMany(i => i.DropDownItems.Cast<ToolStripItem>()).Single(i => i.Text == "Сканирование");
+
+                // The scanner types the code and Enter; the next scan window is left with Escape.
+                var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                _timers.Add(timer);
+                ScanCodeForm scanned = null;
+                timer.Tick += (s, e) =>
+                {
+                    ScanCodeForm form = Application.OpenForms.OfType<ScanCodeForm>().LastOrDefault(f => f.Visible && f != scanned);
+                    if (form == null)
+                    {
+                        return;
+                    }
+                    if (scanned == null)
+                    {
+                        scanned = form;
+                        foreach (char c in A)
+                        {
+                            typeof(Control).GetMethod("OnKeyPress", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form, new object[] { new KeyPressEventArgs(c) });
+                        }
+                        form.DialogResult = DialogResult.OK;
+                        return;
+                    }
+                    timer.Stop();
+                    form.DialogResult = DialogResult.Cancel;
+                };
+                timer.Start();
+                scan.PerformClick();
+                Application.DoEvents();
+
+                Assert.Equal(new object[] { A }, Query(run, "SELECT Code FROM CZShipmentCodes WHERE InvoiceID = 1").Rows.Cast<DataRow>().Select(r => r[0]));
+                Assert.Equal(1, ShellRun.All<DataGridView>(document).Single(g => g.Visible && g.Columns[0].HeaderText == "Код маркировки").RowCount);
+            }
+        }
     }
 }

@@ -421,6 +421,7 @@ namespace Enterprise.Tests
 
                 Click(run, "Монитор контекста");
                 GlobalContextMonitorList monitor = run.Find<GlobalContextMonitorList>();
+                Assert.True(run.Find<LanbeVex.TabsContainer>().ContainerRight.Width >= 250);
                 var context = new GingerEntityContext();
                 context.AddEntityValue(7, 42);
                 run.App.GlobalContextJoin(context);

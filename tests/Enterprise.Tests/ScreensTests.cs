@@ -479,6 +479,7 @@ namespace Enterprise.Tests
                 Tool(ShellRun.All<ToolStrip>(rows).First(), "Подбор").PerformClick();
                 Application.DoEvents();
                 var picker = Shown<ReferenceItemSelectControl>(run);
+                Assert.True(run.Find<LanbeVex.TabsContainer>().ContainerBottom.Height >= 200);
                 ReferenceBookListView list = ShellRun.All<ReferenceBookListView>(picker).Single();
 
                 foreach (string goods in new[] { "Шампунь 250 мл", "Мыло туалетное" })

@@ -50,6 +50,49 @@ namespace Enterprise.Tests
         }
     
         [Fact]
+        public void AStartOnAFileWhoseNameHoldsAnEqualsSignOpensItAndAnUnreadableConnectionStringStops()
+        {
+            MethodInfo main = typeof(GingerMainForm).Assembly.GetType("WeldaRel.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
+            using (var run = new ShellRun())
+            {
+                run.Close();
+                Assert.Equal(1, (int)main.Invoke(null, new object[] { new[] { "Server=127.0.0.1,1;Databse=cfg" } }));
+                Assert.Contains(run.Boxes, b => b.Contains("Неверная строка подключения: "));
+
+                string copy = Path.Combine(run.HomePath, "demo=copy.xml");
+                File.Copy(Path.Combine(ShellRun.RootPath, "samples", "demo", "demo.xml"), copy);
+                string status = null;
+                var closer = new Timer { Interval = 200 };
+                closer.Tick += (s, e) =>
+                {
+                    GingerMainForm form = Application.OpenForms.OfType<GingerMainForm>().FirstOrDefault(f => f.Visible);
+                    if (form != null)
+                    {
+                        closer.Stop();
+                        status = ShellRun.All<StatusStrip>(form).Single().Items["toolStripStatusLabel1"].Text;
+                        form.AppManager.SilenceExit = true;
+                        form.Close();
+                    }
+                };
+                closer.Start();
+                string home = AppUtils.GetHomePath(new ConfigSourceItem { DisplayName = "demo=copy" });
+                try
+                {
+                    Assert.Equal(0, (int)main.Invoke(null, new object[] { new[] { copy } }));
+                }
+                finally
+                {
+                    closer.Dispose();
+                    if (Directory.Exists(home))
+                    {
+                        Directory.Delete(home, true);
+                    }
+                }
+                Assert.Equal(string.Format(WeldaRel.Properties.Resources.strCurrentUserAndMode, Environment.UserName, "файл проекта demo=copy"), status);
+            }
+        }
+
+        [Fact]
         public void TheHomeFolderThatTheWorkingFolderItemOpensIsTheConfigurationsFolderOfTheUser()
         {
             string home = AppUtils.GetHomePath(new ConfigSourceItem { DisplayName = "demo" });
@@ -98,6 +141,10 @@ namespace Enterprise.Tests
                 Application.DoEvents();
                 ListView log = run.Find<MessageLogViewer>().Controls.OfType<ListView>().Single();
                 Assert.Equal(2, log.VirtualListSize);
+                BitButtonTabContainer tabs = run.Find<TabsContainer>().ContainerMain;
+                Enumerable.Range(0, tabs.Count).Select(i => tabs[i]).Single(t => t.HostedControl is MessageLogViewer).RaiseCloseEvent();
+                Application.DoEvents();
+                Assert.Null(run.Find<MessageLogViewer>());
             }
         }
 

@@ -53,11 +53,26 @@ namespace LanbeVex
         private void bitButtonTabContainerRight_CountChanged(object sender, EventArgs e)
         {
             splitContainerRight.Panel2Collapsed = (((BitButtonTabContainer)sender).HostedControlsCount == 0);
+            KeepPanel2MinSize(splitContainerRight, splitContainerRight.Width, splitContainerRight.Panel2.Width);
         }
 
         private void bitButtonTabContainerBottom_CountChanged(object sender, EventArgs e)
         {           
             splitContainerBottom.Panel2Collapsed = (((BitButtonTabContainer)sender).HostedControlsCount == 0);
+            KeepPanel2MinSize(splitContainerBottom, splitContainerBottom.Height, splitContainerBottom.Panel2.Height);
+        }
+
+        /// <summary>
+        /// Under Mono an area shown again after its splitter was laid out without it keeps almost no
+        /// size: it gets its minimum size, while a size the user dragged stays.
+        /// </summary>
+        private static void KeepPanel2MinSize(SplitContainer split, int length, int panel2Length)
+        {
+            int distance = length - split.Panel2MinSize - split.SplitterWidth;
+            if (!split.Panel2Collapsed && panel2Length < split.Panel2MinSize && distance >= split.Panel1MinSize)
+            {
+                split.SplitterDistance = distance;
+            }
         }
 
         public BitButtonTabContainer ContainerLeft

@@ -19,7 +19,7 @@ namespace WeldaRel
 
         public void Release()
         {
-            listView1.Items.Clear();
+            listView1.VirtualListSize = 0;
         }
 
         /// <summary>

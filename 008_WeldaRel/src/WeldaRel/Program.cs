@@ -38,10 +38,19 @@ namespace WeldaRel
                 return Fail("Укажите файл конфигурации: WeldaRel.exe <файл | строка подключения> [--dev]");
             }
 
-            bool database = adress.Contains("=");
+            bool database = adress.Contains("=") && !File.Exists(adress);
+            string catalog = null;
+            try
+            {
+                catalog = database ? new SqlConnectionStringBuilder(adress).InitialCatalog : null;
+            }
+            catch (ArgumentException ex)
+            {
+                return Fail("Неверная строка подключения: " + ex.Message);
+            }
             ConfigSourceItem source = new ConfigSourceItem
             {
-                DisplayName = database ? new SqlConnectionStringBuilder(adress).InitialCatalog : Path.GetFileNameWithoutExtension(adress),
+                DisplayName = database ? catalog : Path.GetFileNameWithoutExtension(adress),
                 SourceType = database ? ConfigSourceType.database : Path.GetExtension(adress).Equals(".xml", StringComparison.OrdinalIgnoreCase) ? ConfigSourceType.file : ConfigSourceType.ext_file,
                 Adress = adress
             };
