@@ -52,7 +52,7 @@ namespace Enterprise.Tests
         /// </summary>
         public void Start(string configFile, bool developeMode = false)
         {
-            bool database = configFile.Contains("=");
+            bool database = configFile.Contains("=") && !File.Exists(configFile);
             var source = new ConfigSourceItem { DisplayName = database ? new System.Data.SqlClient.SqlConnectionStringBuilder(configFile).InitialCatalog : Path.GetFileNameWithoutExtension(configFile), SourceType = database ? ConfigSourceType.database : Path.GetExtension(configFile) == ".xml" ? ConfigSourceType.file : ConfigSourceType.ext_file, Adress = configFile, HomePath = HomePath };
             App = new GingerAppManager(Path.Combine(RootPath, "bin"), HomePath, "tester", developeMode);
             if (!App.LoadConfiguration(source, out string error))
