@@ -86,6 +86,9 @@ namespace chznak
         private DateTime GetDate()
         {
             // If the date text cannot be parsed, the current time is shown instead of failing.
+            if (long.TryParse(receiptDate, out long unixSeconds))
+                return DateTimeOffset.FromUnixTimeSeconds(unixSeconds).LocalDateTime;
+
             if (DateTime.TryParse(receiptDate, out DateTime dt))
                 return dt;
 
