@@ -972,8 +972,8 @@ namespace chznak
             string data = sb.ToString();
             string result, error;
 
-            // The product group is fixed at "perfumery" here, whatever ProductGroup is set to.
-            if (CPostQueryExecute(TokenTA, TrueAPIStend, "/cises/short/list", "pg=perfumery", data, out result, out error))
+            // The configured ProductGroup is sent as "pg".
+            if (CPostQueryExecute(TokenTA, TrueAPIStend, "/cises/short/list", "pg=" + ProductGroup.ToString(), data, out result, out error))
             {
                 RequestData[] lst = GetRequestJsonObjects(result, "result", "errorMessage");
                 List<CZCisInfo> lres = new List<CZCisInfo>();
@@ -1043,7 +1043,7 @@ namespace chznak
             string data = sb.ToString();
             string result, error;
 
-            if(CPostQueryExecute(TokenTA, TrueAPIStend, "/cises/info", "pg=perfumery", data, out result, out error))
+            if(CPostQueryExecute(TokenTA, TrueAPIStend, "/cises/info", "pg=" + ProductGroup.ToString(), data, out result, out error))
             {
                 RequestData[] lst = GetRequestJsonObjects(result, "cisInfo", "errorMessage");
                 List<CZCisInfoProduct> lres = new List<CZCisInfoProduct>();
@@ -1091,11 +1091,11 @@ namespace chznak
             string data = sb.ToString();
 
             StringBuilder su = new StringBuilder();
-            su.Append(CPostQueryExecute(TokenTA, TrueAPIStend, "/cises/short/list", "pg=perfumery", data));
+            su.Append(CPostQueryExecute(TokenTA, TrueAPIStend, "/cises/short/list", "pg=" + ProductGroup.ToString(), data));
             su.Append("\r\n");
             su.Append("---------------------------");
             su.Append("\r\n");
-            su.Append(CPostQueryExecute(TokenTA, TrueAPIStend, "/cises/info", "pg=perfumery", data));
+            su.Append(CPostQueryExecute(TokenTA, TrueAPIStend, "/cises/info", "pg=" + ProductGroup.ToString(), data));
 
             ShowText(su.ToString());
 
@@ -1203,7 +1203,7 @@ namespace chznak
 
             // The limit is fixed at 9999 receipts, so a period with more receipts returns only
             // part of them.
-            string flt = "dateFrom=" + st1 + "&dateTo=" + st2 + "&limit=9999&pg=perfumery";
+            string flt = "dateFrom=" + st1 + "&dateTo=" + st2 + "&limit=9999&pg=" + ProductGroup.ToString();
 
             string json, err;
             if(CZQueryExecute(TokenTA, TrueAPIStend, "/receipt/listV2", flt, out json, out err))
@@ -1393,8 +1393,8 @@ namespace chznak
             if (!CZQueryExecute(TokenTA, TrueAPIStendV4, cmd, flt, out json, out err))
             {
                 AppManager.SendMessage(err, GetDisplayName(), MessageLevel.Error);
-                // On failure the error text is returned in place of JSON, so GetDocumentContent's
-                // parse of it can throw.
+                // On failure the error text is returned in place of JSON; GetDocumentContent then
+                // returns an empty string.
                 return err;
             }
 
@@ -1627,7 +1627,12 @@ namespace chznak
                 dlg.DefaultExt = defext;
                 if(dlg.ShowDialog() == DialogResult.OK)
                 {
-                    File.WriteAllText(dlg.FileName, GetDocumentContent(doc.number), encoding);
+                    string content = GetDocumentContent(doc.number);
+                    if (string.IsNullOrEmpty(content))
+                    {
+                        return;
+                    }
+                    File.WriteAllText(dlg.FileName, content, encoding);
                     GingerCore.ShellUtils.OpenFile(Path.GetDirectoryName(dlg.FileName));
                 }
             }
@@ -1635,26 +1640,32 @@ namespace chznak
 
         public string GetDocumentContent(string docNum)
         {
-            if (UseMT)
+            try
             {
-                // The body is parsed as a JSON object. An empty result yields an empty string,
-                // which makes both loaders return null.
-                JObject jo = JObject.Parse(GetDocumentBodyMT(docNum));
-
-                if (jo.ContainsKey("content"))
+                if (UseMT)
                 {
-                    return jo["content"].ToString();
-                }
+                    // The body is parsed as a JSON object. A failed request or an empty result yields
+                    // an empty string, which makes both loaders return null.
+                    JObject jo = JObject.Parse(GetDocumentBodyMT(docNum));
 
+                    if (jo.ContainsKey("content"))
+                    {
+                        return jo["content"].ToString();
+                    }
+
+                }
+                else
+                {
+                    JObject jo = JObject.Parse(GetDocumentBodyTA(docNum));
+
+                    if (jo.ContainsKey("content"))
+                    {
+                        return jo["content"].ToString();
+                    }
+                }
             }
-            else
+            catch (JsonReaderException)
             {
-                JObject jo = JObject.Parse(GetDocumentBodyTA(docNum));
-
-                if (jo.ContainsKey("content"))
-                {
-                    return jo["content"].ToString();
-                }
             }
 
             return string.Empty;
@@ -1903,17 +1914,17 @@ namespace chznak
             if (p1 == null) return -1;
             if (p2 == null) return 1;
 
-            if(string.IsNullOrEmpty(p1.producerName) && string.IsNullOrEmpty(p2.producerName))
+            if(string.IsNullOrEmpty(p1.productName) && string.IsNullOrEmpty(p2.productName))
             {
                 return 0;
             }  
 
-            if (string.IsNullOrEmpty(p1.producerName))
+            if (string.IsNullOrEmpty(p1.productName))
             {
                  return -1;
             }
 
-            if (string.IsNullOrEmpty(p2.producerName)) return 1;
+            if (string.IsNullOrEmpty(p2.productName)) return 1;
 
 
             return p1.productName.CompareTo(p2.productName);
@@ -1947,7 +1958,7 @@ namespace chznak
                         }
 
                         sb.Append("cis=");
-                        sb.Append(ciss[i]);
+                        sb.Append(NormUrl(ciss[i]));
                     }
 
                     realCount++;
@@ -1987,8 +1998,8 @@ namespace chznak
                 startIndex += parsetCount;
             }
 
-            // The comparer checks producerName for emptiness but orders by productName. Null items
-            // and items with an empty producerName sort first.
+            // The comparer orders by productName. Null items and items with an empty productName
+            // sort first.
             lst.Sort(sort_cz_product_name);
 
             // Codes that are absent from every response are dropped silently. Only this count

@@ -552,6 +552,8 @@ namespace Enterprise.Tests
                 AnswerCode("123");
                 Menu(run, "Честный знак", "Информация о товаре");
                 Assert.Contains(messages, m => m.Contains("(404) Not Found"));
+                service.ViewDocumentBody(new CZDoc { number = "no-such-doc", type = "UNIVERSAL_TRANSFER_DOCUMENT" });
+                Assert.Contains("Document not loaded", messages);
 
                 string token = service.Token;
                 Service(run, "http://127.0.0.1:1");
