@@ -623,6 +623,10 @@ namespace chznak
             // Reads the stored XML content again instead of using the parsed Shipment, so the
             // saved file matches what the database holds.
             string content = AppManager.ExecuteScalar(GetShipmentContentCommandID, ValuesController.GetContext()).ValueToString();
+            if (string.IsNullOrWhiteSpace(content))
+            {
+                return;
+            }
             XmlDocument doc = new();
             doc.LoadXml(content);
             if (AppManager.SelectFileNameToSave("XML|*.xml", out string filename, ".xml")) {
