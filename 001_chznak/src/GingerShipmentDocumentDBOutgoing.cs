@@ -88,7 +88,7 @@ namespace chznak
     protected override void LoadDataAfter()
     {
       base.LoadDataAfter();
-      Shipment = CreateDocument();
+      Shipment = CreateDocument() ?? Shipment;
       LoadAcceptedList();
     }
     /// <summary>
@@ -179,8 +179,14 @@ namespace chznak
         decimal fullsum = ValueUtils.ValueAsDecimal(row[FieldNamePrice], 0) * result.DeclaredQuantaty;
         result.SumWithNDS = fullsum;
         result.SumNotNDS = result.SumWithNDS - result.SumWithNDS / (100 + result.NDS) * result.NDS;
-        // A zero quantity with a VAT-inclusive price divides by zero here and throws.
-        result.PriceNotNDS = result.SumNotNDS / result.DeclaredQuantaty;
+        // With a zero quantity the net unit price is derived from the unit price itself.
+        if (result.DeclaredQuantaty != 0)
+          result.PriceNotNDS = result.SumNotNDS / result.DeclaredQuantaty;
+        else
+        {
+          decimal price = ValueUtils.ValueAsDecimal(row[FieldNamePrice], 0);
+          result.PriceNotNDS = price - price / (100 + result.NDS) * result.NDS;
+        }
       }
       else
       {
@@ -200,9 +206,8 @@ namespace chznak
       }
       if (!String.IsNullOrWhiteSpace(FieldNameCountryName))
       {
-        // The country name is written into GTD, so with both fields configured it replaces the GTD
-        // value read above.
-        result.GTD = ValueUtils.ValueToString(row[FieldNameCountryName]);
+        // The country name is written into CountryName.
+        result.CountryName = ValueUtils.ValueToString(row[FieldNameCountryName]);
       }
       return result;
     }
