@@ -77,7 +77,7 @@ namespace chznak
     public void ExecuteInput()
     {
       string d;
-      if (CZService.ScanCode(out d, "Отсканируйте код. Escape - отмена"))
+      while (CZService.ScanCode(out d, "Отсканируйте код. Escape - отмена"))
       {
         if (ValidateInput()) 
         {
@@ -89,13 +89,8 @@ namespace chznak
           {
             InsureKey(resultKey);
           }
-          // The method calls itself after every scan, accepted or not, so scanning continues until
-          // ScanCode returns false, for example on Escape. Each scan deepens the call stack.
-          this.ExecuteInput();
-        }
-        else
-        {
-          this.ExecuteInput();
+          // The loop repeats after every scan, accepted or not, so scanning continues until
+          // ScanCode returns false, for example on Escape.
         }
       }
     }
