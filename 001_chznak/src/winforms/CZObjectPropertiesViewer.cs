@@ -46,6 +46,8 @@ namespace chznak.winforms
             }
             // Only public instance properties are listed. Each row's Tag keeps the raw value, so
             // copying gives the raw value and not the formatted text.
+            try
+            {
             PropertyInfo[] properties = _exploredObject.GetType().GetProperties();
             for (int i = 0; i < properties.Length; i++)
             {
@@ -107,7 +109,11 @@ namespace chznak.winforms
             }
             // Columns are sized only after all rows exist, so they fit the longest name and value.
             listView1.AutoResizeColumns(ColumnHeaderAutoResizeStyle.ColumnContent);
-            listView1.EndUpdate();
+            }
+            finally
+            {
+                listView1.EndUpdate();
+            }
         }
 
         /// <summary>
@@ -118,6 +124,8 @@ namespace chznak.winforms
         {
             listView1.BeginUpdate();
             listView1.Items.Clear();
+            try
+            {
             foreach (CZObject element in values)
             {
                 _exploredObject = element;
@@ -153,6 +161,7 @@ namespace chznak.winforms
                                 }
                                 item.Tag = values1[j];
                                 listView1.Items.Add(item);
+                                item.Group = group;
                             }
                         }
                     }
@@ -184,7 +193,11 @@ namespace chznak.winforms
             }
             }
             listView1.AutoResizeColumns(ColumnHeaderAutoResizeStyle.ColumnContent);
-            listView1.EndUpdate();
+            }
+            finally
+            {
+                listView1.EndUpdate();
+            }
         }
 
         private void toolStripButton1_Click(object sender, EventArgs e)
@@ -206,7 +219,7 @@ namespace chznak.winforms
         {
             if (listView1.SelectedItems.Count == 0)
                 return;
-            if (listView1.SelectedItems[0].Tag == null)
+            if (listView1.SelectedItems[0].Tag == null || listView1.SelectedItems[0].Tag.ToString().Length == 0)
                 return;
             System.Windows.Forms.Clipboard.SetText(listView1.SelectedItems[0].Tag.ToString());
             System.Windows.Forms.MessageBox.Show("Значение " + listView1.SelectedItems[0].Text + " скопировано");
