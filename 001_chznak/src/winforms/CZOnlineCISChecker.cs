@@ -242,12 +242,16 @@ namespace chznak.winforms
 
         private void toolStripButton2_Click(object sender, EventArgs e)
         {
+            if (_service == null)
+                return;
             _service.CheckCisInfo(_lst.ToArray());
             gingerDataGridView1.Invalidate();
         }
 
         private void сверитьСЧЗToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            if (_service == null || gingerDataGridView1.CurrentCell == null)
+                return;
             int index = gingerDataGridView1.CurrentCell.RowIndex;
             String cis = _lst[index].CIS;
 
@@ -262,6 +266,8 @@ namespace chznak.winforms
 
         private void проверитьТДToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            if (_service == null || gingerDataGridView1.CurrentCell == null)
+                return;
             int index = gingerDataGridView1.CurrentCell.RowIndex;
             String cis = _lst[index].CIS;
             CZCisInfo[] t = _service.GetCisInfos(new String[] { cis });
@@ -272,6 +278,8 @@ namespace chznak.winforms
 
         private void подробнееToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            if (_service == null || gingerDataGridView1.CurrentCell == null)
+                return;
             int index = gingerDataGridView1.CurrentCell.RowIndex;
             String cis = _lst[index].CIS;
             _service.ViewCISInfo(cis);
@@ -279,7 +287,7 @@ namespace chznak.winforms
 
         private void gingerDataGridView1_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.RowIndex < 0 || e.RowIndex >= _lst.Count)
+            if (e.RowIndex < 0 || e.RowIndex >= _lst.Count || _service == null)
                 return;
             ViewCheckItem(_lst[e.RowIndex]);
         }
@@ -310,6 +318,8 @@ namespace chznak.winforms
 
         private void информацияОТДToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            if (_service == null || gingerDataGridView1.CurrentCell == null)
+                return;
             int index = gingerDataGridView1.CurrentCell.RowIndex;
             if (_lst[index].Info != null)
                 _service.ViewCZObject(_lst[index].Info);
@@ -317,6 +327,8 @@ namespace chznak.winforms
 
         private void toolStripButton3_Click(object sender, EventArgs e)
         {
+            if (_service == null)
+                return;
             List<String> lst = new List<string>(_lst.Count);
             foreach (CZCisCheckItem item in _lst)
                 lst.Add(item.CIS);
