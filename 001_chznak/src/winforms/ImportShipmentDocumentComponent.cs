@@ -304,11 +304,14 @@ namespace chznak.winforms
 
         private void LoadShipDocGoodsXML(string content)
         {
+            if (string.IsNullOrEmpty(content))
+                return;
             XmlDocument doc = new XmlDocument { XmlResolver = null };
             _content = content;
             doc.LoadXml(_content);
             // This path sets neither shipment_id nor the date, unlike LoadShipDoc.
             _shipDoc = CZDocLoader.LoadTransferXMLDocument(doc);
+            _dateExists = false;
             SetShipDoc();
         }
 
@@ -359,11 +362,12 @@ namespace chznak.winforms
                         return CheckShipDoc();
                     }
                 }
+                return false;
             }
             // The recipient is demanded only when a detection command is configured, and the user
-            // is prompted only while _ourID is 0.
+            // is prompted only while no positive _ourID is resolved.
             if(AppManager.ConfigManager.Commands.Exists(DetectOurIDCommand))
-            if (_ourID == 0)
+            if (_ourID <= 0)
             {
                     MessageBox.Show("Получатель не определен!");
                     CompaundItem item;
@@ -632,6 +636,8 @@ namespace chznak.winforms
 
         public void LoadContent(string content)
         {
+            if (string.IsNullOrEmpty(content))
+                return;
             _content = content;
             LoadShipDoc();
         }
