@@ -153,6 +153,11 @@ namespace chznak.winforms
         }
         private void BtnFromCZ_Click(object sender, EventArgs e)
         {
+            if (_serviceCZ == null)
+            {
+                AppManager.SendMessage("Сервис Честного Знака не настроен", GetDisplayName(), GingerCore.MessageLevel.Warning);
+                return;
+            }
             List<CZDoc> input = new List<CZDoc>();
             _serviceCZ.GetInputDocuments(input);
             object selected;
@@ -272,6 +277,9 @@ namespace chznak.winforms
         public override void SetDocument(GingerCore.IGingerDocument value)
         {
             base.SetDocument(value);
+            _shipDoc = null;
+            _shipmentSource = null;
+            _serviceCZ = null;
             if (value == null)
             {
                 return;
