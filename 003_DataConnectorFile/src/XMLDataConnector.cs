@@ -343,7 +343,7 @@ namespace DataConnectorFile
         {
             try
             {
-                controller.Table.WriteXml(GetTableFileName(controller.Table));
+                controller.Table.WriteXml(GetTableFileName(controller.Table), XmlWriteMode.WriteSchema);
                 controller.Table.AcceptChanges();
             }
             catch(Exception ex)
@@ -370,7 +370,7 @@ namespace DataConnectorFile
             
             try
             {
-                table.WriteXml(fileName);
+                table.WriteXml(fileName, XmlWriteMode.WriteSchema);
                 table.AcceptChanges();
             }
             catch(Exception ex)

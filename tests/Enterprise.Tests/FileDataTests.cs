@@ -93,6 +93,7 @@ namespace Enterprise.Tests
 
                 controller = (IDataTableController)run.App.GetDataController(3, null, null, true);
                 Assert.Equal("Позвонить поставщику", controller.Table.Rows[0]["Text"]);
+                Assert.Single(run.App.GetDataConnector(2).SelectTable(controller.CommandsSet.SelectCommand, new GingerContext()).Rows);
                 Assert.True(controller.Add(Context("ID", 2, "Text", "Сверить остатки")));
                 var saved = new DataSet();
                 saved.ReadXml(Path.Combine(run.HomePath, "Data", "Notes.xml"));
