@@ -231,6 +231,8 @@ namespace DataConnectorMSSQL
             // Any previous table is emptied and disposed first, so rows bound to the old instance
             // are dropped and the new schema starts without stale columns.
             _table = this.DataConnector.SelectTableEmpty(this.SelectCommandConfig);
+            if (_table == null)
+                return;
             // A single-column key is required because every lookup uses Rows.Find with one value;
             // when the schema returns no key or a composite one, the configured PrimaryKey column
             // replaces it.
@@ -454,6 +456,8 @@ namespace DataConnectorMSSQL
         private void RefreshRows()
         {
             DataTable table = this.DataConnector.SelectTable(this.SelectCommandConfig, this.SelectContext);
+            if (table == null)
+                return;
             for (int i = 0; i < table.Rows.Count; i++)
             {
                 DataRow row = _table.Rows.Find(table.Rows[i][_config.PrimaryKey]);
@@ -701,7 +705,7 @@ namespace DataConnectorMSSQL
                 if (this.SelectRowCommandConfig != null)
                 {
                     DataRow row = _table.Rows.Find(context[_config.PrimaryKey]);
-                    if (this.RefreshDataRowBySelectRowCommand(row))
+                    if (row != null && this.RefreshDataRowBySelectRowCommand(row))
                         return true;
                 }
                 this.RefreshRows();
@@ -725,7 +729,7 @@ namespace DataConnectorMSSQL
                     row.Delete();
                     // AcceptChanges removes the deleted row at once, so nothing is later posted
                     // for it by SaveData.
-                    this.Table.AcceptChanges();
+                    row.AcceptChanges();
                 }
                 return true;
             }
@@ -832,8 +836,8 @@ namespace DataConnectorMSSQL
                 for (int i = 0; i < rowsOk.Count; i++)
                 {
                     rowsOk[i].Delete();
+                    rowsOk[i].AcceptChanges();
                 }
-                Table.AcceptChanges();
             }
         }
         /// <summary>
@@ -1088,13 +1092,13 @@ namespace DataConnectorMSSQL
             DataUtils.RetrieveDataFieldSet(this.DataFields, _table, _config.ConfigFieldSet, true);
             DataUtils.MapDataFieldSetToTable(this._table, this.DataFields);
 
-            this.LinkInplaceEditors();
-
             _addValuesController = new ValueControllerSet(_appManager);
             this.CheckInsertCommand();
 
             _updateValuesController = new ValueControllerSet(_appManager);
             this.CheckUpdateCommand();
+
+            this.LinkInplaceEditors();
 
             this.CheckDeleteCommand();
 
