@@ -295,6 +295,7 @@ namespace DataConnectorMSSQL
                     builder.GetDeleteCommand();
                     adapter.Update(table);
                     //refil with actual values
+                    table.Rows.Clear();
                     adapter.Fill(table);
                     builder.Dispose();
                     adapter.Dispose();
