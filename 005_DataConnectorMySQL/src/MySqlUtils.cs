@@ -593,12 +593,12 @@ namespace DataConnectorMySQL
                     }
                     sql.Append(key);
                     sql.Append(" = ");
-                    // Numeric values are written bare, in whatever form their ToString gives.
+                    // Numeric values are written bare, in invariant form with a point as separator.
                     // Every other type is turned into a quoted string.
                     if (ReflectionUtils.IsNumericDataType(whereContext[key].GetType()))
                     {
                         // add non-quoted value
-                        sql.Append(whereContext[key]);
+                        sql.Append(Convert.ToString(whereContext[key], System.Globalization.CultureInfo.InvariantCulture));
                     }
                     else
                     {
@@ -715,7 +715,7 @@ namespace DataConnectorMySQL
         /// <summary>
         /// Returns comma-separated definitions for columns whose names are absent from
         /// existColumns, compared case-insensitively. Returns an empty string when nothing is
-        /// missing. CheckTable prefixes the result with ALTER TABLE ... ADD.
+        /// missing. CheckTable wraps the result in ALTER TABLE ... ADD (...).
         /// </summary>
         public static string GenerateMissingColumnsSQL(DataTable table, NativeInfoColumn[] existColumns)
         {
@@ -806,7 +806,7 @@ namespace DataConnectorMySQL
             string sql = GenerateMissingColumnsSQL(table, columns);
             if (!string.IsNullOrEmpty(sql))
             {
-                generateScript = "ALTER TABLE " + info.TableName + " ADD " + sql + ";";
+                generateScript = "ALTER TABLE " + info.TableName + " ADD (" + sql + ");";
                 return;
             }
 
