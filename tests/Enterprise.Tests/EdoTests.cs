@@ -303,6 +303,10 @@ namespace Enterprise.Tests
                 Assert.Equal(new[] { 5066.39m, 6181m }, new[] { Number(total, "СтТовБезНДСВсего"), Number(total, "СтТовУчНалВсего") });
                 Assert.Equal("1114.61", total.Element("СумНалВсего").Element("СумНал").Value);
 
+                // A line without quantity: the unit price is the gross price less the tax.
+                table = Upd(run, Invoice(run, 1, new object[] { 1L, 0m, 122m, null }), upd => upd.ProductPriceIncludeNDS = true).Descendants("ТаблСчФакт").Single();
+                Assert.Equal(100m, Number(table.Element("СведТов"), "ЦенаТов"));
+
                 // A seller without VAT: "без НДС" on every line, the totals without tax.
                 table = Upd(run, id, upd => upd.SenderNDS = false).Descendants("ТаблСчФакт").Single();
                 Assert.All(table.Elements("СведТов"), r => Assert.Equal("без НДС", (string)r.Attribute("НалСт")));

@@ -768,13 +768,12 @@ namespace edoupd820.VER503
                     // The price from the row is treated as gross, so the tax is taken out at
                     // 22/122 of the line total. For example, price 122.00 and quantity 1 give a
                     // gross of 122.00, tax 22.00 and net 100.00. The unit price is then recomputed
-                    // from net, so a quantity of 0 makes the division at the unit-price step throw
-                    // DivideByZeroException.
+                    // from net; with a quantity of 0 it is taken from the row price less tax.
                     decimal nalog = decimal.Round(tov.СтТовУчНал * 22 / 122, 2);
                     tov.СумНал = new СумНДСТип();
                     tov.СумНал.Item = decimal.Round(nalog, 2);
                     tov.СтТовБезНДС = decimal.Round(tov.СтТовУчНал - nalog, 2);
-                    tov.ЦенаТов = decimal.Round(tov.СтТовБезНДС / tov.КолТов, 2);
+                    tov.ЦенаТов = tov.КолТов == 0 ? decimal.Round(ValueUtils.ValueAsDecimal(context.GetValueOrDBNull(this.ProductPriceInContext), 0) * 100 / 122, 2) : decimal.Round(tov.СтТовБезНДС / tov.КолТов, 2);
                 }
                 else
                 {
@@ -1050,7 +1049,7 @@ namespace edoupd820.VER503
                             // column's value. A second call on the same instance would therefore
                             // look up values as column names. Bool properties are matched by their
                             // "True" or "False" text.
-                            string columnName = p.GetValue(this).ToString();
+                            string columnName = Convert.ToString(p.GetValue(this));
                             if (!string.IsNullOrWhiteSpace(columnName))
                             {
                                 // Missing columns and DB null values keep the configured text
