@@ -145,7 +145,7 @@ namespace LanbeVex
                 int left = this.getLeftTextMargin();
                 // Only Left alignment keeps the image margin. Center and Right place the text from
                 // the control width, e.g. Width 100 and text 40 wide gives left 30 (Center) or 60
-                // (Right), and may overlap the image.
+                // less the right text margin (Right), and may overlap the image.
                 if (_alignMent != HorizontalAlignment.Left)
                 {
 
@@ -156,7 +156,7 @@ namespace LanbeVex
                     }
                     else
                     {
-                        left = this.Width - w;
+                        left = this.Width - getRightTextMargin() - w;
                     }
                 }
                 drawText(e.Graphics, _caption, left, this.Width);
