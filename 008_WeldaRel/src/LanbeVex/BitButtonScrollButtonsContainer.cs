@@ -88,7 +88,7 @@ namespace LanbeVex
 					_lenta.Left=0;
 					return;
 				}
-				_lenta.Left+=StepWidth;
+				_lenta.Left=Math.Min(0,_lenta.Left+StepWidth);
 			}
 			else
 			{
@@ -104,7 +104,7 @@ namespace LanbeVex
 						_lenta.Top=0;
 						return;
 					}
-					_lenta.Top+=StepWidth;
+					_lenta.Top=Math.Min(0,_lenta.Top+StepWidth);
 				}
 			}
 		}
@@ -161,9 +161,9 @@ namespace LanbeVex
 				}
 				else
 				{
-					if ((button.Right+left)>(_lenta.Width+_lenta.Left))
+					if ((button.Right+left)>(HostSize.Width-_lenta.Left))
 					{
-						_lenta.Left=(_lenta.Width-button.Right+left);
+						_lenta.Left=(HostSize.Width-button.Right-left);
 						return;
 					}
 				}
