@@ -101,7 +101,12 @@ namespace LanbeVex
 			{
 				hostPanel.Controls.Clear();
 			}
-			if (c==null)return;
+			if (c==null)
+			{
+				bitButtonArrow1.Orientation=BitButtonArrowOrientation.none;
+				bitButtonArrow2.Orientation=BitButtonArrowOrientation.none;
+				return;
+			}
 			hostPanel.Controls.Add(c);
 			c.LocationChanged+=new EventHandler(c_LocationChanged);
 			resetHostedControl();
@@ -289,7 +294,8 @@ namespace LanbeVex
 		/// <summary>
 		/// _currentMove is the direction the content moves. While the mouse is held, each stop
 		/// position reached is pushed one step further, so scrolling continues until an end. Once
-		/// the mouse is released, the control snaps to the current stop.
+		/// the mouse is released, the control snaps to the current stop, moving right or down no
+		/// further than the panel margin.
 		/// </summary>
 		private void timer1_Tick(object sender, System.EventArgs e)
 		{
@@ -328,7 +334,7 @@ namespace LanbeVex
 				{
 					if (_mouseIsDown==false)
 					{
-						target.Left=_stopPosition;
+						target.Left=Math.Min(_stopPosition,hostPanel.Margin.Left);
 						stopScrolling();
 						return;
 					}
@@ -380,7 +386,7 @@ namespace LanbeVex
 				{
 					if (_mouseIsDown==false)
 					{
-						target.Top=_stopPosition;
+						target.Top=Math.Min(_stopPosition,hostPanel.Margin.Top);
 						stopScrolling();
 						return;
 					}
