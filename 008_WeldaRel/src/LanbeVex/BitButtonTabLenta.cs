@@ -397,6 +397,7 @@ namespace LanbeVex
             // Clear goes in reverse so indices stay valid while removing. It bypasses Remove, so
             // no tab is reselected, and each removal still raises TabRemoved.
             _orderList.Clear();
+            _selectedTab = null;
             for (int i = Controls.Count - 1; i >= 0; i--)
             {
                 Control con = Controls[i];
