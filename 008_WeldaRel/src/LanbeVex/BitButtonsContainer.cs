@@ -46,7 +46,7 @@ namespace LanbeVex
 			get{return bitButtonLenta1.ColorSet;}
 			set
 			{
-				bitButtonLenta1.ColorSet=value;
+				setColorSet(value);
 			}
 		}
 		public System.Windows.Forms.Orientation Orientation
