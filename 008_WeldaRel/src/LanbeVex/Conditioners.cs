@@ -372,8 +372,8 @@ namespace LanbeVex
             DateTime dt1 = DMConverter.ConvertToDateTime(value);
             DateTime dt2 = DMConverter.ConvertToDateTime(comparedValue);            
 
-            // True only when the cell date is strictly earlier than the compared date.
-            if (DateTime.Compare(dt1, dt2) < 0)
+            // True only when the cell date is strictly later than the compared date.
+            if (DateTime.Compare(dt1, dt2) > 0)
             {
                 return true;
             }
@@ -409,9 +409,9 @@ namespace LanbeVex
             DateTime dt1 = DMConverter.ConvertToDateTime(value);                                    
             DateTime dt2 = DMConverter.ConvertToDateTime(comparedValue);
 
-            // True when the cell date is equal to or later than the compared date, so equal dates
-            // match.
-            if (DateTime.Compare(dt1, dt2) < 0)
+            // True only when the cell date is strictly earlier than the compared date, so equal
+            // dates do not match.
+            if (DateTime.Compare(dt1, dt2) >= 0)
             {
                 return false;
             }
