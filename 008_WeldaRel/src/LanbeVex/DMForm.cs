@@ -302,7 +302,8 @@ namespace LanbeVex
             if (AdvancedView)
             {
                 btnTitle.Selected = true;
-                this.BackColor = btnTitle.ColorSet.SelectedColorDark;
+                if (btnTitle.ColorSet != null)
+                    this.BackColor = btnTitle.ColorSet.SelectedColorDark;
                 Invalidate();
             }
         }
@@ -313,7 +314,8 @@ namespace LanbeVex
             if (AdvancedView)
             {
                 btnTitle.Selected = false;
-                this.BackColor = btnTitle.ColorSet.UnselectedColorDark;
+                if (btnTitle.ColorSet != null)
+                    this.BackColor = btnTitle.ColorSet.UnselectedColorDark;
                 Invalidate();
             }
         }
@@ -388,7 +390,7 @@ namespace LanbeVex
             {
                 // LParam carries the cursor position in screen coordinates, x in the low word and
                 // y in the high word.
-                Point p = new Point((int)m.LParam & 0xFFFF, (int)m.LParam >> 16);
+                Point p = new Point((short)(m.LParam.ToInt64() & 0xFFFF), (short)((m.LParam.ToInt64() >> 16) & 0xFFFF));
                 p = this.PointToClient(p);
                 // The corner is tested first so that the 16 px grip wins over the right and bottom
                 // edges. Other corners fall through to a single edge.
@@ -641,6 +643,7 @@ namespace LanbeVex
                 _dockingForm.DockForm(this, _docRectForm.DockDirection);
                 _docRectForm.Close();
                 _docRectForm.Dispose();
+                _docRectForm = null;
             }
         }
 
@@ -692,6 +695,7 @@ namespace LanbeVex
                 _dockingForm.DockForm(this, _docRectForm.DockDirection);
                 _docRectForm.Close();
                 _docRectForm.Dispose();
+                _docRectForm = null;
             }
         }
 
