@@ -19,10 +19,10 @@ namespace LanbeVex
         /// <param name="e"></param>
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
-            // Every non-digit key character is swallowed, including minus and Backspace. Text that
+            // Every non-digit key character except Backspace is swallowed, including minus. Text that
             // is pasted or set in code does not pass through here, so TextToInteger can still meet
             // non-digits.
-            if (!Char.IsDigit(e.KeyChar))
+            if (!Char.IsDigit(e.KeyChar) && e.KeyChar != '\b')
             {
                 e.Handled = true;
                 return;
