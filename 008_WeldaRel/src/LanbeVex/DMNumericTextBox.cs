@@ -260,7 +260,7 @@ namespace LanbeVex
 
             // Shift alone is excluded so shifted top-row keys, which type symbols, are not taken
             // as digits.
-            allowedKeys = ((e.KeyCode >= Keys.D0) && (e.KeyCode <= Keys.D9) || (e.KeyCode >= Keys.NumPad0) && (e.KeyCode <= Keys.NumPad9) || (e.KeyCode == Keys.Decimal)) && e.Modifiers != Keys.Shift;
+            allowedKeys = ((e.KeyCode >= Keys.D0) && (e.KeyCode <= Keys.D9) || (e.KeyCode >= Keys.NumPad0) && (e.KeyCode <= Keys.NumPad9)) && e.Modifiers != Keys.Shift;
 
             selectAllKeys = (e.KeyCode == Keys.A) && (e.Modifiers == Keys.Control);
 
@@ -371,9 +371,8 @@ namespace LanbeVex
 
                     foreach (char c in clipboardText)
                     {
-                        // Separators are allowed here even though key input and OnTextChanged
-                        // accept digits only.
-                        if (!((char.IsDigit(c)) || (c == '.') || (c == ',')))
+                        // Only digits are allowed here, matching key input and OnTextChanged.
+                        if (!char.IsDigit(c))
                         {
                             reasonRejected = PasteRejectReasons.InvalidCharacter;
                             break;
