@@ -43,7 +43,9 @@ namespace LanbeVex
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
-            // MouseUp subscribers are not raised, because base.OnMouseUp is never called.
+            // MouseUp subscribers are raised through base.OnMouseUp.
+            base.OnMouseUp(e);
+
             if (_enabled)
             {
                 _pushState = PushButtonState.Normal;
