@@ -33,6 +33,10 @@ namespace LanbeVex
         /// </summary>
         protected override void raiseClick()
         {
+            if (!Button.Enabled)
+            {
+                return;
+            }
             RaiseButtonClick();
         }
 
