@@ -38,11 +38,25 @@ namespace LanbeVex
         {
             OpenFileDialog oDlg = new OpenFileDialog();
             oDlg.Filter = "All files|*.*";
-            if (oDlg.ShowDialog() == DialogResult.OK)
+            try
             {
-                textBox1.Text = File.ReadAllText(oDlg.FileName);
+                if (oDlg.ShowDialog() == DialogResult.OK)
+                {
+                    textBox1.Text = File.ReadAllText(oDlg.FileName);
+                }
             }
-            oDlg.Dispose();
+            catch (IOException ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+            catch (UnauthorizedAccessException ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+            finally
+            {
+                oDlg.Dispose();
+            }
         }
 
         private void saveToolStripButton_Click(object sender, EventArgs e)
