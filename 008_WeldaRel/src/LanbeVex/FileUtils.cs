@@ -67,11 +67,12 @@ namespace LanbeVex
         ///<param name="fileName">The file name with or without path</param>
         public static string ExtractExtension(string fileName)
         {
-            if (fileName.Contains("."))
+            string name = ExtractFileName(fileName);
+            if (name.Contains("."))
             {
                 // Empty pieces are dropped, so "a.tar.gz" gives "gz" and a trailing-dot "a." gives
                 // "a".
-                string[] temp = fileName.Split(new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] temp = name.Split(new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries);
                 return temp[temp.Length - 1];
             }
             else
@@ -86,13 +87,14 @@ namespace LanbeVex
         {
             if (fileName.Contains("."))
             {
-                // The name ends at the first dot, so "a.tar.gz" gives "a" and "C:\\x.y\\f.txt"
-                // gives "C:\\x".
-                string[] temp = fileName.Split(new char[] { '.' }, StringSplitOptions.RemoveEmptyEntries);
-                return temp[0];
+                // The name ends at the last dot of the file name, so "a.tar.gz" gives "a.tar" and
+                // "C:\\x.y\\f.txt" gives "f".
+                string name = ExtractFileName(fileName);
+                int p = name.LastIndexOf('.');
+                return p < 0 ? name : name.Substring(0, p);
             }
             else
-                return fileName;
+                return ExtractFileName(fileName);
         }
 
         /// <summary>
@@ -103,14 +105,15 @@ namespace LanbeVex
             int p = -1;
             for (int i = fileName.Length - 1; i >= 0; i--)
             {
+                if (fileName[i].Equals('\\'))
+                    break;
                 if (fileName[i].Equals('.'))
                 {
                     p = i;
                     break;
                 }
             }
-            // The last dot in the whole string is used, so a dot in a folder name of an
-            // extensionless file is replaced too.
+            // Only a dot after the last '\\' counts, so an extensionless file comes back unchanged.
             if (p < 0)
                 return fileName;
 
