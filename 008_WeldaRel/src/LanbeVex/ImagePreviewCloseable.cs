@@ -19,6 +19,7 @@ namespace LanbeVex
         }
 
         private bool _hovered;
+        private bool _selected;
 
         public event EventHandler Closing;
 
@@ -89,7 +90,11 @@ namespace LanbeVex
         public bool Selected
         {
             get { return bitButtonCloseable1.Selected; }
-            set { bitButtonCloseable1.Selected = value; }
+            set
+            {
+                _selected = value;
+                bitButtonCloseable1.Selected = _selected || _hovered;
+            }
         }
 
         public string Caption
@@ -138,7 +143,7 @@ namespace LanbeVex
             {
                 _hovered = value;
                 Invalidate();
-                bitButtonCloseable1.Selected = _hovered;
+                bitButtonCloseable1.Selected = _hovered || _selected;
             }
         }
 
