@@ -33,8 +33,8 @@ namespace LanbeVex
         /// <param name="layout">KeyBoard Layout name to set</param>
         public static void SetKeyboardLayout(string layout)
         {
-            // Flags 0 passes no KLF options, and the returned handle is discarded.
-            LoadKeyboardLayout(layout, 0);
+            // Flags 1 (KLF_ACTIVATE) activates the layout, and the returned handle is discarded.
+            LoadKeyboardLayout(layout, 1);
         }
     }
 }
