@@ -220,7 +220,9 @@ namespace LanbeVex
                 {
                     // Unlike SetPropertyFromExpression, a conversion failure here propagates and
                     // stops the remaining lines.
-                    props[i].SetValue(exploredClass, Convert.ChangeType(value, props[i].PropertyType), null);
+                    Type targetType = Nullable.GetUnderlyingType(props[i].PropertyType) ?? props[i].PropertyType;
+                    object converted = targetType.IsEnum ? Enum.Parse(targetType, value) : Convert.ChangeType(value, targetType);
+                    props[i].SetValue(exploredClass, converted, null);
                 }
             }
 
@@ -274,9 +276,14 @@ namespace LanbeVex
                     }
                     try
                     {
-                        // The GetMethod result is not tested, so a missing method still returns
-                        // true; only an ambiguous overload match reaches the catch.
-                        type.GetMethod(methodName);
+                        // A missing method returns false; an ambiguous overload match reaches
+                        // the catch.
+                        if (type.GetMethod(methodName) == null)
+                        {
+                            className = string.Empty;
+                            methodName = string.Empty;
+                            return false;
+                        }
                     }
                     catch (Exception e)
                     {
@@ -314,12 +321,11 @@ namespace LanbeVex
                     {
                         methodName = methodName.Substring(0, methodName.IndexOf("(")).Trim();
                     }
-                    // The loadedAssembly argument is overwritten here, so the passed assembly is
-                    // never searched.
-                    loadedAssembly = Assembly.Load(className.Substring(0, className.IndexOf(".")));
-                    // With throwOnError true a missing type throws rather than returning null, and
-                    // that exception is not caught in this overload.
-                    Type type = loadedAssembly.GetType(className, true, true);
+                    // The assembly named after the namespace is loaded only when none is passed.
+                    if (loadedAssembly == null)
+                        loadedAssembly = Assembly.Load(className.Substring(0, className.IndexOf(".")));
+                    // With throwOnError false a missing type returns null.
+                    Type type = loadedAssembly.GetType(className, false, true);
                     if (type == null)
                     {
                         className = string.Empty;
@@ -328,7 +334,12 @@ namespace LanbeVex
                     }
                     try
                     {
-                        type.GetMethod(methodName);
+                        if (type.GetMethod(methodName) == null)
+                        {
+                            className = string.Empty;
+                            methodName = string.Empty;
+                            return false;
+                        }
                     }
                     catch (Exception)
                     {
