@@ -9,7 +9,7 @@ namespace LanbeVex
     public struct SHFILEINFO
     {
         public IntPtr hIcon;                      //	: icon
-        public IntPtr iIcon;                      //	: icon index
+        public int iIcon;                         //	: icon index
         public uint dwAttributes;               //	: SFGAO_ flags
         /// <summary>
         /// Fixed buffer of 260 characters, the Windows maximum path length.
