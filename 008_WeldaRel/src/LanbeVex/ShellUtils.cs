@@ -125,13 +125,15 @@ namespace LanbeVex
         /// <returns>True if File Versions are Newer</returns>
         public static bool CompareFileVersions(FileVersionInfo checked1, FileVersionInfo checked2)
         {
-            // Major, minor and private parts are each checked independently, and equal versions
+            // Parts are compared in order from major to private, and equal versions
             // return true.
-            if (checked1.FileMajorPart > checked2.FileMajorPart) return false;
+            if (checked1.FileMajorPart != checked2.FileMajorPart) return checked1.FileMajorPart < checked2.FileMajorPart;
 
-            if (checked1.FileMinorPart > checked2.FileMinorPart) return false;
+            if (checked1.FileMinorPart != checked2.FileMinorPart) return checked1.FileMinorPart < checked2.FileMinorPart;
 
-            if (checked1.FilePrivatePart > checked2.FilePrivatePart) return false;
+            if (checked1.FileBuildPart != checked2.FileBuildPart) return checked1.FileBuildPart < checked2.FileBuildPart;
+
+            if (checked1.FilePrivatePart != checked2.FilePrivatePart) return checked1.FilePrivatePart < checked2.FilePrivatePart;
 
             return true;
         }
@@ -163,10 +165,10 @@ namespace LanbeVex
                 if (string.IsNullOrEmpty(info.FileVersion) == false)
                 {
 
-                    if (DMConverter.ConvertToInt(version[0]) > info.FileMajorPart) return true;
-                    if (DMConverter.ConvertToInt(version[1]) > info.FileMinorPart) return true;
-                    if (DMConverter.ConvertToInt(version[2]) > info.FileBuildPart) return true;
-                    if (DMConverter.ConvertToInt(version[3]) > info.FilePrivatePart) return true;
+                    if (DMConverter.ConvertToInt(version[0]) != info.FileMajorPart) return DMConverter.ConvertToInt(version[0]) > info.FileMajorPart;
+                    if (DMConverter.ConvertToInt(version[1]) != info.FileMinorPart) return DMConverter.ConvertToInt(version[1]) > info.FileMinorPart;
+                    if (DMConverter.ConvertToInt(version[2]) != info.FileBuildPart) return DMConverter.ConvertToInt(version[2]) > info.FileBuildPart;
+                    if (DMConverter.ConvertToInt(version[3]) != info.FilePrivatePart) return DMConverter.ConvertToInt(version[3]) > info.FilePrivatePart;
                     
                 }                
             }
