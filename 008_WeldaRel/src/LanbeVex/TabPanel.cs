@@ -14,17 +14,17 @@ namespace LanbeVex
             {
                 if (TabRenderer.IsSupported)
                 {
-                    TabRenderer.DrawTabPage(e.Graphics, e.ClipRectangle);
+                    TabRenderer.DrawTabPage(e.Graphics, ClientRectangle);
                     using (Pen p = new Pen(SystemColors.Window))
                     {
                         // A line in the Window colour is drawn along the top edge at y 0.
-                        e.Graphics.DrawLine(p, new Point(0, 0), new Point(e.ClipRectangle.Width, 0));
+                        e.Graphics.DrawLine(p, new Point(0, 0), new Point(ClientRectangle.Width, 0));
                     }
                 }
             }
             else
             {
-                GraphicUtils.RenderRectangle(e.Graphics, e.ClipRectangle, SystemColors.ButtonHighlight); 
+                GraphicUtils.RenderRectangle(e.Graphics, ClientRectangle, SystemColors.ButtonHighlight); 
             }
         }
 
