@@ -383,7 +383,8 @@ namespace LanbeVex
                     df.Location = this.PointToScreen(this.Location);
                     Control existsControl = HostedControl;                    
                     HostedControl = null;
-                    existsControl.Dock = DockStyle.Fill;
+                    if (existsControl != null)
+                        existsControl.Dock = DockStyle.Fill;
                     df.Controls.Add(existsControl);
                     RaiseCloseEvent();
                     df.Show();
