@@ -143,12 +143,12 @@ namespace WeldaRel
 
             if (field.FalseImage != 0)
             {
-                _rowImageDict.Add(field.FalseImage, VisualComponentManagerWinForms.GetImage(field.FalseImage, AppManager.ConfigManager));
+                _rowImageDict[field.FalseImage] = VisualComponentManagerWinForms.GetImage(field.FalseImage, AppManager.ConfigManager);
             }
 
             if (field.TrueImage != 0)
             {
-                _rowImageDict.Add(field.TrueImage, VisualComponentManagerWinForms.GetImage(field.TrueImage, AppManager.ConfigManager));
+                _rowImageDict[field.TrueImage] = VisualComponentManagerWinForms.GetImage(field.TrueImage, AppManager.ConfigManager);
             }
 
             Grid.ColumnImageRowVisible = true;
@@ -170,7 +170,7 @@ namespace WeldaRel
             {
                 // Entries are keyed by the resource ID, not by the dictionary key, to match the
                 // ids returned by GetConfigImageResourceID.
-                _rowImageDict.Add(field_dic[k].ID, VisualComponentManagerWinForms.GetImage(field_dic[k] as ConfigImageResource));
+                _rowImageDict[field_dic[k].ID] = VisualComponentManagerWinForms.GetImage(field_dic[k] as ConfigImageResource);
             }
 
             Grid.ColumnImageRowVisible = true;
