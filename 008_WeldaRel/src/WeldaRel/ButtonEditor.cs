@@ -292,11 +292,27 @@ namespace WeldaRel
             }
         }
 
-        public string ToolTipAdd { get; set; }
+        private string _toolTipAdd;
+        private string _toolTipSelect;
+        private string _toolTipDismiss;
 
-        public string ToolTipSelect { get; set; }
+        public string ToolTipAdd
+        {
+            get { return _toolTipAdd; }
+            set { _toolTipAdd = value; ResetToolTips(); }
+        }
 
-        public string ToolTipDismiss { get; set; }
+        public string ToolTipSelect
+        {
+            get { return _toolTipSelect; }
+            set { _toolTipSelect = value; ResetToolTips(); }
+        }
+
+        public string ToolTipDismiss
+        {
+            get { return _toolTipDismiss; }
+            set { _toolTipDismiss = value; ResetToolTips(); }
+        }
         #endregion
 
 
@@ -442,7 +458,7 @@ namespace WeldaRel
         {
             if (keyArg.KeyCode == Keys.F4)
             {
-                if (AllowSelect)
+                if (AllowSelect && !ReadOnly)
                 {
                     RaiseButtonClick();
                 }
