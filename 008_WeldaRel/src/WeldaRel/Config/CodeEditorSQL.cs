@@ -337,6 +337,10 @@ namespace WeldaRel.Config
 
                 return true;
             }
+            else if (Command.Syntax == CommandSyntaxType.SQL_TEXT)
+            {
+                return ExecuteCommandText();
+            }
             return false;
         }
 
