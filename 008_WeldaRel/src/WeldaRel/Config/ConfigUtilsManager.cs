@@ -161,7 +161,7 @@ namespace WeldaRel.Config
                 if (dlg.ShowDialog() == DialogResult.OK)
                 {
                     Encoding encoding = Encoding.UTF8;
-                    var stream = new FileStream(dlg.FileName, FileMode.OpenOrCreate, FileAccess.Write);
+                    var stream = new FileStream(dlg.FileName, FileMode.Create, FileAccess.Write);
                     var provider = new DESCryptoServiceProvider();
 
                     // A supplied key or vector is read as ASCII bytes and must be exactly 8 bytes
