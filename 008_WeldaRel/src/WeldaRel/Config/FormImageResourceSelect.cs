@@ -46,8 +46,10 @@ namespace WeldaRel.Config
         {
             foreach (string resName in asm.GetManifestResourceNames())
             {
-                // ResourceReader accepts only .resources streams. Any other embedded file throws
-                // here and ends the scan of this assembly.
+                // ResourceReader accepts only .resources streams, so any other embedded file
+                // is passed over.
+                if (!resName.EndsWith(".resources", StringComparison.Ordinal))
+                    continue;
                 using (var rr = new ResourceReader(asm.GetManifestResourceStream(resName)))
                 {
                     using (var rs = new ResourceSet(rr))
