@@ -890,7 +890,10 @@ namespace WeldaRel
         {
             // Collapsing drops the loaded children and puts the placeholder back, so the next
             // expand rebuilds the branch from the configuration. This collapse/expand pair is also
-            // how RefillAndFindCollection and RefillAndFindItem refresh a branch.
+            // how RefillAndFindCollection and RefillAndFindItem refresh a branch. A node without
+            // a Tag cannot be rebuilt by ResetNode, so it keeps its children.
+            if (e.Node.Tag == null)
+                return;
             e.Node.Nodes.Clear();
             SetEmptySubItem(e.Node);
         }
