@@ -438,7 +438,7 @@ namespace WeldaRel
         /// </summary>
         private void tsbSaveFilter_Click(object sender, EventArgs e)
         {
-            if (_dataList == null) { return; }
+            if (_dataList == null || _builder == null) { return; }
             GingerCore.Config.ConfigItem cfgItem= _dataList.GetOwnerConfiguration();
             if (cfgItem == null) { return; } 
 
