@@ -13,6 +13,7 @@ namespace WeldaRel
         private IContainer components;
         private DateTimePicker dateTimePickerDate;
         private DateTimePicker dateTimePickerTime;
+        private bool useTime;
 
         public event EventHandler ValueChanged;
 
@@ -35,7 +36,7 @@ namespace WeldaRel
 
         public bool UseTime
         {
-            get { return dateTimePickerTime.Visible; }
+            get { return useTime; }
             set { SetUseTime(value); }
         }
 
@@ -66,6 +67,7 @@ namespace WeldaRel
 
         private void SetUseTime(bool value)
         {
+            useTime = value;
             dateTimePickerTime.Visible = value;
             // When we show the time the textbox should accommodate it
             int val = 0;
