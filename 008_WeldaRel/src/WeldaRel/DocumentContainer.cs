@@ -493,6 +493,8 @@ namespace WeldaRel
             tsbUnregister.Visible = false;
             toolStripSeparatorRegister.Visible = false;
             pnlTopValuesControllerHolder.Controls.Clear();
+            while (toolStrip1.Items.Count > toolStrip1.Items.IndexOf(tsbDeleteDocument) + 1)
+                toolStrip1.Items.RemoveAt(toolStrip1.Items.Count - 1);
 
             bitButtonTabLinkContainer1.Clear();
             // Each call starts from the same state: header shown and tabs hidden until at least
