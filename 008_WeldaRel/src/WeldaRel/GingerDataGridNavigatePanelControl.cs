@@ -103,7 +103,7 @@ namespace WeldaRel
       {
         // Reached only when the grid has rows, so the current cell's row index sets the button
         // states.
-        ResetButtonsByPosition( _grid.CurrentCell.RowIndex );
+        ResetButtonsByPosition( _grid.CurrentCellAddress.Y );
       }
     }
 
@@ -125,7 +125,7 @@ namespace WeldaRel
       else
       {
         // The position is shown one-based. The third of 10 rows reads "3 из 10".
-        lblPosition.Text = string.Format( RECORDS_POS, _grid.CurrentCell.RowIndex + 1, _grid.RowCount );
+        lblPosition.Text = string.Format( RECORDS_POS, _grid.CurrentCellAddress.Y + 1, _grid.RowCount );
       }
     }
 
