@@ -785,6 +785,7 @@ namespace WeldaRel
             }
 
             ToolStripDropDownButton tsmenu = new ToolStripDropDownButton(menu.DisplayName, VisualComponentManagerWinForms.GetImage(menu));
+            tsmenu.Tag = menu;
 
             if (menu.QuickButton == QuickButtonStyle.TEXT_ONLY)
             {
