@@ -145,8 +145,8 @@ namespace WeldaRel
                     {
                         tsbShowGroups.Visible = true;
                         tsbShowGroups.Checked = AppManager.Settings.ReadBooleanProperty(GetConfigID(), SHOW_TREE, true);
-                        // Unlike the reference book path, the flat-parent branch below does not
-                        // wire this Click handler.
+                        // As in the reference book path, the flat-parent branch below also
+                        // wires this Click handler.
                         tsbShowGroups.Click += TsbShowGroups_Click;
 
                         if (tsbShowGroups.Checked)
@@ -166,6 +166,8 @@ namespace WeldaRel
                         tsbShowGroups.Visible = true;
                         tsbShowGroups.Checked = AppManager.Settings.ReadBooleanProperty(GetConfigID(), SHOW_TREE, true);
                         
+                        tsbShowGroups.Click += TsbShowGroups_Click;
+
                         if (tsbShowGroups.Checked)
                         {
                             AddParentBrowser(parentList, allowSelect, ((IGingerChildDataObjectsCollection)list).ParentDisplayDataProperty);
@@ -409,7 +411,8 @@ namespace WeldaRel
                 // In normal mode a row selection opens the record card, but only when the book's
                 // configuration names a card document that exists; otherwise selection does
                 // nothing.
-                if (AppManager.ConfigManager.Documents.Exists(AppManager.ConfigManager.ReferenceBooks.Find(((IGingerComponent)book).ConfigID).CardID))
+                ConfigReferenceBook cardBook = AppManager.ConfigManager.ReferenceBooks.Find(((IGingerComponent)book).ConfigID);
+                if (cardBook != null && AppManager.ConfigManager.Documents.Exists(cardBook.CardID))
                 {
                     this.SetCardSelectMode();
                     this.SelectContext += this.GingerDataObjectsGridBroswer_SelectContext_As_OpenCard;
@@ -530,6 +533,7 @@ namespace WeldaRel
                     {
                         tsbShowGroups.Visible = true;
                         tsbShowGroups.Checked = true;
+                        tsbShowGroups.Click += TsbShowGroups_Click;
                     }
                 }
 
