@@ -167,12 +167,14 @@ namespace WeldaRel
 
             if (table == null)
             {
+                AppManager.WaitEnd();
                 AppManager.SendMessage("Не удалось создать таблицу импорта", "Ошибка", MessageLevel.Error, false);
                 return;
             }
 
             if (table.Rows.Count == 0)
             {
+                AppManager.WaitEnd();
                 AppManager.SendMessage("В таблице импорта нет записей", "Ошибка", MessageLevel.Warning);
                 return;
             }
@@ -501,13 +503,16 @@ namespace WeldaRel
         {
             if (Grid == null) { return; }
             if (Grid.CurrentCellValue == null) { return; }
-            Clipboard.SetText(Grid.CurrentCellValue.ToString());
+            string text = Grid.CurrentCellValue.ToString();
+            if (text.Length == 0) { return; }
+            Clipboard.SetText(text);
         }
 
         private void copyTextToolStripMenuItem_Click(object sender, EventArgs e)
         {
             if (Grid == null) { return; }
             if (Grid.CurrentCellValue == null) { return; }
+            if (string.IsNullOrEmpty(Grid.CurrentCellText)) { return; }
             Clipboard.SetText(Grid.CurrentCellText);
         }
 
