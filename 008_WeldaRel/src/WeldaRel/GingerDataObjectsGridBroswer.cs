@@ -345,19 +345,19 @@ namespace WeldaRel
             {
                 return;
             }
-            // An image ID of 0 means that state has no image. Dictionary.Add throws if two of the
-            // three states use the same ID.
+            // An image ID of 0 means that state has no image. States that use the same ID share
+            // one cached image.
             if (field.NotSetImage != 0)
             {
-                _rowImageDict.Add(field.NotSetImage, VisualComponentManagerWinForms.GetImage(field.NotSetImage, AppManager.ConfigManager));
+                _rowImageDict[field.NotSetImage] = VisualComponentManagerWinForms.GetImage(field.NotSetImage, AppManager.ConfigManager);
             }
             if (field.FalseImage != 0)
             {
-                _rowImageDict.Add(field.FalseImage, VisualComponentManagerWinForms.GetImage(field.FalseImage, AppManager.ConfigManager));
+                _rowImageDict[field.FalseImage] = VisualComponentManagerWinForms.GetImage(field.FalseImage, AppManager.ConfigManager);
             }
             if (field.TrueImage != 0)
             {
-                _rowImageDict.Add(field.TrueImage, VisualComponentManagerWinForms.GetImage(field.TrueImage, AppManager.ConfigManager));
+                _rowImageDict[field.TrueImage] = VisualComponentManagerWinForms.GetImage(field.TrueImage, AppManager.ConfigManager);
             }
             // The row image column is shown only when a row image field exists, because the null
             // case returns above.
@@ -378,7 +378,7 @@ namespace WeldaRel
             // images up by resource ID.
             foreach (int key in d.Keys)
             {
-                _rowImageDict.Add(d[key].ID, VisualComponentManagerWinForms.GetImage(d[key] as ConfigImageResource));
+                _rowImageDict[d[key].ID] = VisualComponentManagerWinForms.GetImage(d[key] as ConfigImageResource);
             }
             Grid.ColumnImageRowVisible = true;
             _fieldRowImage = field;
