@@ -69,9 +69,10 @@ namespace WeldaRel
         public void SetTotalCalculator(ITotalCalculator totalCalculator)
         {
             this.totalViewControl1.TotalCalculator = totalCalculator;
-            this.TotalVisible = totalCalculator.Count > 0;
-            totalCalculator.Enable = this.TotalVisible;
-            if (!this.TotalVisible)
+            bool hasTotals = totalCalculator.Count > 0;
+            this.TotalVisible = hasTotals;
+            totalCalculator.Enable = hasTotals;
+            if (!hasTotals)
                 return;
             this.totalViewControl1.TotalStyle = TotalViewControl.TotalViewControlStyle.single;
         }
@@ -334,7 +335,7 @@ namespace WeldaRel
             }
             // Only names that exist as columns of the underlying table can be sorted, so fields
             // without a table column are left unsorted.
-            if (string.IsNullOrEmpty(str) || this._view.Table.Columns.IndexOf(str) < 0)
+            if (string.IsNullOrEmpty(str) || this._view == null || this._view.Table.Columns.IndexOf(str) < 0)
                 return;
             // Sort cycle: the first click sorts ascending by the column, a click while it is
             // already sorted ascending appends " DESC", and the next click sees "name DESC", which
@@ -399,7 +400,9 @@ namespace WeldaRel
                 if (e.KeyCode != Keys.C || !e.Control || this.dataGridViewMain.CurrentCell == null)
                     return;
                 e.Handled = true;
-                Clipboard.SetText(this.dataGridViewMain.CurrentCell.Value.ToString());
+                string text = Convert.ToString(this.dataGridViewMain.CurrentCell.Value);
+                if (!string.IsNullOrEmpty(text))
+                    Clipboard.SetText(text);
             }
         }
 
