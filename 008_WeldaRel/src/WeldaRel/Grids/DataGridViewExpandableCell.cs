@@ -45,7 +45,7 @@ namespace WeldaRel.Grids
         Rectangle GetLabelRectangle(Rectangle bounds)
         {
             var left = GetIconRectangle(bounds).Right + 2;
-            return new Rectangle(left, bounds.Top, bounds.Width - left, bounds.Height);
+            return new Rectangle(left, bounds.Top, bounds.Right - left, bounds.Height);
         }
 
         void RaiseExpandClickInGrid()
