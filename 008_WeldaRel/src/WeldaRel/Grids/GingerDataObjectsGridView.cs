@@ -128,9 +128,9 @@ namespace WeldaRel.Grids
             _list = list;
             if (_list == null)
             {
-                // With no list the row count is set to 1, not 0; ResetList and ReleaseList use 0
-                // for the same state.
-                RowCount = 1;
+                // With no list the rows are cleared, as ResetList and ReleaseList do for the same
+                // state; RowCount = 0 would throw while AllowUserToAddRows is on, as in designers.
+                Rows.Clear();
                 if (!KeepExistingColumns)
                 {
                     Columns.Clear();
@@ -651,8 +651,8 @@ namespace WeldaRel.Grids
             }
             int ri = CurrentCellRowIndex;
             // Does nothing for lists that are not IGingerTreeList, for an invalid current row, or
-            // for a row with no children; OnRowEnter has the same null-check requirements for
-            // _list and ContextSending.
+            // for a row with no children; OnRowEnter checks _list and ContextSending for null
+            // as well.
             if (ri < 0 || ri >= DataList.Count)
             {
                 return;
@@ -1106,14 +1106,14 @@ namespace WeldaRel.Grids
             // The base handler runs first, so row-enter subscribers see the change before the
             // context is sent.
             base.OnRowEnter(e);
-            if (ContextSendingEnabled)
+            if (ContextSendingEnabled && _list != null)
             {
                 GingerEntityContext gec = _list.GetGlobalEntityContext(e.RowIndex);
                 if (gec == null)
                 {
                     return;
                 }
-                ContextSending(this, new GingerEntityContextEventArgs(gec));
+                ContextSending?.Invoke(this, new GingerEntityContextEventArgs(gec));
             }
         }        
     }
