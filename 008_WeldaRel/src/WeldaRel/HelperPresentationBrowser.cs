@@ -167,7 +167,7 @@ namespace WeldaRel {
 			// context are updated; the rest keep their values.
 			foreach(var p in _paramList) {
 				if(context.Contains(p.ContextName)) {
-					_selectContext.Add(p.ParameterName, context[p.ContextName]);
+					_selectContext.Add(p.ContextName, context[p.ContextName]);
 				}
 			}
 			// Listeners are notified before the refresh, so a title built from GetParametersTitle
@@ -186,7 +186,7 @@ namespace WeldaRel {
 				// Same as the overload above, but the values come from the application's global
 				// context.
 				if(AppManager.GlobalContextValueExists(p.ContextName)) {
-					_selectContext.Add(p.ParameterName, AppManager.GlobalContextValueGet(p.ContextName));
+					_selectContext.Add(p.ContextName, AppManager.GlobalContextValueGet(p.ContextName));
 				}
 			}
 			RaiseParametersChanged();
