@@ -234,7 +234,7 @@ namespace WeldaRel
                 // previous value in the select context.
                 if (AppManager.GlobalContextValueExists(cp.ContextName))
                 {
-                    TableController.SelectContext.Add(cp.ParameterName, AppManager.GlobalContextValueGet(cp.ContextName));
+                    TableController.SelectContext.Add(cp.ContextName, AppManager.GlobalContextValueGet(cp.ContextName));
                 }
             }
             RaiseParametersChanged();
@@ -251,7 +251,7 @@ namespace WeldaRel
                 // are notified before the rows are reread.
                 if (context.Contains(cp.ContextName))
                 {
-                    TableController.SelectContext.Add(cp.ParameterName, context[cp.ContextName]);
+                    TableController.SelectContext.Add(cp.ContextName, context[cp.ContextName]);
                 }
             }
             RaiseParametersChanged();
