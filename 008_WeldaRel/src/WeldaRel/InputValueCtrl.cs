@@ -27,6 +27,7 @@ namespace WeldaRel
         private bool _valueEdited;
         private object _originalValue;
         private object _currentValue;
+        private bool _enableConfirm = true;
 
         private IContainer components;
         private Panel pnlCaption;
@@ -53,10 +54,11 @@ namespace WeldaRel
         {
             get
             {
-                return pnlConfirm.Visible;
+                return _enableConfirm;
             }
             set
             {
+                _enableConfirm = value;
                 pnlConfirm.Visible = value;
             }
         }
@@ -409,6 +411,10 @@ namespace WeldaRel
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && _valueController != null)
+            {
+                _valueController.RemoveListener(this);
             }
             base.Dispose(disposing);
         }
