@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -80,17 +81,22 @@ namespace WeldaRel
         /// </summary>
         public void SizeByContent()
         {
-            // Sizes the cross axis from the last child: height in horizontal mode, width in
+            // Sizes the cross axis from the furthest child: height in horizontal mode, width in
             // vertical. An empty container keeps its size.
             if (Controls.Count == 0) return;
-            Control lastCtrl = Controls[Controls.Count - 1];
+            int maxBottom = 0, maxRight = 0;
+            foreach (Control ch in Controls)
+            {
+                maxBottom = Math.Max(maxBottom, ch.Bottom);
+                maxRight = Math.Max(maxRight, ch.Right);
+            }
             if (_horizontalLayout)
             {
-                Height = lastCtrl.Bottom + Margin.Bottom;
+                Height = maxBottom + Margin.Bottom;
             }
             else
             {
-                Width = lastCtrl.Right + Margin.Right;
+                Width = maxRight + Margin.Right;
             }
         }
 
@@ -108,12 +114,12 @@ namespace WeldaRel
         /// </summary>
         public int GetPreferedWidth()
         {
-            // Measured from the last child in Controls order, which the engines place last. With
+            // Measured from the rightmost child. With
             // no children the result is just the left margin.
             int w = Margin.Left;
-            if (Controls.Count > 0)
+            foreach (Control ch in Controls)
             {
-                w = Controls[Controls.Count - 1].Right + Margin.Right;
+                w = Math.Max(w, ch.Right + Margin.Right);
             }
             return w;
         }
@@ -124,9 +130,9 @@ namespace WeldaRel
         public int GetPreferedHeight()
         {
             int h = Margin.Top;
-            if (Controls.Count > 0)
+            foreach (Control ch in Controls)
             {
-                h = Controls[Controls.Count - 1].Bottom + Margin.Bottom;
+                h = Math.Max(h, ch.Bottom + Margin.Bottom);
             }
             return h;
         }
