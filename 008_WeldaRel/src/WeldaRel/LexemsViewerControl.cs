@@ -25,6 +25,11 @@ namespace WeldaRel
         /// </summary>
         public void ResetView()
         {
+            for (int j = flowLayoutPanel1.Controls.Count - 1; j >= 0; j--)
+            {
+                flowLayoutPanel1.Controls[j].Dispose();
+            }
+
             flowLayoutPanel1.Controls.Clear();
 
             for (int i = 0; i < _semanticItems.Count; i++)
