@@ -326,7 +326,7 @@ namespace Enterprise.Tests
                 var popups = new List<string>();
                 run.App.MessagePopupOccured += (s, e) => popups.Add(e.Message);
                 StartMail(run);
-                Deliver(Letter("Ольга Смирнова", "olga@example.org", "Старое письмо"), received: DateTimeOffset.Now.AddDays(-20));
+                Deliver(Letter("Ольга Смирнова", "olga@example.org", "Старое письмо"), received: DateTime.Today.AddDays(-20).AddHours(15.5));
                 Deliver(Letter("Иван Петров", "ivan@example.org", "Прайс-лист", "прайс.xlsx"));
 
                 run.App.ConfigMenuExec(run.App.ConfigManager.MenuItems.Find(601), null, null);
@@ -337,6 +337,7 @@ namespace Enterprise.Tests
 
                 ShellRun.All<DateTimePicker>(browser).Single().Value = DateTime.Today.AddDays(-30);
                 Assert.Equal(new[] { "Прайс-лист", "Старое письмо" }, subjects().OrderBy(x => x, StringComparer.Ordinal));
+                Assert.EndsWith(" 15:30", (string)grid.Rows[Array.IndexOf(subjects(), "Старое письмо")].Cells[3].FormattedValue);
 
                 string saved = Path.Combine(run.HomePath, "прайс.xlsx");
                 ShellRun.AnswerFileDialog(saved);

@@ -174,7 +174,7 @@ namespace WeldaRel.Mail
 				Resizable = DataGridViewTriState.True,
 				ReadOnly = true
 			};
-			col.DefaultCellStyle.Format = "dd.MM.yy hh:mm";
+			col.DefaultCellStyle.Format = "dd.MM.yy HH:mm";
 			dataGridView1.Columns.Add(col);
 
 			
@@ -659,10 +659,10 @@ namespace WeldaRel.Mail
 				return;
 			if (IsPartnerColumn(e.ColumnIndex))
 			{
-				// Ids above 0 are shown by partner name. Otherwise a placeholder is shown, and the
-				// address book is not queried.
+				// Ids above 0 are shown by partner name when there is an address book. Otherwise a
+				// placeholder is shown, and the address book is not queried.
 				int partnerID = (int)_view[e.RowIndex].Row["PartnerID"];
-				if (partnerID > 0)
+				if (partnerID > 0 && Service.AdressBook != null)
 					e.Value = Service.AdressBook.GetPartnerNameByID(partnerID).ToString();
 				else
 					e.Value = "<...>";
