@@ -197,9 +197,9 @@ namespace WeldaRel
         {
             // Collects captions of editable fields whose mapper is not yet mapped, in field set
             // order.
-            List<DataField> notMappedColumns = new List<DataField>(this._targetDataFieldSet.Count);
+            List<DataField> notMappedColumns = new List<DataField>();
 
-            if (this.SelectedTable != null)
+            if (this.SelectedTable != null && this._targetDataFieldSet != null)
             {
                 // Выявить какие не смаппированы
                 for (int i = 0; i < this._targetDataFieldSet.Count; i++)
@@ -545,13 +545,13 @@ namespace WeldaRel
 
         private void ResetErros()
         {
-            // Expects the shown table to carry a mapper collection.
+            // A shown table without a mapper collection lists no errors.
             SourceMappersCollection mappers = this.GetMapperByTable(this._selectedTable);
 
             this.listView1.BeginUpdate();
             this.listView1.Items.Clear();
 
-            DataRow[] rows = mappers.GetErros(this._selectedTable);
+            DataRow[] rows = mappers == null ? new DataRow[0] : mappers.GetErros(this._selectedTable);
             if (rows.Length == 0)
             {
                 // EndUpdate runs on this path too, before the empty panel is collapsed.
@@ -671,13 +671,13 @@ namespace WeldaRel
         /// <returns>имеется ли хотя бы одна корректная разметка</returns>
         public bool IsAnyValidMappingExists()
         {
-            // Expects InitMapping to have run with a target field set, so every table has a
-            // collection.
+            // Tables without a collection, as after InitMapping without a target field set, have
+            // no valid mapping.
             foreach (DataTable table in this._dataSet.Tables)
             {
                 SourceMappersCollection mappers = table.ExtendedProperties[SourceMappersCollection.SOURCE_MAPPER_PROPERTY] as SourceMappersCollection;
 
-                if (mappers.IsAllRequiedMapped())
+                if (mappers != null && mappers.IsAllRequiedMapped())
                 {
                     return true;
                 }
@@ -1012,8 +1012,11 @@ namespace WeldaRel
             aCol.SortMode = DataGridViewColumnSortMode.Programmatic;
 
             this.dataGridView1.Columns.Add(aCol);
-            // Moves to row 0 of the new column, so the grid needs at least one row.
-            this.dataGridView1.CurrentCell = this.dataGridView1[aCol.Index, 0];
+            // Moves to row 0 of the new column when the grid has at least one row.
+            if (this.dataGridView1.RowCount > 0)
+            {
+                this.dataGridView1.CurrentCell = this.dataGridView1[aCol.Index, 0];
+            }
         }
 
         private void menuAddIntegerColumn_Click(object sender, EventArgs e)
@@ -1270,13 +1273,13 @@ namespace WeldaRel
             {
                 if (int.TryParse(this.toolStripTextBox1.Text, out int newPos))
                 {
-                    // Only numbers below the row count are tried; an exception while moving leaves
+                    // Only numbers up to the row count are tried; an exception while moving leaves
                     // the position unchanged.
-                    if (newPos < this.SelectedTable.Rows.Count)
+                    if (newPos <= this.SelectedTable.Rows.Count)
                     {
                         try
                         {
-                            this.dataGridView1.CurrentCell = this.dataGridView1[this.dataGridView1.CurrentCell.ColumnIndex, newPos];
+                            this.dataGridView1.CurrentCell = this.dataGridView1[this.dataGridView1.CurrentCell.ColumnIndex, newPos - 1];
                         }
                         catch
                         {
