@@ -162,7 +162,7 @@ namespace WeldaRel
             // The flag is cleared before the checks, so passing null leaves the control with no
             // book and makes settings and item retrieval do nothing.
             _bookDefined = false;
-            if (book == null) return;
+            if (book == null) { VirtualListSize = 0; return; }
 
             InitList();
             ResetColumns(book);
@@ -374,6 +374,7 @@ namespace WeldaRel
                 if (_filterPatterns[t].Contains(lex, StringComparison.CurrentCultureIgnoreCase)) return false;
             }
 
+            _filterPatterns.Add(lex);
             //evaluate new patterns set
             Filter(_filterPatterns.ToArray());
             //reset item list
