@@ -780,7 +780,7 @@ namespace WeldaRel
                         
             ConfigReferenceBook cRefBook = ReferenceBook.AppManager.ConfigManager.ReferenceBooks.Find(ReferenceBook.ConfigID);
             // The card opens only if its document exists, keyed by the selected item's KeyValue.
-            if(ReferenceBook.AppManager.ConfigManager.Documents.Exists(cRefBook.CardID))
+            if(cRefBook != null && ReferenceBook.AppManager.ConfigManager.Documents.Exists(cRefBook.CardID))
             {
                 ReferenceBook.AppManager.OpenCardDocument(cRefBook.CardID, SelectedItem.KeyValue);
             }
