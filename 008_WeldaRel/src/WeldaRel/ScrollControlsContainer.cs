@@ -408,11 +408,12 @@ namespace WeldaRel
                         this.MoveControlsToLeftPosition(c.Left);
                         this.layoutContainer1.Invalidate(true);
                     }
-                    else if (c.Right > this.layoutContainer1.Left + this.panelContainer.Width)
+                    else if (c.Right > this.layoutContainer1.Left * -1 + this.panelContainer.Width)
                     {
                         this.MoveControlsToRightPosition(c.Right);
                         this.layoutContainer1.Invalidate(true);
                     }
+                    this.InvalidateScrollButtons();
                 }
             }
         }
