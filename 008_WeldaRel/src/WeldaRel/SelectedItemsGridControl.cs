@@ -208,6 +208,11 @@ namespace WeldaRel
 
         private void tsbSelectAll_Click(object sender, EventArgs e)
         {
+            if (_selector == null)
+            {
+                return;
+            }
+
             // The change handler is detached during the loop so each AddSelection does not trigger
             // ResetRows. One refresh follows.
             _selector.SelectionArrayChanged -= SelectedItemsGridControl_SelectionArrayChanged;
@@ -228,6 +233,11 @@ namespace WeldaRel
 
         private void tsbClearAll_Click(object sender, EventArgs e)
         {
+            if (_selector == null)
+            {
+                return;
+            }
+
             _selector.SelectionArrayChanged -= SelectedItemsGridControl_SelectionArrayChanged;
 
             // Goes over every owner row and removes only the ones that are selected.
@@ -248,12 +258,23 @@ namespace WeldaRel
 
         private void tsbSelectionCopy_Click(object sender, EventArgs e)
         {
-            // The cast holds because this button is visible only for IGingerDataRowsArraySelector.
+            if (_selector == null)
+            {
+                return;
+            }
+
+            // With a selector set, the cast holds because this button is visible only for
+            // IGingerDataRowsArraySelector.
             Clipboard.SetText(((IGingerDataRowsArraySelector)_selector).SelectionString);
         }
 
         private void tsbPasteSelection_Click(object sender, EventArgs e)
         {
+            if (_selector == null)
+            {
+                return;
+            }
+
             if (Clipboard.ContainsText())
             {
                 ((IGingerDataRowsArraySelector)_selector).SelectionString = Clipboard.GetText();
