@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using GingerCore;
 using GingerCore.Config;
@@ -859,9 +860,14 @@ namespace WeldaRel
                 {
                     if (Grid.Columns[c].Visible == true)
                     {
+                        DataColumn dc = GetDataColumn(Grid.Columns[c]);
+                        if (dc == null)
+                        {
+                            continue;
+                        }
                         if (dfs != null)
                         {
-                            DataField df = dfs.Find(Grid.Columns[c].DataPropertyName);
+                            DataField df = dfs.Find(dc.ColumnName);
                             if (df != null)
                             {
                                 // Formattable, entity and compound fields export their displayed
@@ -871,6 +877,10 @@ namespace WeldaRel
                                     row.Add(Grid[c, r].EditedFormattedValue);
                                     continue;
                                 }
+                            }
+                            else
+                            {
+                                continue;
                             }
                         }
                         row.Add(Grid[c, r].Value);
@@ -951,7 +961,12 @@ namespace WeldaRel
         /// </summary>
         private void F_ItemLocate(object sender, IntegerEventArgs e)
         {
-            gridViewBase1.dataGridViewMain.CurrentCell = gridViewBase1.dataGridViewMain[0, e.Value];
+            DataGridViewColumn firstCol = gridViewBase1.dataGridViewMain.Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.Visible);
+            if (firstCol == null)
+            {
+                return;
+            }
+            gridViewBase1.dataGridViewMain.CurrentCell = gridViewBase1.dataGridViewMain[firstCol.Index, e.Value];
             
         }
 
@@ -1036,15 +1051,25 @@ namespace WeldaRel
             string name = Grid.Columns[Grid.CurrentCell.ColumnIndex].DataPropertyName;
             if (string.IsNullOrEmpty(name))
             {
-                Clipboard.SetText(Grid.CurrentCell.Value.ToString());
+                SetClipboardText(Convert.ToString(Grid.CurrentCell.Value));
                 return;
             }
             if(row.Table.Columns.IndexOf(name) < 0)
             {
-                Clipboard.SetText(Grid.CurrentCell.Value.ToString());
+                SetClipboardText(Convert.ToString(Grid.CurrentCell.Value));
                 return;
             }
-            Clipboard.SetText(row[name].ToString());
+            SetClipboardText(row[name].ToString());
+        }
+
+        private static void SetClipboardText(string text)
+        {
+            if (string.IsNullOrEmpty(text))
+            {
+                Clipboard.Clear();
+                return;
+            }
+            Clipboard.SetText(text);
         }
 
         private void mnuCopyText_Click(object sender, EventArgs e)
@@ -1053,7 +1078,7 @@ namespace WeldaRel
             {
                 return;
             }
-            Clipboard.SetText(Grid.CurrentCell.FormattedValue.ToString());
+            SetClipboardText(Grid.CurrentCell.FormattedValue.ToString());
         }
 
         /// <summary>
