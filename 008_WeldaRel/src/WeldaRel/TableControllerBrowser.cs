@@ -431,8 +431,9 @@ namespace WeldaRel
         }
 
         /// <summary>
-        /// Drops the config menu entries added earlier, which are recognised by a ConfigMenuItem
-        /// tag, before rebuilding. Repeated calls therefore do not duplicate context menu entries.
+        /// Drops the config menu entries and toolbar drop-down buttons added earlier, which are
+        /// recognised by a ConfigMenuItem tag, before rebuilding. Repeated calls therefore do not
+        /// duplicate them.
         /// They are collected first because removing items while enumerating the collection would
         /// throw.
         /// </summary>
@@ -447,6 +448,10 @@ namespace WeldaRel
                 }
             }
             foreach (var item in itemsForRemove) contextMenuStrip1.Items.Remove(item);
+            itemsForRemove.Clear();
+            foreach (ToolStripItem item in toolStrip1.Items)
+                if (item is ToolStripDropDownButton && item.Tag is ConfigMenuItem) itemsForRemove.Add(item);
+            foreach (var item in itemsForRemove) toolStrip1.Items.Remove(item);
 
             ConfigMenuItem[] items = this.TableController.AppManager.ConfigManager.GetMenuItems(GingerObjectCategory.GingerTable, this.TableController.ConfigID, true, false, false);
             for (int i = 0; i < items.Length; i++)
@@ -463,6 +468,7 @@ namespace WeldaRel
 
                     // Each drop-down button is inserted at position 0, so these buttons appear in
                     // reverse configuration order.
+                    ddb.Tag = items[i];
                     this.toolStrip1.Items.Insert(0, ddb);
                     ConfigMenuItem[] ci = this.TableController.AppManager.ConfigManager.GetChildMenuItems(items[i], false, false);
                     for (int j = 0; j < ci.Length; j++)
@@ -602,7 +608,9 @@ namespace WeldaRel
             GridView.TotalVisible = false;
             this.Grid.AllowUserToOrderColumns = true;
 
+            Grid.CellValuePushed -= Grid_CellValuePushed;
             Grid.CellValuePushed += Grid_CellValuePushed;
+            Grid.CellContentClick -= Grid_CellContentClick;
             Grid.CellContentClick += Grid_CellContentClick;
 
             // Adding totals
@@ -617,6 +625,7 @@ namespace WeldaRel
             builder.SetDataFields(this._controller);
             SetFilterBuilder(builder, true);
 
+            GridView.filterBuilderCtrl1.LoadFilterSettings -= FilterBuilderCtrl1_LoadFilterSettings;
             GridView.filterBuilderCtrl1.LoadFilterSettings += FilterBuilderCtrl1_LoadFilterSettings;
 
             // Runs after columns, totals and the filter builder are set up. Menu columns from
