@@ -320,5 +320,15 @@ namespace WeldaRel
                 }
             }
         }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && _autoCompleteForm != null)
+            {
+                _autoCompleteForm.Dispose();
+                _autoCompleteForm = null;
+            }
+            base.Dispose(disposing);
+        }
     }
 }
