@@ -249,7 +249,7 @@ namespace WeldaRel
 
             using (Pen p = new Pen(Color.LightGray))
             {
-                pevent.Graphics.DrawRectangle(p, pevent.ClipRectangle);
+                pevent.Graphics.DrawRectangle(p, this.ClientRectangle);
             }
 
             if (this.TotalStyle == TotalViewControlStyle.single)
@@ -258,7 +258,7 @@ namespace WeldaRel
 
 
                  int left = Margin.Left +30+ Padding.Left;
-                 int width = this.Width - this.Left - Margin.Right;
+                 int width = this.Width - left - Margin.Right;
 
                  Rectangle bound = new Rectangle( left, Margin.Top, width, this.Height-Margin.Vertical);
 
@@ -271,7 +271,7 @@ namespace WeldaRel
                 string[] strs = TotalCalculator.GetTotalStrings();
 
                 int left = Margin.Left +30+ Padding.Left;
-                int width = this.Width - this.Left - Margin.Right;
+                int width = this.Width - left - Margin.Right;
                 int y = Margin.Top;
                 // This row height matches the per-total step in GetRequiedHeigt, so all rows fit
                 // the reported height.
