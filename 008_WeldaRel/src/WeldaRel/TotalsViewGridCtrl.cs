@@ -128,6 +128,12 @@ namespace WeldaRel
             Columns.Clear();
             _calculatorExist = false;
             this.RowCount = 0;
+            if (_calculator != null)
+            {
+                _calculator.Calculated -= Calculator_Calculated;
+                _calculator.SetChanged -= Calculator_SetChanged;
+                this.CellValueNeeded -= TotalsViewGridCtrl_CellValueNeeded;
+            }
             _calculator = value;
             if (_calculator == null) return;
             // Columns must exist before RowCount can go above zero, so the grid is rebuilt first.
