@@ -309,12 +309,17 @@ namespace Enterprise.Tests
                 var messages = Messages(run);
                 string zip = Path.Combine(run.HomePath, "GingerUpdates.zip");
                 WriteZip(zip, "version.txt", "3", "WeldaRel.exe", "new program");
-                AnswerFileDialogs(zip);
+                AnswerFileDialogs(zip, zip);
                 Click(run, WeldaRel.Properties.Resources.strHelp, WeldaRel.Properties.Resources.strUpdatesFromFile);
 
                 Assert.Contains(run.Boxes, b => b.Contains("Updates"));
                 Assert.Equal("new program", Text(Path.Combine(run.HomePath, "TmpUpdates", "WeldaRel.exe")));
                 AssertUpdaterMissing(messages);
+
+                // The package the user picks is unpacked and kept.
+                Click(run, "Обновления", "Обновить из пакета");
+                Assert.Contains(run.Boxes, b => b.Contains("Файлы для обновления загружены"));
+                Assert.True(File.Exists(zip));
             }
         }
 

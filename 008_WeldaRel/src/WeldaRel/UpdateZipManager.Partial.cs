@@ -153,7 +153,13 @@ namespace WeldaRel
             {
                 OFD.Filter = "Update archive|GingerUpdates.zip";
                 if (OFD.ShowDialog() != DialogResult.OK) return false;
-                if (!UnpackUpdate(OFD.FileName, tmpPath)) return false;
+                string Error;
+                if (!DataServices.CompressionUtils.ExtractArchive(OFD.FileName, tmpPath, out Error))
+                {
+                    _appManager.SendMessage(Error, GetDisplayName(), MessageLevel.Error, false);
+                    Release();
+                    return false;
+                }
                 if (MessageBox.Show("Файлы для обновления загружены. Начать процедуру замены (программа будет перезапущена)?", GetDisplayName(), MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
                 {
                     return false;
