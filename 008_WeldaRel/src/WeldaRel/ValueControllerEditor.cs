@@ -127,6 +127,8 @@ namespace WeldaRel
 
         private void textBoxAction1_ButtonDismissClick(object sender, EventArgs e)
         {
+            if (_vc == null) return;
+
             // Clears the value only after OK; Cancel leaves it unchanged.
             if (MessageBox.Show(Resources.strClearFieldQuestion, Resources.strConfirmRequied, MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.OK)
             {
