@@ -75,12 +75,18 @@ namespace WeldaRel
             // whether each input gets the Enter handlers.
             SetStyler(vcs); // call this first to have styler set from the visual component manager.
 
+            if (_cset != null)
+            {
+                _cset.ControllerValueChanged -= Vcs_ControllerValueChanged;
+            }
+
             toolTip1.RemoveAll();
             _firstInputControl = null;
 
             // The mapping is cleared before the null check, so assigning null leaves RefreshView
             // with nothing to update.
             _mappingDict.Clear();
+            tableLayoutPanel1.Controls.Clear();
             if (vcs == null)
             {
                 return;
@@ -209,14 +215,18 @@ namespace WeldaRel
         }
 
         /// <summary>
-        /// Pushes model-side changes back into the view. The lookup throws if the controller was
-        /// not produced by this editor. Exact type matches are used, so only plain TextBox,
+        /// Pushes model-side changes back into the view. Controllers not produced by this editor
+        /// are ignored. Exact type matches are used, so only plain TextBox,
         /// YesNoEditor and TextBoxAction are refreshed here, and a YesNo value must be a bool for
         /// the cast.
         /// </summary>
         void Vcs_ControllerValueChanged(object sender, ValueControllerEventArgs e)
         {
-            Control ctrl = _mappingDict[e.Controller];
+            Control ctrl;
+            if (!_mappingDict.TryGetValue(e.Controller, out ctrl))
+            {
+                return;
+            }
 
             if (ctrl.GetType().Equals(typeof(TextBox)))
             {
@@ -1070,6 +1080,15 @@ namespace WeldaRel
         public ValueControllerSetEditor()
         {
             InitializeComponent();
+            Disposed += ValueControllerSetEditor_Disposed;
+        }
+
+        private void ValueControllerSetEditor_Disposed(object sender, EventArgs e)
+        {
+            if (_cset != null)
+            {
+                _cset.ControllerValueChanged -= Vcs_ControllerValueChanged;
+            }
         }
 
         public ValueControllerSet ValuesController
