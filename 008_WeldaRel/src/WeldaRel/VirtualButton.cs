@@ -180,30 +180,30 @@ namespace WeldaRel
             Image img = this.GetImageToDraw();
             if (s == PushButtonState.Normal && this.NormalAsLabel){
                 if (img == null){
-                    this.DrawText(e.Graphics, e.ClipRectangle);
+                    this.DrawText(e.Graphics, this.ClientRectangle);
                     return;
                 }
-                this.DrawImageAndText(e.Graphics, e.ClipRectangle, img);
+                this.DrawImageAndText(e.Graphics, this.ClientRectangle, img);
                 return;
             }
             if (string.IsNullOrEmpty(Text)){
                 if (img == null){
-                    ButtonRenderer.DrawButton(e.Graphics, e.ClipRectangle, false, s);
+                    ButtonRenderer.DrawButton(e.Graphics, this.ClientRectangle, false, s);
                     return;
                 }
                 Rectangle rect = new Rectangle(new Point(0, 0), img.Size);
-                rect.X = e.ClipRectangle.Width / 2 - this.Image.Size.Width / 2;
-                rect.Y = e.ClipRectangle.Height / 2 - this.Image.Size.Height / 2;
-                ButtonRenderer.DrawButton(e.Graphics, e.ClipRectangle, img, rect, false, s);
+                rect.X = this.ClientRectangle.Width / 2 - this.Image.Size.Width / 2;
+                rect.Y = this.ClientRectangle.Height / 2 - this.Image.Size.Height / 2;
+                ButtonRenderer.DrawButton(e.Graphics, this.ClientRectangle, img, rect, false, s);
                 return;
             }
             if (img == null){
-                ButtonRenderer.DrawButton(e.Graphics, e.ClipRectangle, false, s);
-                this.DrawText(e.Graphics, e.ClipRectangle);
+                ButtonRenderer.DrawButton(e.Graphics, this.ClientRectangle, false, s);
+                this.DrawText(e.Graphics, this.ClientRectangle);
                 return;
             }
-            ButtonRenderer.DrawButton(e.Graphics, e.ClipRectangle, false, s);
-            this.DrawImageAndText(e.Graphics, e.ClipRectangle, img);
+            ButtonRenderer.DrawButton(e.Graphics, this.ClientRectangle, false, s);
+            this.DrawImageAndText(e.Graphics, this.ClientRectangle, img);
         }
         /// <summary>
         /// Width is recomputed only on a text change. Changing Image or AutoWidth does not resize
