@@ -88,17 +88,17 @@ namespace WeldaRel
             {
                 if (Image == null)
                 {
-                    TabRenderer.DrawTabItem(pevent.Graphics, pevent.ClipRectangle, Text, Font, TextFormatFlags.EndEllipsis | TextFormatFlags.VerticalCenter, false, GetTabState());                  
+                    TabRenderer.DrawTabItem(pevent.Graphics, ClientRectangle, Text, Font, TextFormatFlags.EndEllipsis | TextFormatFlags.VerticalCenter, false, GetTabState());                  
                 }
                 else
                 {
                     var rectleft = GetImageRectangle();
-                    var rectright = new Rectangle(rectleft.Right, 0, pevent.ClipRectangle.Width - rectleft.Right - 2, pevent.ClipRectangle.Height);
+                    var rectright = new Rectangle(rectleft.Right, 0, ClientRectangle.Width - rectleft.Right - 2, ClientRectangle.Height);
 
                     // Narrows the text area so the text does not run under the close button.
                     if (AllowClose) rectright.Width -= (_closeButton.Width - 4);
 
-                    TabRenderer.DrawTabItem(pevent.Graphics, pevent.ClipRectangle, Image, rectleft, false , GetTabState());
+                    TabRenderer.DrawTabItem(pevent.Graphics, ClientRectangle, Image, rectleft, false , GetTabState());
                     DrawText(pevent.Graphics, rectright, 2, HorizontalAlignment.Left, true);
 
                 }
@@ -108,11 +108,11 @@ namespace WeldaRel
             // Without visual styles, the tab falls back to the plain button renderer.
             if (Image == null)
             {
-                ButtonRenderer.DrawButton(pevent.Graphics, pevent.ClipRectangle, Text, Font, TextFormatFlags.EndEllipsis, false, GetState());                
+                ButtonRenderer.DrawButton(pevent.Graphics, ClientRectangle, Text, Font, TextFormatFlags.EndEllipsis, false, GetState());                
             }
             else
             {
-                ButtonRenderer.DrawButton(pevent.Graphics, pevent.ClipRectangle, Text, Font, TextFormatFlags.EndEllipsis, Image, GetImageRectangle(), false, GetState());              
+                ButtonRenderer.DrawButton(pevent.Graphics, ClientRectangle, Text, Font, TextFormatFlags.EndEllipsis, Image, GetImageRectangle(), false, GetState());              
             }            
         }
 
