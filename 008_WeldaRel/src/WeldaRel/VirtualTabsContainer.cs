@@ -13,7 +13,7 @@ namespace WeldaRel
     /// </summary>
     public class VirtualTabsContainer : UserControl
     {
-        private int _tabWidth;
+        private int _tabWidth = 75;
         private bool _autoWidth;
         private readonly List<VirtualButtonTab> _tabsHistoryList = new List<VirtualButtonTab>();   
     
