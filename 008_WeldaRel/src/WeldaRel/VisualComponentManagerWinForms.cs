@@ -887,8 +887,10 @@ namespace WeldaRel
             selectedItem = null;
             bool result = false;
             string formName = "Selector" + book.ConfigID;
-            // Unlike SelectReferenceItem, this reuses the named form even when it is visible.
+            // As in SelectReferenceItem, a visible form with this name is not reused.
             Form sf = FindHiddenForm(formName);
+            if (sf != null && sf.Visible)
+                sf = null; // opened by popup list control
             ParentChildReferenceItemSelectControl f = null;
 
             if (sf != null)
@@ -1640,6 +1642,10 @@ namespace WeldaRel
         public IGingerDocument GetActiveDocument()
         {
             Control activeDocument = MainForm.GetActiveControl(VisualElementLocation.Main);
+            if (activeDocument == null)
+            {
+                return null;
+            }
             if (activeDocument.GetType().IsTypeOrSubClass(typeof(DocumentContainer), null))
             {
                 return ((DocumentContainer)activeDocument).Document;
