@@ -133,7 +133,12 @@ namespace chznak
                 context.Add(SchetFactDateContextName, schetFactDate);
                 // The content is fetched only after both dates parse, so a bad date never triggers
                 // the extra service call.
-                context.Add(SchetFactBodyContextName, _service.GetDocumentContent(doc.number));
+                string body = _service.GetDocumentContent(doc.number);
+                if (string.IsNullOrEmpty(body))
+                {
+                    return;
+                }
+                context.Add(SchetFactBodyContextName, body);
                 context.Add(DocumentIDContextName, Document.DocumentID);
                 // The database holds new data but the open document does not, so the user is told
                 // to reload it.
