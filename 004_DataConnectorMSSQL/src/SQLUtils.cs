@@ -522,7 +522,7 @@ namespace DataConnectorMSSQL
                     // O'Brien becomes 'O''Brien'.
                     if (ReflectionUtils.IsNumericDataType(whereContext[key].GetType()))
                     {
-                        sb.Append(whereContext[key].ToString());
+                        sb.Append(Convert.ToString(whereContext[key], System.Globalization.CultureInfo.InvariantCulture));
                     }
                     else
                     {
