@@ -107,17 +107,17 @@ namespace LanbeVex
                     // In system mode the hot state is checked before selected. Because selection
                     // clears hover and entering ignores selected buttons, a selected button
                     // normally reaches the Pressed branch.
-                    ButtonRenderer.DrawButton(e.Graphics, e.ClipRectangle, System.Windows.Forms.VisualStyles.PushButtonState.Hot);
+                    ButtonRenderer.DrawButton(e.Graphics, this.ClientRectangle, System.Windows.Forms.VisualStyles.PushButtonState.Hot);
                 }
                 else
                 {
                     if (_selected)
                     {
-                        ButtonRenderer.DrawButton(e.Graphics, e.ClipRectangle, System.Windows.Forms.VisualStyles.PushButtonState.Pressed);
+                        ButtonRenderer.DrawButton(e.Graphics, this.ClientRectangle, System.Windows.Forms.VisualStyles.PushButtonState.Pressed);
                     }
                     else
                     {
-                        ButtonRenderer.DrawButton(e.Graphics, e.ClipRectangle, System.Windows.Forms.VisualStyles.PushButtonState.Normal);
+                        ButtonRenderer.DrawButton(e.Graphics, this.ClientRectangle, System.Windows.Forms.VisualStyles.PushButtonState.Normal);
                     }
                 }
             }

@@ -116,7 +116,7 @@ namespace LanbeVex
                 {
                     if (TabRenderer.IsSupported)
                     {
-                        TabRenderer.DrawTabItem(e.Graphics, e.ClipRectangle, GetTabItemState());
+                        TabRenderer.DrawTabItem(e.Graphics, this.ClientRectangle, GetTabItemState());
                     }
                     else
                     {

@@ -37,8 +37,8 @@ namespace WeldaRel
             }
             else {
                 base.OnPaintBackground(e);
-                this.DrawButton(e.Graphics, e.ClipRectangle);
-                this.DrawText(e.Graphics, e.ClipRectangle, 2, HorizontalAlignment.Center);
+                this.DrawButton(e.Graphics, this.ClientRectangle);
+                this.DrawText(e.Graphics, this.ClientRectangle, 2, HorizontalAlignment.Center);
             }
         }
     }

@@ -98,7 +98,7 @@ namespace WeldaRel
                 VisualStyleRenderer r = GetRenderer();
                 base.OnPaintBackground(e);
 
-                r.DrawBackground(e.Graphics, e.ClipRectangle);
+                r.DrawBackground(e.Graphics, this.ClientRectangle);
                 return;
             }
             else
@@ -108,15 +108,15 @@ namespace WeldaRel
 
             // Default - if not visual style
 
-            DrawButton(e.Graphics, e.ClipRectangle);
+            DrawButton(e.Graphics, this.ClientRectangle);
 
             if (_expand)
             {
-                DrawImageCenter(e.Graphics, Resources.Expand_16, e.ClipRectangle);
+                DrawImageCenter(e.Graphics, Resources.Expand_16, this.ClientRectangle);
                 return;
             }
 
-            DrawImageCenter(e.Graphics, Resources.Collapse_16, e.ClipRectangle);
+            DrawImageCenter(e.Graphics, Resources.Collapse_16, this.ClientRectangle);
         }
 
         protected override void OnClick(EventArgs e)

@@ -123,8 +123,8 @@ namespace WeldaRel
             {
                 base.OnPaintBackground(pevent);
                 this.Text = this.GetText();
-                this.DrawButton(pevent.Graphics, pevent.ClipRectangle);
-                this.DrawText(pevent.Graphics, pevent.ClipRectangle, 2, HorizontalAlignment.Center);
+                this.DrawButton(pevent.Graphics, this.ClientRectangle);
+                this.DrawText(pevent.Graphics, this.ClientRectangle, 2, HorizontalAlignment.Center);
             }
             else {
                 renderer.DrawBackground(pevent.Graphics, new System.Drawing.Rectangle(new System.Drawing.Point(0, 0), this.Size));

@@ -61,13 +61,13 @@ namespace WeldaRel
 
             if (TabRenderer.IsSupported)
             {
-                TabRenderer.DrawTabPage(e.Graphics, e.ClipRectangle);
+                TabRenderer.DrawTabPage(e.Graphics, this.ClientRectangle);
             }
 
              // Paints the top row in the window colour, over the edge drawn by the page renderer.
              using (var p = new Pen(SystemColors.Window))
              {
-                 e.Graphics.DrawLine(p, new Point(0, 0), new Point(e.ClipRectangle.Width, 0));
+                 e.Graphics.DrawLine(p, new Point(0, 0), new Point(this.ClientRectangle.Width, 0));
              }
         }
 
