@@ -1400,7 +1400,7 @@ namespace WeldaRel
         public Control GetActiveControl(VisualElementLocation location)
         {
             BitButtonTabContainer container = GetContainerByLocation(location);
-            if (container == null)
+            if (container == null || container.SelectedTab == null)
             {
                 return null;
             }
