@@ -339,7 +339,7 @@ namespace LanbeVex
                     {
                         e.Graphics.FillRectangle(new SolidBrush(btnTitle.ColorSet.SelectedColorLight), r);
                         // Draw a grip for sizing
-                        r = new Rectangle(this.ClientSize.Width - 16, this.ClientSize.Height - 16, 16, 16);
+                        r = new Rectangle(this.ClientSize.Width - cGrip, this.ClientSize.Height - cGrip, cGrip, cGrip);
                         ControlPaint.DrawSizeGrip(e.Graphics, this.btnTitle.ColorSet.SelectedColorText, r);
                         borderColor = btnTitle.ColorSet.SelectedColorBorder;
                         borderColorFocus = btnTitle.ColorSet.SelectedColorText;
@@ -347,7 +347,7 @@ namespace LanbeVex
                     else
                     {
                         e.Graphics.FillRectangle(new SolidBrush(btnTitle.ColorSet.UnselectedColorLight), r);
-                        r = new Rectangle(this.ClientSize.Width - 16, this.ClientSize.Height - 16, 16, 16);
+                        r = new Rectangle(this.ClientSize.Width - cGrip, this.ClientSize.Height - cGrip, cGrip, cGrip);
                         ControlPaint.DrawSizeGrip(e.Graphics, this.btnTitle.ColorSet.UnselectedColorText, r);
                         borderColor = btnTitle.ColorSet.UnselectedColorText;
                         borderColorFocus = btnTitle.ColorSet.UnselectedColorText;

@@ -287,9 +287,9 @@ namespace WeldaRel
                 Color color1 = this.dataGridViewMain.DefaultCellStyle.BackColor;
                 Color color2 = this.dataGridViewMain.DefaultCellStyle.ForeColor;
                 // -1 means the colour is not set, so the grid default is kept.
-                if (condition.BackColorValue != -1)
+                if (condition.BackColorValue != ConditionChecker.NO_COLOR)
                     color1 = Color.FromArgb(condition.BackColorValue);
-                if (condition.ForeColorValue != -1)
+                if (condition.ForeColorValue != ConditionChecker.NO_COLOR)
                     color2 = Color.FromArgb(condition.ForeColorValue);
                 e.CellStyle.BackColor = color1;
                 e.CellStyle.ForeColor = color2;
