@@ -1191,8 +1191,7 @@ namespace chznak
             // The date is written in invariant format with colons percent-encoded and a fixed
             // ".000Z" suffix. No time-zone conversion is done, so local time is sent as if it were
             // UTC. Example: 2024-03-05 14:07:09 becomes "2024-03-05T14%3A07%3A09.000Z".
-            string res = val.ToString("yyyy-MM-ddTHH:mm:ss", DateTimeFormatInfo.InvariantInfo).Replace(":","%3A") + ".000Z";
-            return res;
+            return val.ToString("yyyy-MM-ddTHH:mm:ss", DateTimeFormatInfo.InvariantInfo).Replace(":","%3A") + ".000Z";
         }
 
 

@@ -64,8 +64,7 @@ namespace DataConnectorFile
         /// </summary>
         private string GetPath()
         {
-            string localPath = Path.Combine(_appManager.HomePath, this.DataPath);
-            return localPath;
+            return Path.Combine(_appManager.HomePath, this.DataPath);
         }
 
         private string GetTableFileName(DataTable table)

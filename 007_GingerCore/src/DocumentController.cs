@@ -482,7 +482,7 @@ namespace GingerCore
             List<ConfigDataPresentation> result = new List<ConfigDataPresentation>();
             foreach (int id in ParseIDs(ChildPresentations))
             {
-                ConfigDataPresentation presentation = AppManager.ConfigManager.DataPresentations.Find(id) as ConfigDataPresentation;
+                ConfigDataPresentation presentation = AppManager.ConfigManager.DataPresentations.Find(id);
                 if (presentation != null)
                 {
                     result.Add(presentation);

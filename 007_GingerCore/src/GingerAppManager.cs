@@ -2294,7 +2294,7 @@ namespace GingerCore
 
         public void ScriptCloseDocumentExecute(IGingerDocument document)
         {
-            ConfigDocument config = document.Configuration as ConfigDocument;
+            ConfigDocument config = document.Configuration;
             if (config != null && config.CloseScriptID > 0)
             {
                 ExecuteScript(config.CloseScriptID, document);
@@ -2303,7 +2303,7 @@ namespace GingerCore
 
         public void ScriptDeleteDocumentExecute(IGingerDocument document)
         {
-            ConfigDocument config = document.Configuration as ConfigDocument;
+            ConfigDocument config = document.Configuration;
             if (config != null && config.DeleteScriptID > 0)
             {
                 ExecuteScript(config.DeleteScriptID, document);

@@ -170,7 +170,7 @@ namespace WeldaRel
             {
                 // Entries are keyed by the resource ID, not by the dictionary key, to match the
                 // ids returned by GetConfigImageResourceID.
-                _rowImageDict[field_dic[k].ID] = VisualComponentManagerWinForms.GetImage(field_dic[k] as ConfigImageResource);
+                _rowImageDict[field_dic[k].ID] = VisualComponentManagerWinForms.GetImage(field_dic[k]);
             }
 
             Grid.ColumnImageRowVisible = true;

@@ -81,9 +81,9 @@ namespace WeldaRel
             if (Document == null)
                 return "<empty document>";
             else if (Document is IRegisterable && ((IRegisterable)Document).IsRegistered())
-                return String.Format(READ_ONLY_FORMAT, ((ConfigItem)(Document.Configuration)).DisplayName);
+                return String.Format(READ_ONLY_FORMAT, Document.Configuration.DisplayName);
             else
-                return ((ConfigItem)(((IGingerComponent)(Document)).AppManager.ConfigManager.Documents.Find(((IGingerComponent)(Document)).ConfigID))).DisplayName;
+                return Document.AppManager.ConfigManager.Documents.Find(Document.ConfigID).DisplayName;
         }
 
         /// <summary>
@@ -306,7 +306,7 @@ namespace WeldaRel
         {
             ReleaseChild();
 
-            IDataPresentation cp = (IDataPresentation)Document.AppManager.CreateDataPresentation(cfg.ID);
+            IDataPresentation cp = Document.AppManager.CreateDataPresentation(cfg.ID);
 
             // A presentation that cannot take the document instead gets the header's values
             // context for selection. This cast requires the document to be an

@@ -378,7 +378,7 @@ namespace WeldaRel
             // images up by resource ID.
             foreach (int key in d.Keys)
             {
-                _rowImageDict[d[key].ID] = VisualComponentManagerWinForms.GetImage(d[key] as ConfigImageResource);
+                _rowImageDict[d[key].ID] = VisualComponentManagerWinForms.GetImage(d[key]);
             }
             Grid.ColumnImageRowVisible = true;
             _fieldRowImage = field;

@@ -1759,7 +1759,7 @@ namespace WeldaRel
             int[] lastIds = AppManager.Helpers.GetLastIDs();
             foreach (int id in lastIds)
             {
-                IHelper helper = AppManager.Helpers.GetHelper((int)id);
+                IHelper helper = AppManager.Helpers.GetHelper(id);
                 if (helper != null)
                 {
                     AppManager.VisualComponentsManager.ShowHelper(helper, VisualElementLocation.info);

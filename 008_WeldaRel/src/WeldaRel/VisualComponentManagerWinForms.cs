@@ -794,7 +794,7 @@ namespace WeldaRel
             {
                 // Row stays null on cancel. On OK it can still be null if nothing was selected,
                 // yet the method returns true.
-                row = ((DataRowSelector)drs).SelectedRow;
+                row = drs.SelectedRow;
                 result = true;
             }
             this.FormSaveLayout(sf);
@@ -1072,7 +1072,7 @@ namespace WeldaRel
             FormsTopMostDisable();
             if (fs.ShowDialog() == DialogResult.OK)
             {                
-                selectedContext = (GingerContext)fs.ResultContext;
+                selectedContext = fs.ResultContext;
                 result = true;
             }
             else
@@ -1581,8 +1581,7 @@ namespace WeldaRel
 
         public virtual object [] GetVisibleObjects(Type type, GingerContext propertiesContext)
         {
-            object[] result = GetAllVisibleControls(type, propertiesContext).ToArray();
-            return result;
+            return GetAllVisibleControls(type, propertiesContext).ToArray();
         }
 
         /// <summary>
@@ -2827,23 +2826,19 @@ namespace WeldaRel
         {
             if (location == VisualElementLocation.Bottom)
             {
-                object[] res = MainForm.GetControls(MainFormPanels.bottom);
-                return res;
+                return MainForm.GetControls(MainFormPanels.bottom);
             }
             else if (location == VisualElementLocation.Left)
             {
-                object[] res = MainForm.GetControls(MainFormPanels.left);
-                return res;
+                return MainForm.GetControls(MainFormPanels.left);
             }
             else if (location == VisualElementLocation.Right)
             {
-                object[] res = MainForm.GetControls(MainFormPanels.right);
-                return res;
+                return MainForm.GetControls(MainFormPanels.right);
             }
             else if (location == VisualElementLocation.Main)
             {
-                object[] res = MainForm.GetControls(MainFormPanels.center);
-                return res;
+                return MainForm.GetControls(MainFormPanels.center);
             }
             return new object[0];
         }

@@ -200,9 +200,8 @@ namespace PMLibCore.Models
             // not found.
             displayName = string.Empty;
             BrandPM brand;
-            // The cast is not checked, so a Controller that is not a DataListTyped<BrandPM> fails
-            // here instead of returning false; a null Controller returns false without searching.
-            if (this.Controller != null && (Controller as DataListTyped<BrandPM>).TryFindByKey(keyValue, out brand))
+            // A null Controller returns false without searching.
+            if (this.Controller != null && Controller.TryFindByKey(keyValue, out brand))
             {
                 displayName = brand.name;
                 return true;
