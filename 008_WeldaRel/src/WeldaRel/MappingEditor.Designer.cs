@@ -22,7 +22,7 @@ namespace WeldaRel
             this.menuAddIntegerColumn = new System.Windows.Forms.ToolStripMenuItem();
             this.menuAddDecimalColumn = new System.Windows.Forms.ToolStripMenuItem();
             this.menuAddDateTimeColumn = new System.Windows.Forms.ToolStripMenuItem();
-            this.nebuAddStringColumn = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuAddStringColumn = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripButton1 = new System.Windows.Forms.ToolStripDropDownButton();
             this.deleteSelectedToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.deleteWithEmptyValuesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -88,7 +88,7 @@ namespace WeldaRel
             this.menuAddIntegerColumn,
             this.menuAddDecimalColumn,
             this.menuAddDateTimeColumn,
-            this.nebuAddStringColumn});
+            this.menuAddStringColumn});
             this.tsbAddColumn.Image = global::WeldaRel.Properties.Resources.column_add_after;
             this.tsbAddColumn.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.tsbAddColumn.Name = "tsbAddColumn";
@@ -116,12 +116,12 @@ namespace WeldaRel
             this.menuAddDateTimeColumn.Text = "Дата и время";
             this.menuAddDateTimeColumn.Click += new System.EventHandler(this.menuAddDateTimeColumn_Click);
             // 
-            // nebuAddStringColumn
+            // menuAddStringColumn
             // 
-            this.nebuAddStringColumn.Name = "nebuAddStringColumn";
-            this.nebuAddStringColumn.Size = new System.Drawing.Size(160, 22);
-            this.nebuAddStringColumn.Text = "Строка";
-            this.nebuAddStringColumn.Click += new System.EventHandler(this.nebuAddStringColumn_Click);
+            this.menuAddStringColumn.Name = "menuAddStringColumn";
+            this.menuAddStringColumn.Size = new System.Drawing.Size(160, 22);
+            this.menuAddStringColumn.Text = "Строка";
+            this.menuAddStringColumn.Click += new System.EventHandler(this.menuAddStringColumn_Click);
             // 
             // toolStripButton1
             // 
@@ -368,7 +368,7 @@ namespace WeldaRel
         private System.Windows.Forms.ToolStripMenuItem menuAddIntegerColumn;
         private System.Windows.Forms.ToolStripMenuItem menuAddDecimalColumn;
         private System.Windows.Forms.ToolStripMenuItem menuAddDateTimeColumn;
-        private System.Windows.Forms.ToolStripMenuItem nebuAddStringColumn;
+        private System.Windows.Forms.ToolStripMenuItem menuAddStringColumn;
         private System.Windows.Forms.ToolStripButton tsbViewDataOnly;
         private System.Windows.Forms.Label lblNotMapped;
         private System.Windows.Forms.ToolStripDropDownButton toolStripButton1;

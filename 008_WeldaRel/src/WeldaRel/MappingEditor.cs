@@ -1043,7 +1043,7 @@ namespace WeldaRel
             }
         }
 
-        private void nebuAddStringColumn_Click(object sender, EventArgs e)
+        private void menuAddStringColumn_Click(object sender, EventArgs e)
         {
             if (InputUtils.EditStringShort("", Properties.Resources.strInputValue, Properties.Resources.strAddColumnDescriptionInTableWithValue, out string value))
             {
