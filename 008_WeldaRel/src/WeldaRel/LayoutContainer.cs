@@ -114,8 +114,8 @@ namespace WeldaRel
         /// </summary>
         public int GetPreferedWidth()
         {
-            // Measured from the rightmost child. With
-            // no children the result is just the left margin.
+            // Measured from the rightmost child. With no children the result is just the left
+            // margin.
             int w = Margin.Left;
             foreach (Control ch in Controls)
             {
