@@ -24,8 +24,14 @@ CN = Тестовый подписант
 O = ООО Лаванда
 INNLE = 7708123450
 CNF
-    openssl req -x509 -newkey rsa:2048 -nodes -days 30 -config "$CI_STATE/czapi/cert.cnf" \
-        -keyout "$CI_STATE/czapi/key.pem" -out "$CI_STATE/czapi/cert.pem" 2>/dev/null
+    # Mono hands a stored key to its TLS library with the private exponent padded to the modulus'
+    # length and the CRT numbers to half of it, and that library refuses a number so padded (about
+    # one key in ten, then the certificate shows no private key): such a key is drawn again.
+    until openssl genrsa -out "$CI_STATE/czapi/key.pem" 2048 2>/dev/null && openssl rsa -in "$CI_STATE/czapi/key.pem" -noout -text |
+        awk '/^[a-zA-Z]/ { name = $1 } /^ / { gsub(/[ :]/, ""); hex[name] = hex[name] $0 }
+            END { for (n in hex) { sub(/^00/, "", hex[n]); if (n != "modulus:" && length(hex[n]) != (n == "privateExponent:" ? 512 : 256)) exit 1 } }'; do :; done
+    openssl req -x509 -new -key "$CI_STATE/czapi/key.pem" -days 30 -config "$CI_STATE/czapi/cert.cnf" \
+        -out "$CI_STATE/czapi/cert.pem" 2>/dev/null
     export CZ_CERT_THUMBPRINT="$(openssl x509 -in "$CI_STATE/czapi/cert.pem" -noout -fingerprint -sha1 | sed 's/.*=//; s/://g')"
     # Mono reads PKCS#12 files only with these older algorithms.
     openssl pkcs12 -export -inkey "$CI_STATE/czapi/key.pem" -in "$CI_STATE/czapi/cert.pem" -out "$CI_STATE/czapi/cert.pfx" \
