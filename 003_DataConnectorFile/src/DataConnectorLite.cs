@@ -789,9 +789,8 @@ namespace DataConnectorFile
                 updateCommand.Dispose();
                 SQLiteCommand selectCommand = CreateCommand(controller.CommandsSet.SelectRowCommand, connection, controller.ValuesController.GetContext());
                 DataTable table = ExecuteSelectTable(selectCommand);
-                // ExecuteSelectTable never returns null, so this check does not catch an empty
-                // result; Rows[0] then throws when the row is not found.
-                if (table == null)
+                // ExecuteSelectTable gives an empty table when the row is not found or the query fails.
+                if (table.Rows.Count == 0)
                 {
                     selectCommand.Dispose();
                     return false;
@@ -1715,11 +1714,12 @@ namespace DataConnectorFile
                     {
                         for (int i = 0; i < sourceDataSet.Tables.Count; i++)
                         {
-                            // Every row is marked Added so that both the adapter update and
-                            // PostTable treat it as new and insert it into the fresh file.
+                            // Every row is marked Added, unless it already is, so that both the adapter
+                            // update and PostTable treat it as new and insert it into the fresh file.
                             foreach (DataRow row in sourceDataSet.Tables[i].Rows)
                             {
-                                row.SetAdded();
+                                if (row.RowState != DataRowState.Added)
+                                    row.SetAdded();
                             }
                             using (SQLiteCommand cmd = new SQLiteCommand(GetSQLCreateTable(sourceDataSet.Tables[i], sourceDataSet.Tables[i].TableName), connection))
                             {
@@ -1731,7 +1731,11 @@ namespace DataConnectorFile
                             // the adapter path.
                             if (sourceDataSet.Tables[i].Rows.Count > 1000)
                             {
-                                PostTable(connection, sourceDataSet.Tables[i], sourceDataSet.Tables[i].TableName);
+                                if (!PostTable(connection, sourceDataSet.Tables[i], sourceDataSet.Tables[i].TableName))
+                                {
+                                    errorHandler.SetError("Rows of table " + sourceDataSet.Tables[i].TableName + " not inserted", MessageLevel.Error);
+                                    return false;
+                                }
                             }
                             else
                             {
@@ -1852,12 +1856,13 @@ namespace DataConnectorFile
                 {
                     string sql = "Select * from " + tableNames[i];
                     DataTable table = GetTable(connection, sql);
-                    // A new target connection is opened per table; PostTable's result is not
-                    // checked, so this method returns true even when a table fails to copy.
+                    // A new target connection is opened per table; a table that fails to copy
+                    // makes this method return false.
                     using (SQLiteConnection connection2 = new SQLiteConnection(b2.ConnectionString))
                     {
                         connection2.Open();
-                        PostTable(connection2, table, tableNames[i]);
+                        if (!PostTable(connection2, table, tableNames[i]))
+                            return false;
                     }
                     DataUtils.EmptyDataTable(table);
                     table.Dispose();

@@ -71,10 +71,13 @@ namespace DataConnectorFile
             }
 
             string outFileName;
-            // The script is built even if the save dialog is cancelled, and ExecuteResult is never
-            // set to true here.
+            // The script is built even if the save dialog is cancelled; only a written file counts
+            // as success.
             if (AppManager.SelectFileNameToSave("SQL|*.sql|Text|*.txt|All files|*.*", out outFileName, ".sql", null))
+            {
                 System.IO.File.WriteAllText(outFileName, sb.ToString());
+                ExecuteResult = true;
+            }
         }
 
         protected override bool InitInstanceProperties()

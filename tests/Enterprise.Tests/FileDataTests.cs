@@ -162,6 +162,9 @@ namespace Enterprise.Tests
                     new SQLiteCommand(File.ReadAllText(script), connection).ExecuteNonQuery();
                 }
                 Assert.Equal(TableNames(Path.Combine(run.HomePath, "Data", "demo.db")), TableNames(copy));
+
+                ShellRun.AnswerFileDialog(Path.Combine(run.HomePath, "again.sql"));
+                Assert.True(run.App.ExecuteComponentOnContect(4, new GingerContext(), null));
             }
         }
 
@@ -170,11 +173,21 @@ namespace Enterprise.Tests
         {
             using (var run = new ShellRun(developeMode: true))
             {
+                DataTable menu = run.App.ConfigDeveloper.ConfigDataSet.Tables["MenuItems"];
+                DataRow added = menu.NewRow();
+                added.ItemArray = menu.Rows[0].ItemArray;
+                added["ID"] = 999;
+                menu.Rows.Add(added);
                 string export = Path.Combine(run.HomePath, "config.db");
                 ShellRun.AnswerFileDialog(export);
                 run.App.ConfigMenuExec(run.App.ConfigManager.MenuItems.Find(10), null, null);
                 string[] expected = run.App.ConfigDeveloper.ConfigDataSet.Tables.Cast<DataTable>().Select(t => t.TableName).OrderBy(n => n, System.StringComparer.Ordinal).ToArray();
                 Assert.Equal(expected, TableNames(export));
+                using (var connection = new SQLiteConnection("Data Source=" + export))
+                {
+                    connection.Open();
+                    Assert.Equal((long)menu.Rows.Count, new SQLiteCommand("SELECT COUNT(*) FROM MenuItems", connection).ExecuteScalar());
+                }
                 Assert.Contains(run.Boxes, b => b.Contains("Экспорт конфигурации в SQLite"));
             }
         }
