@@ -545,7 +545,7 @@ namespace DataConnectorMSSQL
 
         /// <summary>
         /// Maps the CLR type of the column to a SQL Server type. For example, decimal becomes money
-        /// and double becomes real, while float stays float. Any other type becomes nvarchar.
+        /// and double becomes float, while a single-precision float becomes real. Any other type becomes nvarchar.
         /// </summary>
         public static string GenerateColumnDefinition(DataColumn col)
         {
@@ -566,11 +566,11 @@ namespace DataConnectorMSSQL
             }
             else if (col.DataType.Equals(typeof(double)))
             {
-                sb.Append("real");
+                sb.Append("float");
             }
             else if (col.DataType.Equals(typeof(float)))
             {
-                sb.Append("float");
+                sb.Append("real");
             }
             else if (col.DataType.Equals(typeof(int)))
             {

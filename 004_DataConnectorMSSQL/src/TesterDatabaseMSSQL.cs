@@ -292,18 +292,18 @@ namespace DataConnectorMSSQL
         }
 
         /// <summary>
-        /// The +1 skips the separator after the base path; for home "C:\App" and "C:\App\Mod\x.dll"
-        /// the result is "Mod". A file directly in the base folder makes Substring throw.
+        /// The separator after the base path is skipped; for home "C:\App" and "C:\App\Mod\x.dll"
+        /// the result is "Mod", and a file directly in the base folder gives an empty string.
         /// </summary>
         public string GetOutputFolder(System.IO.FileInfo info)
         {
             if (info.FullName.StartsWith(AppManager.HomePath, StringComparison.CurrentCultureIgnoreCase))
             {
-                return info.DirectoryName.Substring(AppManager.HomePath.Length + 1);
+                return info.DirectoryName.Substring(AppManager.HomePath.Length).TrimStart(System.IO.Path.DirectorySeparatorChar);
             }
             if (info.FullName.StartsWith(AppManager.BinPath, StringComparison.CurrentCultureIgnoreCase))
             {
-                return info.DirectoryName.Substring(AppManager.BinPath.Length + 1);
+                return info.DirectoryName.Substring(AppManager.BinPath.Length).TrimStart(System.IO.Path.DirectorySeparatorChar);
             }
             return info.DirectoryName;
         }

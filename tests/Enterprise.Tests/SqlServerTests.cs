@@ -87,6 +87,7 @@ namespace Enterprise.Tests
             table.Columns["Name"].AllowDBNull = false;
             table.Columns.Add("Price", typeof(decimal));
             table.Columns.Add("Registered", typeof(bool));
+            table.Columns.Add("Weight", typeof(double));
             table.Columns.Add("Note", typeof(string));
             table.PrimaryKey = new[] { id };
 
@@ -95,12 +96,13 @@ namespace Enterprise.Tests
                          "Name nvarchar(100) NOT NULL , \r\n" +
                          "Price money NULL , \r\n" +
                          "Registered bit NULL , \r\n" +
+                         "Weight float NULL , \r\n" +
                          "Note nvarchar(max) NULL \r\n" +
                          ");", SQLUtils.GenerateCreateTableSQL(table));
 
             var existing = new[] { new NativeInfoColumn("id"), new NativeInfoColumn("NAME"), new NativeInfoColumn("Price") };
-            Assert.Equal("Registered bit NULL , Note nvarchar(max) NULL ", SQLUtils.GenerateMissingColumnsSQL(table, existing));
-            Assert.Equal(string.Empty, SQLUtils.GenerateMissingColumnsSQL(table, existing.Concat(new[] { new NativeInfoColumn("Registered"), new NativeInfoColumn("Note") }).ToArray()));
+            Assert.Equal("Registered bit NULL , Weight float NULL , Note nvarchar(max) NULL ", SQLUtils.GenerateMissingColumnsSQL(table, existing));
+            Assert.Equal(string.Empty, SQLUtils.GenerateMissingColumnsSQL(table, existing.Concat(new[] { new NativeInfoColumn("Registered"), new NativeInfoColumn("Weight"), new NativeInfoColumn("Note") }).ToArray()));
         }
 
         [Fact]
