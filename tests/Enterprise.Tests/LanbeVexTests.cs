@@ -35,6 +35,15 @@ namespace Enterprise.Tests
                 Assert.True(tabs.RemoveControl(side));
                 Assert.Equal(0, tabs.ContainerLeft.HostedControlsCount);
                 Assert.False(tabs.RemoveControl(side));
+
+                var activated = new System.Collections.Generic.List<Control>();
+                tabs.TabActivating += (s, e) => activated.Add(e.Control);
+                var notes = new Label();
+                tabs.AddControl(notes, DMDockDirection.left, "Заметки");
+                tabs.AddControl(new Label(), DMDockDirection.left, "Журнал");
+                activated.Clear();
+                Assert.True(tabs.ContainerLeft.ShowControl(notes));
+                Assert.Equal(new Control[] { notes }, activated);
             }
         }
     }

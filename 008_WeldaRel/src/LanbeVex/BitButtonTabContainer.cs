@@ -338,10 +338,10 @@ namespace LanbeVex
         {
             // All hosted controls share panel1, and only the selected tab's control stays visible.
             // It also receives focus on its first focus control when it is an IDMUserControl.
+            if (OnTabSelecting != null)
+                OnTabSelecting(this, new BitButtnTabAndBoolEventArgs(e.Tab));
             for (int i = 0; i < panel1.Controls.Count; i++)
             {
-                if (OnTabSelecting != null)
-                    OnTabSelecting(this, new BitButtnTabAndBoolEventArgs(e.Tab));
                 if (panel1.Controls[i] == e.Tab.HostedControl)
                 {
                     panel1.Controls[i].Visible = true;

@@ -705,7 +705,8 @@ namespace LanbeVex
         }
         private void btnFill_Click(object sender, EventArgs e)
         {
-            Close();
+            // As maximise does with the system frame, the form docks into the main area.
+            _dockingForm?.DockForm(this, DMDockDirection.main);
         }
 
         private void btnTitle_VisibleChanged(object sender, EventArgs e)

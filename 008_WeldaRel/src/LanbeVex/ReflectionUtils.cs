@@ -682,9 +682,8 @@ namespace LanbeVex
         {
             try
             {
-                // Type.GetType returns null for an unknown name rather than throwing, so the
-                // object fallback applies only to malformed names.
-                return Type.GetType(typeName);
+                // An unknown name throws as a malformed one does, so both give the object type.
+                return Type.GetType(typeName, true);
             }
             catch
             {
