@@ -10,15 +10,15 @@ namespace WeldaRel {
 
 		private void btnOk_Click(object sender, EventArgs e) {
 			var form = this.FindForm();
-			// The panel must be hosted on a form. The result is assigned after Close is called.
-			form.Close();
+			// The panel must be hosted on a form. The result is set before Close, so closing handlers see it.
 			form.DialogResult = DialogResult.OK;
+			form.Close();
 		}
 
 		private void btnCancel_Click(object sender, EventArgs e) { 
 			var form = this.FindForm();
-			form.Close();
 			form.DialogResult = DialogResult.Cancel;
+			form.Close();
 		}
 	}
 }

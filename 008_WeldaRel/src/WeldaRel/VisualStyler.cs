@@ -569,15 +569,15 @@ namespace WeldaRel
         }
 
         /// <summary>
-        /// The control type must declare a public ApplyVisualStyler method taking a VisualStyler.
-        /// If it does not, GetMethod returns null and Invoke throws NullReferenceException.
+        /// The control type's public ApplyVisualStyler method taking a VisualStyler is called; a
+        /// control without one is left as it is.
         /// </summary>
         public void TrySetStyle(Control c)
         {
             //Invoke ApplyVisualStyler on the control
             Type controlType = c.GetType();
 
-            controlType.GetMethod("ApplyVisualStyler").Invoke(c, new object[] { this});
+            controlType.GetMethod("ApplyVisualStyler")?.Invoke(c, new object[] { this});
         }
         #endregion
 
