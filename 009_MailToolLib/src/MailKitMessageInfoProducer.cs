@@ -533,12 +533,14 @@ namespace MailToolLib
 
         /// <summary>
         /// Writes every attachment of one message to dataPath/UID/Attachments. The message is
-        /// always read from the Inbox, whatever info.FolderName holds.
+        /// read from the folder that info.FolderName names.
         /// </summary>
         void DownloadMessageAttachment(ImapClient client, MailMessageInfo info, string dataPath)
         {
             UniqueId uid = new UniqueId((uint)info.UID);
-            MimeMessage msg = client.Inbox.GetMessage(uid);
+            IMailFolder folder = GetFolder(client, info);
+            folder.Open(FolderAccess.ReadOnly);
+            MimeMessage msg = folder.GetMessage(uid);
 
             // Example: dataPath "C:\d" and UID 42 give "C:\d\42\Attachments".
             string path = Path.Combine(dataPath, info.UID.ToString(),"Attachments");

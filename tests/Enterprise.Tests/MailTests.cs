@@ -242,6 +242,12 @@ namespace Enterprise.Tests
                 MimeMessage raw = MimeMessage.Load(eml);
                 Assert.Equal("Документы", raw.Subject);
                 Assert.Equal(new[] { "Прайс-лист.xlsx", "акт сверки.pdf" }, raw.Attachments.Select(a => ((MimePart)a).FileName));
+
+                Deliver(Letter("Склад", "store@example.org", "Остатки", "остатки.csv"), "Archive");
+                MailMessageInfo archived = Infos(service.LoadMessageHeadersSince(account, DateTime.Today, "Archive")).Single();
+                string folder = Path.Combine(run.HomePath, "Вложения");
+                Assert.True(service.MailProducer.DownloadMessages(new[] { archived }, folder));
+                Assert.Equal(new[] { "остатки.csv" }, Directory.GetFiles(Path.Combine(folder, archived.UID.ToString(), "Attachments")).Select(Path.GetFileName));
             }
         }
 
