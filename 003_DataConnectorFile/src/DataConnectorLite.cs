@@ -789,7 +789,8 @@ namespace DataConnectorFile
                 updateCommand.Dispose();
                 SQLiteCommand selectCommand = CreateCommand(controller.CommandsSet.SelectRowCommand, connection, controller.ValuesController.GetContext());
                 DataTable table = ExecuteSelectTable(selectCommand);
-                // ExecuteSelectTable gives an empty table when the row is not found or the query fails.
+                // ExecuteSelectTable gives an empty table when the row is not found or the query
+                // fails.
                 if (table.Rows.Count == 0)
                 {
                     selectCommand.Dispose();
@@ -1714,8 +1715,9 @@ namespace DataConnectorFile
                     {
                         for (int i = 0; i < sourceDataSet.Tables.Count; i++)
                         {
-                            // Every row is marked Added, unless it already is, so that both the adapter
-                            // update and PostTable treat it as new and insert it into the fresh file.
+                            // Every row is marked Added, unless it already is, so that both the
+                            // adapter update and PostTable treat it as new and insert it into the
+                            // fresh file.
                             foreach (DataRow row in sourceDataSet.Tables[i].Rows)
                             {
                                 if (row.RowState != DataRowState.Added)

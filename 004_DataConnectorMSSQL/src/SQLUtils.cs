@@ -545,7 +545,8 @@ namespace DataConnectorMSSQL
 
         /// <summary>
         /// Maps the CLR type of the column to a SQL Server type. For example, decimal becomes money
-        /// and double becomes float, while a single-precision float becomes real. Any other type becomes nvarchar.
+        /// and double becomes float, while a single-precision float becomes real. Any other type
+        /// becomes nvarchar.
         /// </summary>
         public static string GenerateColumnDefinition(DataColumn col)
         {

@@ -10,7 +10,8 @@ namespace WeldaRel {
 
 		private void btnOk_Click(object sender, EventArgs e) {
 			var form = this.FindForm();
-			// The panel must be hosted on a form. The result is set before Close, so closing handlers see it.
+			// The panel must be hosted on a form. The result is set before Close, so closing
+			// handlers see it.
 			form.DialogResult = DialogResult.OK;
 			form.Close();
 		}
