@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Windows.Forms;
 using LanbeVex;
 using Xunit;
@@ -36,7 +37,7 @@ namespace Enterprise.Tests
                 Assert.Equal(0, tabs.ContainerLeft.HostedControlsCount);
                 Assert.False(tabs.RemoveControl(side));
 
-                var activated = new System.Collections.Generic.List<Control>();
+                var activated = new List<Control>();
                 tabs.TabActivating += (s, e) => activated.Add(e.Control);
                 var notes = new Label();
                 tabs.AddControl(notes, DMDockDirection.left, "Заметки");
